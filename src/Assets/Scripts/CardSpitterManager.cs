@@ -1,0 +1,84 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class CardSpitterManager : MonoBehaviour
+{
+    void Start ()
+    {
+        DontDestroyOnLoad(this);
+    }
+
+    public bool IsReady()
+    {
+        bool ret = false;
+        if (HardwareSettings.IsHomeMode() == false)
+        {
+            uint state = VeltaVoIO.InputState(0);
+            if ((state & 524288u) > 0)
+            {
+                ret = true;
+            }
+        } 
+        return ret;
+    }
+
+    public bool IsEmpty()
+    {
+        bool ret = false;
+        uint state = VeltaVoIO.InputState(0);
+        if ((state & 1048576u) > 0)
+        {
+            ret = true;
+        } 
+        return ret;
+    }
+
+    public bool IsJammed()
+    {
+        bool ret = false;
+        uint state = VeltaVoIO.InputState(0);
+        if ((state & 2097152u) > 0)
+        {
+            ret = true;
+        } 
+        return ret;
+    }
+
+    public void Reset()
+    {
+        if (HardwareSettings.IsHomeMode() == false)
+        {
+            StartCoroutine(ResetCardSpitter());
+        }
+    }
+
+    public void Dispense()
+    {
+        if (HardwareSettings.IsHomeMode() == false)
+        {
+            StartCoroutine(SpitCard());
+        }
+    }
+
+    private IEnumerator<WaitForSeconds> ResetCardSpitter()
+    {
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARDSPITTER, false);        
+        yield return new WaitForSeconds(0.25f);
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_SOL02, true);        
+        yield return new WaitForSeconds(0.25f);
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_SOL02, false);        
+    }
+
+    private IEnumerator<WaitForSeconds> SpitCard()
+    {
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARDSPITTER, true);
+        yield return new WaitForSeconds(0.25f);
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARDSPITTER, false);        
+    }
+
+    public bool IsEnabled()
+    {
+        return HardwareSettings.IsHomeMode() == false && Adjustables.cardSpitterEnabled == 1;
+    }
+}
