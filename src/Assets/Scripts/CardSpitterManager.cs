@@ -63,18 +63,18 @@ public class CardSpitterManager : MonoBehaviour
 
     private IEnumerator<WaitForSeconds> ResetCardSpitter()
     {
-        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARDSPITTER, false);        
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARD_DISP_VEND, false);        
         yield return new WaitForSeconds(0.25f);
-        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_SOL02, true);        
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARD_DISP_RESET, true);        
         yield return new WaitForSeconds(0.25f);
-        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_SOL02, false);        
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARD_DISP_RESET, false);        
     }
 
     private IEnumerator<WaitForSeconds> SpitCard()
     {
-        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARDSPITTER, true);
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARD_DISP_VEND, true);
         yield return new WaitForSeconds(0.25f);
-        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARDSPITTER, false);        
+        VeltaVoIO.Output(0, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CARD_DISP_VEND, false);        
     }
 
     public bool IsEnabled()

@@ -22,7 +22,7 @@ public class CoinManager : MonoBehaviour
             return;
         }
 
-        uint diff = VeltaVoIO.NewCoinCount(0, -1);
+        uint diff = VeltaVoIO.NewCoinCount(0, 0);
         if (diff > 0)
         {
             Audits.coin1 += (diff * (ulong)Adjustables.coin1);
@@ -30,7 +30,7 @@ public class CoinManager : MonoBehaviour
             uiTrigger = true;
         }
 
-        diff = VeltaVoIO.NewCoinCount(1, -1);
+        diff = VeltaVoIO.NewCoinCount(0, 1);
         if (diff > 0)
         {
             Audits.coin2 += (diff * (ulong)Adjustables.coin2);
@@ -38,7 +38,7 @@ public class CoinManager : MonoBehaviour
             uiTrigger = true;
         }
 
-        diff = VeltaVoIO.NewCoinCount(2, -1);
+        diff = VeltaVoIO.NewCoinCount(0, 2);
         if (diff > 0)
         {
             Audits.dba += (diff * (ulong)Adjustables.dba);

@@ -27,7 +27,7 @@ public class TimeManager : MonoBehaviour
     {
         if (isTrackingTime)
         {
-            if (controller.InputDeltaVector.magnitude > 0f || controller.GetGameAction() != VirtualIOController.GameActions.NONE)
+            if (controller.InputDeltaVector.magnitude > 0f || controller.GetGameAction() != (int)VirtualIOController.GameActions.NO_ACTION)
             {
                 timer = Time.time + timeOutSeconds;
                 warningTimer = Time.time + timeOutWarningSeconds;

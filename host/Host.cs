@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+
+// Does Unity's part for the game: registers its scenes, runs the frame loop and turns typed commands into the cabinet's controls.
+public class Host
+{
+    const float PressSeconds = 0.1f;
+    const int RollFrames = 10;
+
+    static readonly Dictionary<string, IOBoardDevice.IO_Inputs> switches = new Dictionary<string, IOBoardDevice.IO_Inputs>
+    {
+        { "start", IOBoardDevice.IO_Inputs.SW_START },
+        { "select", IOBoardDevice.IO_Inputs.SW_SELECT },
+        { "select2", IOBoardDevice.IO_Inputs.SW_SELECT2 },
+        { "left", IOBoardDevice.IO_Inputs.SW_LEFT },
+        { "right", IOBoardDevice.IO_Inputs.SW_RIGHT },
+        { "adjustables", IOBoardDevice.IO_Inputs.SW_ADJUSTABLES },
+    };
+
+    double boardMs;
+
+    // Powers the cabinet on: Boot, then Attract.
+    public Host()
+    {
+        Engine.Reset();
+        Board.VIO_Reset();
+        Scenes.Register();
+        SceneManager.LoadScene("Boot");
+        Frame();
+        SceneManager.LoadScene("Attract");
+    }
+
+    public void Frame()
+    {
+        boardMs += Engine.FrameTime * 1000.0;
+        uint ms = (uint)boardMs;
+        boardMs -= ms;
+        Board.VIO_Advance(ms);
+        Engine.Step();
+    }
+
+    public void Wait(float seconds)
+    {
+        for (float t = 0; t < seconds && !Engine.QuitRequested; t += Engine.FrameTime)
+        {
+            Frame();
+        }
+    }
+
+    // Runs one typed command and returns what it prints.
+    public string Do(string line)
+    {
+        string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return "";
+        }
+
+        switch (words[0])
+        {
+            case "coin":
+                Board.VIO_DropCoin(0, (uint)(Arg(words, 1, 1) - 1));
+                Frame();
+                return "";
+            case "bill":
+                Board.VIO_DropCoin(0, 2);
+                Frame();
+                return "";
+            case "press":
+            case "hold":
+                uint bit = (uint)Math.Log2((double)switches[words[1]]);
+                Board.VIO_SetSwitch(0, bit, 1);
+                Wait(words[0] == "hold" ? Arg(words, 2, 1) : PressSeconds);
+                Board.VIO_SetSwitch(0, bit, 0);
+                Frame();
+                return "";
+            case "roll":
+                for (int i = 0; i < RollFrames; i++)
+                {
+                    // IOMouseDevice reads spinner 8 as minus X and spinner 9 as Y.
+                    Board.VIO_MoveSpinner(0, 8, -(int)Arg(words, 1, 0) / RollFrames);
+                    Board.VIO_MoveSpinner(0, 9, (int)Arg(words, 2, 0) / RollFrames);
+                    Frame();
+                }
+                Frame();
+                return "";
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+                Input.SetKey(key, true);
+                Frame();
+                Input.SetKey(key, false);
+                Frame();
+                return "";
+            case "wait":
+                Wait(Arg(words, 1, 1));
+                return "";
+            case "show":
+                return Show();
+            case "tickets":
+                return string.Format("paid: spitter1 {0}, spitter2 {1}; owed {2}\n",
+                    Board.VIO_TicketsPaid(0, 0), Board.VIO_TicketsPaid(0, 1), Board.IO_TicketsRemaining(0, 0));
+            case "outputs":
+                return Outputs();
+            case "quit":
+                Application.Quit();
+                return "";
+            default:
+                return "unknown command: " + words[0] + "\n";
+        }
+    }
+
+    static float Arg(string[] words, int index, float defaultValue)
+    {
+        return words.Length > index ? float.Parse(words[index], CultureInfo.InvariantCulture) : defaultValue;
+    }
+
+    static string Outputs()
+    {
+        uint outputs = Board.IO_GetOutputs(0);
+        StringBuilder sb = new StringBuilder("outputs on:");
+        for (int i = 0; i < 32; i++)
+        {
+            if ((outputs & (1u << i)) != 0)
+            {
+                sb.Append(' ').Append(Enum.IsDefined(typeof(IOBoardDevice.IO_Outputs), i) ? ((IOBoardDevice.IO_Outputs)i).ToString() : i.ToString());
+            }
+        }
+        return sb.Append('\n').ToString();
+    }
+
+    // The active scene, the state of every state machine, then every active Text and Image.
+    public static string Show()
+    {
+        StringBuilder sb = new StringBuilder();
+        sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
+        List<GameObject> objects = Engine.AllGameObjects();
+        foreach (GameObject go in objects)
+        {
+            if (!go.activeInHierarchy)
+            {
+                continue;
+            }
+            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            {
+                foreach (FieldInfo field in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
+                {
+                    if (field.FieldType.IsGenericType && field.FieldType.GetGenericTypeDefinition() == typeof(FiniteStateMachine<>))
+                    {
+                        object fsm = field.GetValue(mb);
+                        object state = fsm == null ? null : fsm.GetType().GetMethod("GetState").Invoke(fsm, null);
+                        sb.AppendLine(string.Format("state {0}: {1}", mb.GetType().Name,
+                            state == null ? "-" : state.GetType().GetMethod("GetStateName").Invoke(state, null)));
+                    }
+                }
+            }
+        }
+        foreach (GameObject go in objects)
+        {
+            if (!go.activeInHierarchy)
+            {
+                continue;
+            }
+            Text text = go.GetComponent<Text>();
+            if (text != null && text.enabled)
+            {
+                sb.AppendLine(string.Format("text {0}: {1}", Path(go.transform), text.text));
+            }
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.enabled)
+            {
+                sb.AppendLine(string.Format("image {0}: {1}", Path(go.transform), image.sprite == null ? "-" : image.sprite.name));
+            }
+        }
+        return sb.ToString();
+    }
+
+    static string Path(Transform t)
+    {
+        return t.parent == null ? t.name : Path(t.parent) + "/" + t.name;
+    }
+}
