@@ -146,7 +146,7 @@ public class Host
             {
                 continue;
             }
-            foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+            foreach (MonoBehaviour mb in go.transform.GetComponents<MonoBehaviour>())
             {
                 foreach (FieldInfo field in mb.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public))
                 {

@@ -37,7 +37,7 @@ public class SwitchTestScreen : MonoBehaviour
 			}
 
 
-			uint curInput = VeltaVoIO.InputState();
+			uint curInput = VeltaVoIO.InputState(0);
 			if (controllerAction == VirtualIOController.GameActions.SELECT_DOWN) 
 			{
 				if( ioBoardInput == 0x1000 )
@@ -204,7 +204,7 @@ public class SwitchTestScreen : MonoBehaviour
 
         testText.color = Color.white;
 
-		uint curInput = VeltaVoIO.InputState();
+		uint curInput = VeltaVoIO.InputState(0);
 
         if (!HardwareSettings.IsHomeMode())
         {

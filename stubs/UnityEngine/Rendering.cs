@@ -101,6 +101,12 @@ namespace UnityEngine
         {
             m_Name = name;
         }
+
+        // As in Unity, the way to make a sprite in code; the host makes the blank art that scenes wire to inspector fields.
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite("Sprite");
+        }
     }
 
     // Unity 5's movie texture; a blank movie lasts 10 seconds and its position follows game time while playing.

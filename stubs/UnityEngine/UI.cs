@@ -81,6 +81,11 @@ namespace UnityEngine.UI
         public int fillOrigin { get; set; }
     }
 
+    public class RawImage : Graphic
+    {
+        public Texture texture { get; set; }
+    }
+
     public struct ColorBlock
     {
         public Color normalColor { get; set; }

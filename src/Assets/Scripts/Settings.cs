@@ -60,6 +60,7 @@ public class Settings
 	public int NumTournamentPlayers
 	{
 		get { return numTournamentPlayers; }
+		set { numTournamentPlayers = value; }
 	}
 
 	public int MaxPlayers
@@ -127,6 +128,11 @@ public class Settings
 		tournamentInitials[index] = initials;
 	}
 
+	public string GetTournamentInitials( int index )
+	{
+		return tournamentInitials[index];
+	}
+
 	public bool IsHighScoreHighlighted( int index )
 	{
 		return highScoreHighlights.Contains( index );
@@ -141,5 +147,28 @@ public class Settings
 	{
 		highScoreHighlights.Clear();
 		club300Highlights.Clear();
+	}
+
+	public void AddHighScoreHighlight( int index )
+	{
+		AddHighlight( highScoreHighlights, index );
+	}
+
+	public void AddClub300Highlight( int index )
+	{
+		AddHighlight( club300Highlights, index );
+	}
+
+	// A new entry at index moves the entries from there (and their highlights) down one place
+	private static void AddHighlight( List<int> highlights, int index )
+	{
+		for ( int i = 0; i < highlights.Count; i++ )
+		{
+			if ( highlights[i] >= index )
+			{
+				highlights[i]++;
+			}
+		}
+		highlights.Add( index );
 	}
 }

@@ -58,7 +58,7 @@ public class TicketManager : MonoBehaviour
 
     public void Dispense(int numTicketsToDispense, int ticketSpitterIdx)
     {
-        VeltaVoIO.AddTickets(0, (uint)numTicketsToDispense, (uint)ticketSpitterIdx);
+        VeltaVoIO.AddTickets(0, (uint)ticketSpitterIdx, (uint)numTicketsToDispense);
 
         if (SceneManager.GetActiveScene().name != "Adjustables")
         {

@@ -338,10 +338,10 @@ public class AIPlayer : MonoBehaviour
 			case GameState.IDLE:
 			break;
 			case GameState.APPROACH:
-				if(bowlingGame.GetCurrentThrow() == ThrowCountType.FIRST)
+				if(bowlingGame.GetCurrentThrow() == Bowling.THROW_NUMBER.FIRST_THROW)
 				{
 					//strike
-					if(bowlingGame.CurrentPlayer.GetBowlerData().Handedness == BowlerData.Hand.LEFT)
+					if(bowlingGame.CurrentPlayer.GetBowlerData().Handedness == BowlerData.ThrowArm.LEFT)
 						seekPosX = -ThrowStrikeSeekPosX;
 					else
 						seekPosX = ThrowStrikeSeekPosX;
@@ -528,10 +528,10 @@ public class AIPlayer : MonoBehaviour
 	void StartThrow()
 	{
 		int value = -3;
-		if(bowlingGame.GetCurrentThrow() == ThrowCountType.FIRST)
+		if(bowlingGame.GetCurrentThrow() == Bowling.THROW_NUMBER.FIRST_THROW)
 		{
 			//strike
-			if(bowlingGame.CurrentPlayer.GetBowlerData().Handedness == BowlerData.Hand.LEFT)
+			if(bowlingGame.CurrentPlayer.GetBowlerData().Handedness == BowlerData.ThrowArm.LEFT)
 				value = -value;
 		}
 		else 

@@ -25,7 +25,7 @@ public class GameStatePrepForThrow : FSMState<Bowling>
 
         GameCamera gameCamScript = gameCamera.GetComponent<GameCamera>();
         String cameraFlyInName = String.Empty;
-        if (game.GetCurrentThrow() == Bowling.ThrowNum.FIRST)
+        if (game.GetCurrentThrow() == Bowling.THROW_NUMBER.FIRST_THROW)
         {
             Int32 startFrame = Settings.Instance.IsTournament ? 0 : Adjustables.startFrame - 1;
 

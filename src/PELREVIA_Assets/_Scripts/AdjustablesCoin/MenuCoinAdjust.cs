@@ -50,37 +50,37 @@ public class MenuCoinAdjust : AdjustablesMenu {
 
     public void OnCoin1Adjust() {
         AdjustablesManager.instance.LoadEditMenu("Coin 1", AdjustablesItem.Type.CURRENCY, "Adjustables.coin1",
-            minValue: 5, minStep: 5, maxValue: 1000, maxStep: 25);
+            min: 5, skip: 5, max: 1000, def: 25);
     }
 
     public void OnCoin2Adjust() {
         AdjustablesManager.instance.LoadEditMenu("Coin 2", AdjustablesItem.Type.CURRENCY, "Adjustables.coin2",
-            minValue: 5, minStep: 5, maxValue: 1000, maxStep: 25);
+            min: 5, skip: 5, max: 1000, def: 25);
     }
 
     public void OnCoin3Adjust() {
         AdjustablesManager.instance.LoadEditMenu("Coin 3/Dollar Bill", AdjustablesItem.Type.CURRENCY, "Adjustables.dba",
-            minValue: 5, minStep: 100, maxValue: 2000, maxStep: 100);
+            min: 5, skip: 100, max: 2000, def: 100);
     }
 
     public void OnPricePerPlayAdjust() {
         AdjustablesManager.instance.LoadEditMenu("Price Per Play", AdjustablesItem.Type.CURRENCY, "Adjustables.pricePerPlay",
-            minValue: 5, minStep: 5, maxValue: 1000, maxStep: 100);
+            min: 5, skip: 5, max: 1000, def: 100);
     }
 
     public void OnPrice3FrameAdjust() {
         AdjustablesManager.instance.LoadEditMenu("Price 3 Frames", AdjustablesItem.Type.CURRENCY, "Adjustables.priceThreeFrame",
-            minValue: 5, minStep: 5, maxValue: 1000, maxStep: 100);
+            min: 5, skip: 5, max: 1000, def: 100);
     }
 
     public void OnPrice4PlayerTournAdjust() {
         AdjustablesManager.instance.LoadEditMenu("Price 4 Player Tour", AdjustablesItem.Type.CURRENCY, "Adjustables.price4PlayerTournament",
-            minValue: 100, minStep: 100, maxValue: 4000, maxStep: 400);
+            min: 100, skip: 100, max: 4000, def: 400);
     }
 
     public void OnPrice8PlayerTournAdjust() {
         AdjustablesManager.instance.LoadEditMenu("Price 8 Player Tour", AdjustablesItem.Type.CURRENCY, "Adjustables.price8PlayerTournament",
-            minValue: 100, minStep: 100, maxValue: 8000, maxStep: 800);
+            min: 100, skip: 100, max: 8000, def: 800);
     }
 
     public void OnReset() {

@@ -44,11 +44,11 @@ public class MenuClearAdjustables : AdjustablesMenu {
 
         uint inputs = (uint) VeltaVoIO.InputState(0);
 
-        if ( (inputs & (uint) VirtualIOController.IXNENO_VIRTUAL_INPUTS.VC_DEBUG_MENU_CLEAR_ALL ) > 0 ) {
+        if ( (inputs & (uint) IOBoardDevice.IO_Inputs.SW_SELECT2 ) > 0 ) {
             ClearEverything();
         }
 
-        if ( (inputs & (uint) VirtualIOController.IXNENO_VIRTUAL_INPUTS.VC_DEBUG_MENU_CLEAR_CREDITS ) > 0 ) {
+        if ( (inputs & (uint) IOBoardDevice.IO_Inputs.SW_START ) > 0 ) {
             ClearEverything();
         }
 

@@ -108,7 +108,7 @@ public class MenuMoneyIn : MenuScreen
                     {
                         // Automatically dispense tickets after a swipe
                         TicketManager tm = GameObject.Find("AppManager").GetComponent<TicketManager>();
-                        tm.Dispense(Adjustables.autoTickets);
+                        tm.Dispense(Adjustables.autoTickets, 0);
                     }
                 }
             }
