@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+// Attract: laid out with only what its scripts look up.
+public static partial class Scenes
+{
+    static void Attract()
+    {
+    }
+}
