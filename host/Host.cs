@@ -134,12 +134,21 @@ public class Host
         return sb.Append('\n').ToString();
     }
 
-    // The active scene, the state of every state machine, then every active Text and Image.
+    // The active scene, its active objects two levels deep, the state of every state machine, then every active Text and Image.
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();
         sb.AppendLine("scene: " + SceneManager.GetActiveScene().name);
         List<GameObject> objects = Engine.AllGameObjects();
+        sb.Append("objects:");
+        foreach (GameObject go in objects)
+        {
+            if (go.activeInHierarchy && (go.transform.parent == null || go.transform.parent.parent == null))
+            {
+                sb.Append(' ').Append(Path(go.transform));
+            }
+        }
+        sb.AppendLine();
         foreach (GameObject go in objects)
         {
             if (!go.activeInHierarchy)
