@@ -30,6 +30,7 @@ public class Host
     {
         Engine.Reset();
         Board.VIO_Reset();
+        SerialPrinter.SP_HostReset();
         Scenes.Register();
         SceneManager.LoadScene("Boot");
         Frame();
@@ -107,6 +108,10 @@ public class Host
                     Board.VIO_TicketsPaid(0, 0), Board.VIO_TicketsPaid(0, 1), Board.IO_TicketsRemaining(0, 0));
             case "outputs":
                 return Outputs();
+            case "paper":
+                SerialPrinter.SP_HostSetPaper(Array.IndexOf(new[] { "ok", "low", "empty" }, words[1]));
+                Frame();
+                return "";
             case "quit":
                 Application.Quit();
                 return "";

@@ -285,6 +285,9 @@ public class Bowling : MonoBehaviour {
 		// Record The Audits
 		foreach (Player player in players) {
 			player.EndOfGame();
+			if (!Settings.Instance.IsAttractGame()) {
+				GameObject.Find("AppManager").GetComponent<PrinterManager>().PrintPrizes(player);
+			}
 
 			Audits.gamesFinished++;
 			Audits.totalScore += (uint)player.GetScore();

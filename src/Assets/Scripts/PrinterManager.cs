@@ -145,6 +145,51 @@ public class PrinterManager : MonoBehaviour
         SetPaperCut(PaperCut.HALF);
     }
 
+    // At game end: the coupon of the highest achievement score the player reached, and the red pin strike coupon
+    // (besides a score coupon only when redPinAlwaysPrint is on); a coupon prints only when it has printout text.
+    public void PrintPrizes(Player player)
+    {
+        if (Adjustables.printerEnabled != 1)
+            return;
+
+        int[] scores = { Adjustables.printedAchievementScore1, Adjustables.printedAchievementScore2, Adjustables.printedAchievementScore3 };
+        int prize = -1;
+        for (int i = 0; i < scores.Length; i++)
+        {
+            if (scores[i] > 0 && player.GetScore() >= scores[i] && (prize < 0 || scores[i] > scores[prize]))
+                prize = i;
+        }
+
+        bool printed = prize >= 0 && PrintPrize((PrintoutType)prize, "YOU BOWLED " + player.GetScore());
+        if (printed && prize == 0)
+            Audits.printerCoupon1Earned++;
+        else if (printed && prize == 1)
+            Audits.printerCoupon2Earned++;
+        else if (printed)
+            Audits.printerCoupon3Earned++;
+
+        if (player.GetNumRedPinStrikes() > 0 && (!printed || Adjustables.redPinAlwaysPrint == 1) && PrintPrize(PrintoutType.RED_PIN_STRIKE, "RED PIN STRIKE"))
+            Audits.printerCoupon4Earned++;
+    }
+
+    // Laid out as PrintTest lays out its sheet
+    bool PrintPrize(PrintoutType type, string title)
+    {
+        if (GetPrintoutText(type) == string.Empty)
+            return false;
+
+        Reset();
+        Justify(Justification.CENTER);
+        SetFont(FontType.LARGE_FONT, FontSize.DOUBLE);
+        Print(title);
+        SetFont(FontType.SMALL_FONT, FontSize.DOUBLE);
+        Print(System.DateTime.Now.ToString("MM/dd/yyyy"));
+        Print(GetPrintoutText(PrintoutType.LOCATION));
+        Print(GetPrintoutText(type));
+        SetPaperCut(PaperCut.HALF);
+        return true;
+    }
+
     public void Reset()
     {
         byte[] buf = new byte[] { 27, 64 };

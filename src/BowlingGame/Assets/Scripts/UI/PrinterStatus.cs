@@ -9,7 +9,7 @@ public class PrinterStatus : MonoBehaviour
     private UIBlinkingImage blinkCtrl;
 
     // Use this for initialization
-    void Start()
+    void Awake()
     {
         blinkCtrl = GetComponent<UIBlinkingImage>();
     }

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Issue 10: the receipt printer on serial port 0, read back from the stand-in's printed receipts.
+public class PrinterTests : HostTest, IDisposable
+{
+    static PrinterManager Printer()
+    {
+        return GameObject.Find("AppManager").GetComponent<PrinterManager>();
+    }
+
+    static string[] Printed()
+    {
+        return File.Exists("PrinterOutput.txt") ? File.ReadAllLines("PrinterOutput.txt") : new string[0];
+    }
+
+    // Centred on a line of the font: large double-width holds 24 characters, small double-width 32.
+    static string Centred(string text, int columns)
+    {
+        return new string(' ', (columns - text.Length) / 2) + text;
+    }
+
+    // The next test's cabinet boots with the printer off, as Adjustables.Clear leaves it.
+    public void Dispose()
+    {
+        Adjustables.printerEnabled = 0;
+    }
+
+    [Fact]
+    public void PrinterTestPrintsTheTestSheetAndCutsIt()
+    {
+        Printer().PrintTest();  // what MenuPrinterTests.OnPrinterTest calls
+
+        string[] sheet =
+        {
+            Centred("TEST PRINTOUT", 24), Centred("ONLY A TEST", 24),
+            Centred("01/01/0000", 32), Centred("YOUR LOCATION HERE", 32), Centred("ACCOMPLISHED!!", 32), Centred("FREE FREE!!", 32),
+            Centred("TEST PRINTOUT", 24), Centred("ONLY A TEST", 24),
+            "---- cut ----"
+        };
+        Assert.Equal(sheet, Printed().Where(line => line != "").ToArray());
+    }
+
+    [Theory]
+    [InlineData("empty", "PrinterEmpty")]
+    [InlineData("low", "PrinterLow")]
+    public void PaperStateShowsItsBlinkingGraphicWithin5Seconds(string paper, string graphic)
+    {
+        Adjustables.printerEnabled = 1;
+        host.Do("paper " + paper);
+
+        bool shown = false;
+        for (float t = 0; t < 5 && !shown; t += Engine.FrameTime)
+        {
+            host.Frame();
+            shown = Host.Show().Contains("image LoadingScreenCanvas/PrinterStatus: " + graphic + "\n");
+        }
+        Assert.True(shown);
+    }
+
+    // Bowling.EndOfGame hands each player to PrintPrizes; it runs only in the Game scene (its players come from
+    // Bowling.Start and StartGame), so the player here is scored through Player.ThrowComplete as the game scores it.
+    [Theory]
+    [InlineData(3, true)]
+    [InlineData(2, false)]
+    public void GameThatBowlsScore3PrintsItsPrizeAndALowerScoreNothing(int lastThrow, bool prints)
+    {
+        Adjustables.printerEnabled = 1;
+        Adjustables.printedAchievementScore1 = 300;
+        Adjustables.printedAchievementScore2 = 250;
+        Adjustables.printedAchievementScore3 = 60;
+        PrinterManager printer = Printer();
+        printer.SetPrintoutText(PrinterManager.PrintoutType.SCORE3, "FREE SODA");  // as DataEntryScreen saves it
+        printer.SetPrintoutText(PrinterManager.PrintoutType.LOCATION, "QUAHOG LANES");
+        ulong coupons = Audits.printerCoupon3Earned;
+
+        Player player = new Player(10, null, 0);
+        for (int i = 0; i < 20; i++)
+        {
+            player.ThrowComplete(i / 2, i == 19 ? lastThrow : 3, new List<int>(new int[10]));
+        }
+        printer.PrintPrizes(player);
+
+        string[] printed = Printed().Select(line => line.Trim()).Where(line => line != "").ToArray();
+        if (prints)
+        {
+            Assert.Equal(new[] { "YOU BOWLED 60", DateTime.Now.ToString("MM/dd/yyyy"), "QUAHOG LANES", "FREE SODA", "---- cut ----" }, printed);
+        }
+        else
+        {
+            Assert.Empty(printed);
+        }
+        Assert.Equal(coupons + (prints ? 1UL : 0UL), Audits.printerCoupon3Earned);
+    }
+}
