@@ -176,6 +176,11 @@ public class Host
             {
                 sb.AppendLine(string.Format("image {0}: {1}", Path(go.transform), image.sprite == null ? "-" : image.sprite.name));
             }
+            RawImage raw = go.GetComponent<RawImage>();
+            if (raw != null && raw.enabled && raw.texture != null)
+            {
+                sb.AppendLine(string.Format("texture {0}: {1}", Path(go.transform), raw.texture.name));
+            }
         }
         return sb.ToString();
     }

@@ -13,8 +13,6 @@ public class UIScreen : MonoBehaviour
 	{
 		InputManager inputManager = GameObject.Find("InputManager").GetComponent<InputManager>();
 		controller = inputManager.GetController();
-		isActive = false;
-		isPaused = false;
 	}
 
 	protected virtual void Update()
