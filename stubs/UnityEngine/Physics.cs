@@ -1,4 +1,6 @@
-// Part of the plain stand-in for Unity 5.x: physics components holding their values (no simulation yet).
+// Part of the plain stand-in for Unity 5.x: physics components holding their values (no simulation yet), 2D raycasts against boxes.
+using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -152,11 +154,51 @@ namespace UnityEngine
         }
     }
 
+    public class Collider2D : Behaviour
+    {
+        public Vector2 offset { get; set; }
+    }
+
+    public sealed class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; }
+    }
+
     public static class Physics2D
     {
+        // Every live BoxCollider2D (axis-aligned, unscaled) that the ray crosses, nearest first; one the ray starts in is hit at 0.
         public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction)
         {
-            return new RaycastHit2D[0];
+            List<KeyValuePair<float, RaycastHit2D>> hits = new List<KeyValuePair<float, RaycastHit2D>>();
+            foreach (Component c in Engine.s_Components)
+            {
+                BoxCollider2D box = c as BoxCollider2D;
+                if (box == null || !box.enabled || !box.IsLive)
+                {
+                    continue;
+                }
+                Vector3 p = box.transform.position;
+                float near = 0f, far = float.MaxValue;
+                if (Slab(origin.x, direction.x, p.x + box.offset.x, box.size.x / 2f, ref near, ref far)
+                    && Slab(origin.y, direction.y, p.y + box.offset.y, box.size.y / 2f, ref near, ref far))
+                {
+                    hits.Add(new KeyValuePair<float, RaycastHit2D>(near, new RaycastHit2D(box.transform)));
+                }
+            }
+            hits.Sort((a, b) => a.Key.CompareTo(b.Key));
+            return hits.ConvertAll(h => h.Value).ToArray();
+        }
+
+        static bool Slab(float o, float d, float center, float half, ref float near, ref float far)
+        {
+            if (d == 0f)
+            {
+                return Math.Abs(o - center) <= half;
+            }
+            float a = (center - half - o) / d, b = (center + half - o) / d;
+            near = Math.Max(near, Math.Min(a, b));
+            far = Math.Min(far, Math.Max(a, b));
+            return near <= far;
         }
     }
 }
