@@ -74,10 +74,9 @@ public class Host
                 return "";
             case "press":
             case "hold":
-                uint bit = (uint)Math.Log2((double)switches[words[1]]);
-                Board.VIO_SetSwitch(0, bit, 1);
+                SetSwitches(words[1], 1);
                 Wait(words[0] == "hold" ? Arg(words, 2, 1) : PressSeconds);
-                Board.VIO_SetSwitch(0, bit, 0);
+                SetSwitches(words[1], 0);
                 Frame();
                 return "";
             case "roll":
@@ -112,6 +111,15 @@ public class Host
                 return "";
             default:
                 return "unknown command: " + words[0] + "\n";
+        }
+    }
+
+    // Several switches at once: left+right+start.
+    static void SetSwitches(string names, int down)
+    {
+        foreach (string name in names.Split('+'))
+        {
+            Board.VIO_SetSwitch(0, (uint)Math.Log2((double)switches[name]), down);
         }
     }
 

@@ -76,6 +76,7 @@ public class MenuGameAdjust : AdjustablesMenu
           string.Empty,
           AdjustablesItem.Type.BOOL, "Adjustables.onePlayerGameOnly",
           1, 0, 1, 0),
+      new ItemButton("In-Game Settings", "InGameSettingsButton", "Menu to adjust In-Game settings", "OnInGameSettings"),
           new ItemDivider(),
       new ItemButton("Reset to Factory Defaults",
 		  	"ResetAllAdjustablesButton",

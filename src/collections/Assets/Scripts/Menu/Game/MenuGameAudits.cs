@@ -70,6 +70,7 @@ public class MenuGameAudits : AdjustablesMenu
          "FamilyGuyAudits",
          AdjustablesItem.Type.NONE, string.Empty,
          0, 0, 0, 0),
+     new ItemButton("3-Frame Game Audits", "ThreeFrameAuditsButton", "View 3-Frame Game Audits", "ThreeFrameAuditsMenu"),
       new ItemDivider(),
       new ItemButton("Clear Current Audits",
       "ClearAuditsButton",

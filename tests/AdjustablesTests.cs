@@ -1,0 +1,137 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class AdjustablesTests : HostTest, IDisposable
+{
+    // Settings the tests change go back to the factory defaults for the tests that follow.
+    public void Dispose()
+    {
+        Adjustables.Clear();
+    }
+
+    void Open()
+    {
+        SceneManager.LoadScene("Adjustables");
+        host.Wait(0.5f);
+    }
+
+    static string Help()
+    {
+        return GameObject.Find("HelpText").GetComponent<Text>().text;
+    }
+
+    // Rolls the trackball down, one item at a time, to the item with that help text.
+    void GoTo(string help)
+    {
+        for (int i = 0; i < 30 && !Help().Contains(help); i++)
+        {
+            host.Do("roll 0 -150");
+            host.Wait(0.1f);
+        }
+        Assert.Contains(help, Help());
+    }
+
+    void Pick(string help)
+    {
+        GoTo(help);
+        host.Do("press select");
+        host.Wait(0.2f);
+    }
+
+    static string Money(ulong cents)
+    {
+        return ((decimal)cents / 100).ToString("C2", new CultureInfo("en-US"));
+    }
+
+    [Fact]
+    public void AGameAdjustableRaisedByItsStepIsSavedInTheAdjustablesFile()
+    {
+        Adjustables.timeOutSecondsMenus = 30;
+        host.Do("press adjustables");
+        host.Wait(0.5f);
+        Assert.Equal("Adjustables", SceneManager.GetActiveScene().name);
+
+        Pick("adjust Coins, Game");
+        Pick("adjust Game settings");
+        GoTo("the menus time out");
+        host.Do("roll 150 0");
+        host.Wait(0.1f);
+        Pick("Go Back");
+        Pick("Go Back");
+
+        Assert.Contains("Family Guy Bowling", Host.Show());
+        Assert.Contains("|timeOutSecondsMenus|35|", "|" + File.ReadAllText("Adjustables"));
+    }
+
+    [Fact]
+    public void AnEditStopsAtItsMaximum()
+    {
+        Adjustables.coin1 = 995;
+        Open();
+        Pick("adjust Coins, Game");
+        Pick("adjust Coin settings");
+        Pick("1st coin slot");
+        Pick("Add to the Value");
+        Pick("Add to the Value");
+
+        Assert.Equal(1000, Adjustables.coin1);
+        Assert.Contains("Title: Coin 1 -- $10.00", Host.Show());
+    }
+
+    [Fact]
+    public void ClearAuditsZeroesAuditsButNotLifetimeAudits()
+    {
+        host.Do("coin 1");
+        host.Wait(0.2f);
+        ulong lifetime = LifetimeAudits.coin1;
+        Assert.NotEqual(0UL, Audits.coin1);
+
+        Open();
+        Pick("all Audits for");
+        Pick("Reset all Audits");
+        Pick("Reset all Audits");
+
+        Assert.Equal(0UL, Audits.coin1);
+        Assert.Equal(lifetime, LifetimeAudits.coin1);
+        Assert.NotEqual(0UL, lifetime);
+    }
+
+    [Fact]
+    public void TheSwitchTestNamesAPressedSwitch()
+    {
+        Open();
+        Pick("Run system diagnostics");
+        Pick("Switch Test screen");
+
+        Board.VIO_SetSwitch(0, 10, 1); // SW_START
+        host.Wait(0.2f);
+        string shown = Host.Show();
+        Board.VIO_SetSwitch(0, 10, 0);
+
+        Assert.Contains("SwitchTestScreen/StartButton/Button: SwitchOn", shown);
+        Assert.Contains("SwitchTestScreen/LeftButton/Button: SwitchOff", shown);
+    }
+
+    [Fact]
+    public void TheCoinAuditsPageShowsTheCoinsThatWereDropped()
+    {
+        Audits.Clear();
+        host.Do("coin 1");
+        host.Do("coin 1");
+        host.Do("bill");
+        host.Wait(0.2f);
+
+        Open();
+        Pick("all Audits for");
+        Pick("View Coin Audits");
+
+        string shown = Host.Show();
+        Assert.Contains("Coin 1 Current -- " + Money(2 * (ulong)Adjustables.coin1), shown);
+        Assert.Contains("Dollar Bill Current -- " + Money((ulong)Adjustables.dba), shown);
+    }
+}
