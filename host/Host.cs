@@ -97,6 +97,10 @@ public class Host
                 Input.SetKey(key, false);
                 Frame();
                 return "";
+            case "type":
+                Input.Type(line.Trim().Substring(5));
+                Frame();
+                return "";
             case "wait":
                 Wait(Arg(words, 1, 1));
                 return "";
@@ -192,6 +196,11 @@ public class Host
             if (text != null && text.enabled)
             {
                 sb.AppendLine(string.Format("text {0}: {1}", Path(go.transform), text.text));
+            }
+            InputField input = go.GetComponent<InputField>();
+            if (input != null)
+            {
+                sb.AppendLine(string.Format("input {0}: {1}", Path(go.transform), input.text));
             }
             Image image = go.GetComponent<Image>();
             if (image != null && image.enabled)

@@ -427,6 +427,10 @@ namespace UnityEngine
         static HashSet<KeyCode> s_DownPending = new HashSet<KeyCode>();
         static HashSet<KeyCode> s_DownThisFrame = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
+        static string s_TypedPending = "";
+
+        // The characters typed during this frame, as the keyboard gives them to a focused InputField.
+        public static string inputString { get; private set; }
 
         static readonly Dictionary<string, KeyCode> s_Names = new Dictionary<string, KeyCode>(StringComparer.OrdinalIgnoreCase)
         {
@@ -474,6 +478,12 @@ namespace UnityEngine
             }
         }
 
+        // Host API: characters typed on the keyboard; inputString has them during the next frame.
+        public static void Type(string text)
+        {
+            s_TypedPending += text;
+        }
+
         // Host API: the value GetAxis returns until the host changes it.
         public static void SetAxis(string axis, float value)
         {
@@ -502,6 +512,8 @@ namespace UnityEngine
         {
             s_DownThisFrame = s_DownPending;
             s_DownPending = new HashSet<KeyCode>();
+            inputString = s_TypedPending;
+            s_TypedPending = "";
         }
 
         internal static void Reset()
@@ -510,6 +522,8 @@ namespace UnityEngine
             s_DownPending.Clear();
             s_DownThisFrame.Clear();
             s_Axes.Clear();
+            s_TypedPending = "";
+            inputString = "";
         }
     }
 

@@ -182,8 +182,7 @@ namespace UnityEngine
                 {
                     return found;
                 }
-                Assembly engine = typeof(MonoBehaviour).Assembly;
-                for (Type t = type; t != null && t.Assembly != engine && found == null; t = t.BaseType)
+                for (Type t = type; t != null && t != typeof(MonoBehaviour) && found == null; t = t.BaseType)
                 {
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     {

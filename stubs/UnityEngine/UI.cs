@@ -1,4 +1,5 @@
 // Part of the plain stand-in for Unity 5.x: uGUI as plain data components (UnityEngine.UI, Canvas, CanvasGroup, UnityEngine.Events).
+using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
 
@@ -146,6 +147,19 @@ namespace UnityEngine.UI
         public void DeactivateInputField()
         {
             m_Focused = false;
+        }
+
+        // A focused field takes what is typed; a backspace removes the last character.
+        void Update()
+        {
+            if (!m_Focused)
+            {
+                return;
+            }
+            foreach (char c in Input.inputString)
+            {
+                text = c == '\b' ? text.Substring(0, Math.Max(0, text.Length - 1)) : text + c;
+            }
         }
     }
 
