@@ -53,22 +53,7 @@ public static partial class Scenes
         club300.highScoresScreenRowPrefab = row;
         club300.club300ScreenRowPrefab = row300;
 
-        foreach (int players in new[] { 4, 8 })
-        {
-            GameObject bracket = Obj("TournamentBracket" + players, canvas, false);
-            for (int round = 1; (players >> round) > 0; round++)
-            {
-                GameObject roundObj = Obj("Round" + round, bracket);
-                for (int i = 1; i <= players >> (round - 1); i++)
-                {
-                    GameObject slot = Obj("Player" + i, roundObj);
-                    Text("Name", slot);
-                    Text("Score", slot);
-                }
-            }
-            Text("Name", Obj("Champion", bracket));
-            bracket.AddComponent<TournamentBracketScreen>();
-        }
+        TournamentBrackets(canvas);
 
         Image("OverlayMessageLeft", canvas).sprite = Art("PressStart");
         Image("OverlayMessageRight", canvas);

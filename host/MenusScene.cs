@@ -42,8 +42,10 @@ public static partial class Scenes
         Text("TimeoutCounter", moneyIn).gameObject.AddComponent<AudioSource>();
         moneyIn.AddComponent<MenuMoneyIn>();
 
-        GameObject tournament = Obj("TournamentCanvas");
-        Obj("TournamentNumPlayers", tournament).AddComponent<TournamentNumPlayersPending>();
+        GameObject tournNumPlayers = Obj("TournamentNumPlayers", Obj("TournamentCanvas"));
+        MenuTournNumPlayers tournNumPlayersMenu = tournNumPlayers.AddComponent<MenuTournNumPlayers>();
+        tournNumPlayersMenu.fourPlayers = PopButton("FourPlayers", tournNumPlayers);
+        tournNumPlayersMenu.eightPlayers = PopButton("EightPlayers", tournNumPlayers);
 
         // The bowlers' models the select screen shows, and the camera it moves to each of them.
         GameObject lane = Obj("lane_01");
@@ -124,18 +126,5 @@ public static partial class Scenes
             clip.length = seconds;
             animation.AddClip(clip, name);
         }
-    }
-}
-
-// Stands on TournamentCanvas/TournamentNumPlayers, which MenuManager looks up as a MenuScreen, until the
-// game has the tournament's number-of-players menu (4 or 8 bowlers) of its own.
-public class TournamentNumPlayersPending : MenuScreen
-{
-    public override void Activate()
-    {
-    }
-
-    protected override void SelectionMade()
-    {
     }
 }

@@ -49,6 +49,7 @@ public class TournamentManager
 
 	public int GetNumPlayers()
 	{
+		StartIfNewTournament();
 		return numPlayers;
 	}
 
@@ -150,11 +151,11 @@ public class TournamentManager
 		File.Delete( ResultsFileName( 8 ) );
 	}
 
-	// A new tournament begins when the game asks for its first game with bowlers that the menus picked anew
-	// (the menus make new BowlerData for every selection); until then the bracket in play is kept.
+	// A new tournament begins when the game (its first bracket, or its first game) asks with bowlers that the menus
+	// picked anew (the menus make new BowlerData for every selection); until then the bracket in play (or loaded) is kept.
 	private void StartIfNewTournament()
 	{
-		if ( players != null && players[0][0] != null && players[0][0].GetBowlerData() == Settings.Instance.GetBowlerData( 0 ) )
+		if ( !Settings.Instance.IsTournament || players != null && players[0][0] != null && players[0][0].GetBowlerData() == Settings.Instance.GetBowlerData( 0 ) )
 		{
 			return;
 		}
