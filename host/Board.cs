@@ -11,4 +11,8 @@ public static class Board
     [DllImport("veltavoio")] public static extern uint VIO_TicketsPaid(uint board, uint spitter);
     [DllImport("veltavoio")] public static extern uint IO_GetOutputs(uint board);
     [DllImport("veltavoio")] public static extern uint IO_TicketsRemaining(uint board, uint group);
+    [DllImport("veltavoio")] public static extern void VIO_SetSpitterEmpty(uint board, uint spitter, int empty);
+    [DllImport("veltavoio")] public static extern void VIO_SetCardDispenser(int state);
+    [DllImport("veltavoio")] public static extern uint VIO_CardsDispensed();
+    [DllImport("veltavoio")] public static extern uint VIO_CardResets();
 }

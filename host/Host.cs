@@ -103,8 +103,19 @@ public class Host
             case "show":
                 return Show();
             case "tickets":
+                for (uint i = 0; i < 2 && words.Length > 1; i++)
+                {
+                    Board.VIO_SetSpitterEmpty(0, i, words[1] == "empty" ? 1 : 0);
+                }
                 return string.Format("paid: spitter1 {0}, spitter2 {1}; owed {2}\n",
-                    Board.VIO_TicketsPaid(0, 0), Board.VIO_TicketsPaid(0, 1), Board.IO_TicketsRemaining(0, 0));
+                    Board.VIO_TicketsPaid(0, 0), Board.VIO_TicketsPaid(0, 1), Board.IO_TicketsRemaining(0, 0) + Board.IO_TicketsRemaining(0, 1));
+            case "cards":
+                if (words.Length > 1)
+                {
+                    Board.VIO_SetCardDispenser(Array.IndexOf(new[] { "ready", "empty", "jammed" }, words[1]));
+                    Frame();
+                }
+                return string.Format("cards: dispensed {0}, resets {1}\n", Board.VIO_CardsDispensed(), Board.VIO_CardResets());
             case "outputs":
                 return Outputs();
             case "paper":

@@ -106,6 +106,7 @@ public class HardwareSettings : MonoBehaviour
 
             // DEFINE THE TICKET GROUP
             VeltaVoIO.DefineTicketGroup( 0, 0, 0, 1 );
+            VeltaVoIO.DefineTicketGroup( 0, 1, 1, 1 );   // spitter 2's own group: Dispense's spitter index is the group
         }
 
         // set the spinner delay to 20ms   

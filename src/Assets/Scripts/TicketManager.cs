@@ -41,7 +41,7 @@ public class TicketManager : MonoBehaviour
             {
                 ticketDumpTimer = 0f;
 
-                uint ticketsOwed = VeltaVoIO.TicketsRemaining(0, 0);
+                uint ticketsOwed = VeltaVoIO.TicketsRemaining(0, 0) + VeltaVoIO.TicketsRemaining(0, 1);
                 if (ticketsOwed > 100000) ticketsOwed = 100000;
                 
                 // check if must save to file
@@ -82,6 +82,7 @@ public class TicketManager : MonoBehaviour
     public void ClearTickets()
     {
         VeltaVoIO.ClearTickets(0, 0);
+        VeltaVoIO.ClearTickets(0, 1);
     }
 
     public void ClickTicketsEcho(int ticketIdx, int count)

@@ -21,7 +21,7 @@ public class TicketsDue : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        uint numTicketsRemaining = VeltaVoIO.TicketsRemaining(0, 0);
+        uint numTicketsRemaining = VeltaVoIO.TicketsRemaining(0, 0) + VeltaVoIO.TicketsRemaining(0, 1);
         int credits = (int)numTicketsRemaining;
 
         if (credits > 0)
@@ -38,7 +38,7 @@ public class TicketsDue : MonoBehaviour
     {
         gameObject.SetActive(true);
 
-        uint numTicketsRemaining = VeltaVoIO.TicketsRemaining(0, 0);
+        uint numTicketsRemaining = VeltaVoIO.TicketsRemaining(0, 0) + VeltaVoIO.TicketsRemaining(0, 1);
         UpdateCount((int)numTicketsRemaining * Adjustables.ticketsPerTicket);
     }
 

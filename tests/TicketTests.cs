@@ -1,0 +1,99 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+public class TicketTests : HostTest, IDisposable
+{
+    public void Dispose()
+    {
+        Adjustables.Clear();
+    }
+
+    static uint Paid()
+    {
+        return Board.VIO_TicketsPaid(0, 0) + Board.VIO_TicketsPaid(0, 1);
+    }
+
+    // In the operator menus: rolls down to the item with that help text and selects it.
+    void Pick(string help)
+    {
+        Text helpText = GameObject.Find("HelpText").GetComponent<Text>();
+        for (int i = 0; i < 20 && !helpText.text.Contains(help); i++)
+        {
+            host.Do("roll 0 -150");
+            host.Wait(0.1f);
+        }
+        Assert.Contains(help, helpText.text);
+        host.Do("press select");
+        host.Wait(0.2f);
+    }
+
+    void OpenDiagnostics(string help)
+    {
+        SceneManager.LoadScene("Adjustables");
+        host.Wait(0.5f);
+        Pick("Run system diagnostics");
+        Pick(help);
+    }
+
+    [Fact]
+    public void TicketsOwedAtShutdownArePaidAfterTheNextStart()
+    {
+        Adjustables.trackTicketsDispensing = 1;
+        host.Do("tickets empty");
+        TicketManager tickets = GameObject.Find("AppManager").GetComponent<TicketManager>();
+        tickets.Dispense(25, 0);
+        tickets.Dispense(15, 1);
+        host.Wait(6);
+        Assert.Contains("|ticketsToDispense|40|", "|" + File.ReadAllText("Audits"));
+
+        // Power off and on in the same folder: the audits are read from their file again.
+        Audits.Clear();
+        Audits.Load();
+        Host restarted = new Host();
+        restarted.Wait(5);
+        Assert.Equal(40u, Paid());
+        Assert.Contains("owed 0", restarted.Do("tickets"));
+    }
+
+    // A strike's tickets as the game hands them to the player (Bowling.PlayerTickets → Player.AddTickets).
+    [Theory]
+    [InlineData(1, 10)]
+    [InlineData(0, 0)]
+    public void AStrikePaysItsTicketsOnlyWithTicketsOn(int dispenseTickets, uint paid)
+    {
+        Adjustables.dispenseTickets = dispenseTickets;
+        Adjustables.ticketsPerTicket = 1;
+        Adjustables.displayPointsNotTickets = 0;
+        new Player(10, null, 0).AddTickets(10);
+        host.Wait(0.05f);
+        Assert.Equal(paid > 0, Host.Show().Contains("TicketsDue/Amount: 10"));
+        host.Wait(2);
+        Assert.Equal(paid, Paid());
+        Assert.DoesNotContain("TicketsDue", Host.Show());
+    }
+
+    [Fact]
+    public void TheTicketTestMenuPaysFromEachSpitter()
+    {
+        OpenDiagnostics("Test the ticket spitters");
+        Pick("5 tickets from Ticket Spitter 1");
+        Pick("5 tickets from Ticket Spitter 2");
+        host.Wait(1);
+        Assert.Equal("paid: spitter1 5, spitter2 5; owed 0\n", host.Do("tickets"));
+    }
+
+    [Fact]
+    public void TheCardTestVendsACardUnlessTheDispenserIsEmpty()
+    {
+        OpenDiagnostics("Test the card spitter");
+        Pick("Dispenses One Card");
+        host.Do("cards empty");
+        Pick("Dispenses One Card");
+        Assert.Contains("dispensed 1,", host.Do("cards"));
+        Assert.Contains("Dispense1Button/Text: Card Dispenser Empty", Host.Show());
+    }
+}
