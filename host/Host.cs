@@ -134,7 +134,7 @@ public class Host
         return sb.Append('\n').ToString();
     }
 
-    // The active scene, the state of every state machine, then every active Text and Image.
+    // The active scene, the state of every state machine, then every active Text that shows something and every active Image.
     public static string Show()
     {
         StringBuilder sb = new StringBuilder();
@@ -167,7 +167,7 @@ public class Host
                 continue;
             }
             Text text = go.GetComponent<Text>();
-            if (text != null && text.enabled)
+            if (text != null && text.enabled && text.text != "")
             {
                 sb.AppendLine(string.Format("text {0}: {1}", Path(go.transform), text.text));
             }

@@ -73,6 +73,7 @@ namespace UnityEngine
                 Input.NextFrame();
 
                 RunStarts();
+                Physics.Simulate(s_DeltaTime);
                 Component[] frame = s_Components.ToArray();
                 foreach (Component c in frame)
                 {
