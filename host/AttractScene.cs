@@ -44,14 +44,7 @@ public static partial class Scenes
         }
         printout.AddComponent<AttractPrintoutScreen>();
 
-        // The row prefabs: templates kept out of sight under an inactive holder.
-        GameObject prefabs = Obj("Prefabs", (Transform)null, false);
-        HighScoresScreenRow row = AttractRow("HighScoresScreenRow", prefabs, "Rank", "Initials", "Score");
-        HighScoresScreenRow row300 = AttractRow("Club300ScreenRow", prefabs, "Initials", "Date");
-        AttractHighScores("HighScoresScreen", canvas).AddComponent<HighScoresScreen>().highScoresScreenRowPrefab = row;
-        Club300Screen club300 = AttractHighScores("Club300Screen", canvas).AddComponent<Club300Screen>();
-        club300.highScoresScreenRowPrefab = row;
-        club300.club300ScreenRowPrefab = row300;
+        HighScoreScreens(canvas);
 
         TournamentBrackets(canvas);
 
@@ -61,6 +54,21 @@ public static partial class Scenes
         Image("CardsEmptyWarning", canvas).sprite = Art("CardsEmpty");
 
         Obj("AttractManager").AddComponent<AttractManager>();
+    }
+
+    // The high-score table and the Club 300 list (Attract and Game); returns the two screens.
+    static GameObject[] HighScoreScreens(GameObject canvas)
+    {
+        // The row prefabs: templates kept out of sight under an inactive holder.
+        GameObject prefabs = Obj("Prefabs", (Transform)null, false);
+        HighScoresScreenRow row = AttractRow("HighScoresScreenRow", prefabs, "Rank", "Initials", "Score");
+        HighScoresScreenRow row300 = AttractRow("Club300ScreenRow", prefabs, "Initials", "Date");
+        GameObject highScores = AttractHighScores("HighScoresScreen", canvas);
+        highScores.AddComponent<HighScoresScreen>().highScoresScreenRowPrefab = row;
+        Club300Screen club300 = AttractHighScores("Club300Screen", canvas).AddComponent<Club300Screen>();
+        club300.highScoresScreenRowPrefab = row;
+        club300.club300ScreenRowPrefab = row300;
+        return new[] { highScores, club300.gameObject };
     }
 
     static void AttractSize(GameObject go, float width, float height)

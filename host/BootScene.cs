@@ -26,9 +26,12 @@ public static partial class Scenes
         resources.photos = Art("Photo_{0}", characters);
 
         GameObject input = Obj("InputManager");
+        // The devices first: the InputManager reads the switches in the frame they close (Bowling clears them in LateUpdate).
+        IOMouseDevice mouse = input.AddComponent<IOMouseDevice>();
+        IOBoardDevice board = input.AddComponent<IOBoardDevice>();
         InputManager inputManager = input.AddComponent<InputManager>();
-        inputManager.ioMouse = input.AddComponent<IOMouseDevice>();
-        inputManager.ioBoard = input.AddComponent<IOBoardDevice>();
+        inputManager.ioMouse = mouse;
+        inputManager.ioBoard = board;
 
         Obj("VeltaVoIO").AddComponent<VeltaVoIO>();
         GameObject music = Obj("MusicManager");

@@ -208,14 +208,44 @@ public static partial class Scenes
         Text("NumberSpares", endOfGame);
         endOfGame.AddComponent<EndOfGameScreen>();
         GameObject again = Obj("PlayAgainScreen", screens);
-        Obj("Highlight", Obj("Yes", again));
-        Obj("Highlight", Obj("No", again));
+        Image("Highlight", Obj("Yes", again)).sprite = Art("YesHighlighted");
+        Image("Highlight", Obj("No", again)).sprite = Art("NoHighlighted");
         again.AddComponent<AudioSource>();
         again.AddComponent<PlayAgainScreen>();
-        foreach (string name in new[] { "EnterInitialsScreen", "BeerFrameScreen", "ContinueGameMoneyScreen", "HighScoresScreen", "Club300Screen" })
+        // Three letters that slide on; each blinks while it is being entered.
+        GameObject initials = Obj("EnterInitialsScreen", screens);
+        for (int i = 1; i <= 3; i++)
         {
-            Obj(name, screens);
+            Text("Initial" + i, initials).gameObject.AddComponent<EnterInitialsTextBox>();
         }
+        Clips(initials, 0.5f, "SlideOn", "SlideOff");
+        initials.AddComponent<AudioSource>();
+        initials.AddComponent<EnterInitialsScreen>();
+        foreach (GameObject table in HighScoreScreens(screens))
+        {
+            table.SetActive(false);
+        }
+        GameObject beer = Obj("BeerFrameScreen", screens);
+        Clips(Obj("Beer", beer), 1f, "BeerAnim");
+        Image beerText = Image("Text", beer);
+        beerText.sprite = Art("BeerFrame");
+        Clips(beerText.gameObject, 1f, "BeerText");
+        Obj("Splash", beer).AddComponent<Animator>();
+        beer.AddComponent<AudioSource>();
+        beer.AddComponent<BeerFrameScreen>();
+        GameObject money = Obj("ContinueGameMoneyScreen", screens);
+        foreach (string label in new[] { "MoneyDueLabel", "SwipesLabel", "InsertMoneyLabel", "ForMoreFramesLabel" })
+        {
+            Image(label, money).sprite = Art(label.Replace("Label", ""));
+        }
+        Image("NumberOfFrames", money.transform.Find("ForMoreFramesLabel").gameObject);
+        Text("MoneyDue", money);
+        Text("TimeoutCounter", money);
+        Text("Swipes", money);
+        ScoreRow("PlayerScoreboard", money);
+        ContinueGameMoneyScreen moneyScreen = money.AddComponent<ContinueGameMoneyScreen>();
+        moneyScreen.coinSoundSource = money.AddComponent<AudioSource>();
+        moneyScreen.clockSoundSource = money.AddComponent<AudioSource>();
         Obj("TournWonGameScreen", Obj("TournamentCanvas"));
 
         // Each graphic plays as long as its one clip; its Name shows whose it is.

@@ -118,7 +118,7 @@ public class EnterInitialsScreen : MonoBehaviour
 					{
 						float angle = controller.InputVectorAngle;
 						// -Y (reverse x angle)
-						if ((angle > 125 && angle < 180) || (angle < -125))
+						if ((angle > 125 && angle <= 180) || (angle < -125))
 						{
 							// if along both the x and y axis, overall movement is down or left  (down) 
 							if (trackballMove > 0)

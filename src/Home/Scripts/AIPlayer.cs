@@ -64,6 +64,7 @@ public class AIPlayer : MonoBehaviour
 	float timer;
 	float ballThrowVelocity;
 	float seekPosX;
+	bool operatorOn;
 
 	void Start ()
 	{
@@ -91,14 +92,16 @@ public class AIPlayer : MonoBehaviour
 		}
 	}
 
+	// The attract game turns the AI on; leaving it puts back the operator's setting (Adjustables.aiPlayer or the AIPlayer file)
 	public void Activate()
 	{
+		operatorOn = enabled;
 		enabled = true;
 	}
 
 	public void DeActivate()
 	{
-		enabled = false;
+		enabled = operatorOn;
 	}
 	
 	// Update is called once per frame

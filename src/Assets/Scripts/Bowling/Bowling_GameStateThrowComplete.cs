@@ -28,6 +28,8 @@ public class GameStateThrowComplete : FSMState<Bowling>
             }
             else
             {
+                game.CurrentPlayer.SetEarnedNakedBowl(Adjustables.adultGameOn == 1 && !Settings.Instance.FamilyMode &&
+                    game.CurrentPlayer.GetConsecutiveStrikes() >= Adjustables.numConsecutiveStrikesForNudeBowl);
                 game.UpdateToNextPlayer();
 
                 if (game.NumPlayers == 1)
@@ -87,6 +89,7 @@ public class GameStateThrowComplete : FSMState<Bowling>
     {
         if (pauseForAttract && (Time.time > timer))
         {
+            GameObject.Find("StartScene").GetComponent<AIPlayer>().DeActivate();
             UnityEngine.SceneManagement.SceneManager.LoadScene("Attract");
         }
     }

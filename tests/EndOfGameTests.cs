@@ -1,0 +1,173 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// Issue 7: games bowled to their end, the money asked for mid-game and the replay of a strike.
+public class EndOfGameTests : HostTest
+{
+	private Bowling game;
+	private readonly List<string> states = new List<string> { "" };
+
+	public EndOfGameTests( )
+	{
+		Adjustables.freePlayOn = 0;
+		Adjustables.redPinGame = 0;
+		Adjustables.alwaysReplay = 0;
+		Adjustables.threeFrameGame = 0;
+		Adjustables.adultGameOn = 0;
+		Settings.Instance.IsTournament = false;
+	}
+
+	// Seats the bowlers as the menus would, from that frame on (the frames before are strikes), and loads Game
+	private void StartGame( int startFrame, params BowlerData.Character[] bowlers )
+	{
+		Adjustables.startFrame = startFrame;
+		Settings.Instance.NumPlayers = bowlers.Length;
+		for ( int i = 0; i < bowlers.Length; i++ )
+		{
+			Settings.Instance.SetBowler( i, bowlers[i] );
+		}
+		SceneManager.LoadScene( "Game" );
+		host.Wait( 1 );
+		game = GameObject.Find( "GameManager" ).GetComponent<Bowling>( );
+		host.Do( "press select" );
+	}
+
+	// Runs frames until the game is in that state, noting every state it passes
+	private void Until( string state )
+	{
+		for ( int i = 0; i < 60 * 60 && game.GetState( ).GetStateName( ) != state; i++ )
+		{
+			host.Frame( );
+			string name = game.GetState( ).GetStateName( );
+			if ( states[states.Count - 1] != name )
+			{
+				states.Add( name );
+			}
+		}
+		Assert.Equal( state, game.GetState( ).GetStateName( ) );
+	}
+
+	private const int Strike = 0, Gutter = 1000;
+
+	// A ball from so far right of the centre: straight at the head pin is a strike, 1000 is in the gutter
+	private void Throw( int sideways )
+	{
+		Until( "StateOnApproach" );
+		Do( "roll " + sideways + " 0", "roll 0 -400", "roll 0 1200" );
+		Until( "StatePinSetter" );
+	}
+
+	private void Do( params string[] commands )
+	{
+		foreach ( string command in commands )
+		{
+			host.Do( command );
+		}
+	}
+
+	[Fact]
+	public void AGameBowledToTheTenthFrameEndsWithItsScoreTakesInitialsIntoTheHighScoresAndReturnsToAttract( )
+	{
+		HighScoresManager.Instance.ClearHighScores( );
+		ulong finished = Audits.gamesFinished;
+		StartGame( 10, BowlerData.Character.PETER );
+
+		Throw( Gutter );
+		Throw( Gutter );
+		Until( "StateEndOfGameScreen" );
+		Assert.Contains( "text GameScreensCanvas/EndOfGameScreen/FinalScore: 240", Host.Show( ) );
+
+		// The trackball moves the first and last letters on, SELECT takes each letter
+		Do( "press select" );
+		Until( "StateEnterInitials" );
+		Do( "wait 0.5", "roll 100 0", "press select", "press select", "roll 100 0", "press select" );
+		Until( "StateHighScores" );
+		string initials = game.CurrentPlayer.Initials;
+		Assert.Matches( "^[B-Z]A[B-Z]$", initials );
+		Assert.Contains( "HighScoresScreenRow(Clone)/Initials: " + initials, Host.Show( ) );
+		HighScores saved = new HighScores( "HighScores", 20 );
+		saved.Load( );
+		Assert.Equal( 240, saved.GetEntry( saved.GetRank( initials ) ).Score );
+
+		Do( "press select" );
+		Until( "StatePlayAgain" );
+		Assert.Equal( finished + 1, Audits.gamesFinished );
+		Do( "roll 100 0", "press select", "wait 0.5" );
+		Assert.Equal( "Attract", SceneManager.GetActiveScene( ).name );
+	}
+
+	[Fact]
+	public void AThreeFrameGameStopsForMoneyAfterFrameThreeAndGoesOnWhenPaid( )
+	{
+		Adjustables.threeFrameGame = 1;
+		Adjustables.priceThreeFrame = 100;
+		StartGame( 3, BowlerData.Character.LOIS );
+		ulong continued = Audits.threeFrameGames1Continue;
+
+		Throw( Gutter );
+		Throw( Gutter );
+		Until( "StateMoneyScreen" );
+		Assert.Contains( "text GameScreensCanvas/ContinueGameMoneyScreen/MoneyDue: $1.00", Host.Show( ) );
+
+		Do( "wait 2", "bill" );
+		Until( "StateOnApproach" );
+		Assert.Equal( 3, game.CurrentFrame );
+		Assert.Equal( continued + 1, Audits.threeFrameGames1Continue );
+	}
+
+	[Fact]
+	public void AStrikeShowsItsReplaySelectSkipsItAndASkippedReplayLeavesThePinsAsTheThrowDid( )
+	{
+		Adjustables.alwaysReplay = 1;
+		StartGame( 1, BowlerData.Character.CHRIS );
+		ulong skipped = Audits.replaysSkipped;
+
+		Throw( Strike );
+		Until( "GameStateReplay" );
+		host.Wait( 0.5f );
+		Assert.Contains( "Cameras/ReplayCamera", Host.Show( ) );
+		Do( "press select" );
+		Assert.NotEqual( "GameStateReplay", game.GetState( ).GetStateName( ) );
+		Assert.Equal( skipped + 1, Audits.replaysSkipped );
+		Assert.Contains( "Cameras/GameCamera", Host.Show( ) );
+		Assert.DoesNotContain( "Cameras/ReplayCamera", Host.Show( ) );
+
+		// With every throw replayed: a first ball that leaves pins, its replay skipped before the ball reaches them
+		Throw( -70 );
+		int pinsDown = game.CurrentPlayer.GetThrowResultsForFrame( 1 )[0].NumPinsDown;
+		Until( "GameStateReplay" );
+		Do( "wait 0.5", "press select" );
+		Until( "StateOnApproach" );
+		Assert.InRange( pinsDown, 1, 9 );
+		Assert.Equal( 10 - pinsDown, GameObject.Find( "lane_01" ).GetComponent<Lane>( ).GetNumPinsStanding( ) );
+	}
+
+	[Fact]
+	public void TwoPlayersEndOnTheWinnerScreenAfterTheWinnerCelebrates( )
+	{
+		// A full table: neither score makes the high scores
+		HighScoresManager.Instance.ClearHighScores( );
+		for ( int i = 0; i < 20; i++ )
+		{
+			HighScoresManager.Instance.AddHighScore( "ZZZ", 299, "Peter" );
+		}
+		StartGame( 10, BowlerData.Character.PETER, BowlerData.Character.BRIAN );
+
+		Throw( Gutter );
+		Throw( Gutter );
+		Until( "StateEndOfGameScreen" );
+		Do( "press select" );
+		Throw( Strike );
+		Throw( Gutter );
+		Throw( Gutter );
+		Until( "StateEndOfGameScreen" );
+		Do( "press select" );
+		Until( "StateWinnerScreen" );
+
+		Assert.Contains( "StateBowlerCelebrate", states );
+		Assert.Contains( "image ScreenGraphicCanvas/GameWonGraphic/Name: Name_Brian", Host.Show( ) );
+		Until( "StatePlayAgain" );
+	}
+}
