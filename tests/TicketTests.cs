@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,6 +11,7 @@ public class TicketTests : HostTest, IDisposable
     public void Dispose()
     {
         Adjustables.Clear();
+        Audits.ticketsToDispense = 0;
     }
 
     static uint Paid()
@@ -37,6 +39,53 @@ public class TicketTests : HostTest, IDisposable
         host.Wait(0.5f);
         Pick("Run system diagnostics");
         Pick(help);
+    }
+
+    // The job: a one-player free game picked through the menus, a straight throw from the centre for a strike;
+    // the board pays ticketsPerStrike and the loading canvas's TicketsDue counts down until it goes.
+    [Fact]
+    public void AStrikeInAOnePlayerGamePaysTicketsPerStrikeAndTicketsDueCountsDownToZero()
+    {
+        Adjustables.dispenseTickets = 1;
+        Adjustables.ticketsPerStrike = 7;
+        Adjustables.ticketsPerTicket = 1;
+        Adjustables.displayPointsNotTickets = 0;
+        Adjustables.eTicketsUsed = 0;
+        Adjustables.freePlayOn = 1;
+        Adjustables.onePlayerGameOnly = 0;
+        Adjustables.startFrame = 1;
+        Adjustables.redPinGame = 0;
+        Adjustables.threeFrameGame = 0;
+        uint paid = Paid();
+        SceneManager.LoadScene("Menus");
+        foreach (string command in new[] { "press select", "press select", "press select", "press select" })
+        {
+            host.Wait(0.5f);
+            host.Do(command);
+        }
+        Bowling game = GameObject.Find("GameManager").GetComponent<Bowling>();
+        for (int i = 0; i < 600 && game.GetState().GetStateName() != "StateOnApproach"; i++)
+        {
+            host.Frame();
+        }
+        host.Do("roll 0 -400");
+        host.Do("roll 0 1200");
+
+        Transform due = GameObject.Find("LoadingScreenCanvas").transform.Find("TicketsDue");
+        List<int> shown = new List<int>();
+        for (int i = 0; i < 60 * 10 && (shown.Count == 0 || due.gameObject.activeSelf); i++)
+        {
+            host.Frame();
+            int amount = due.gameObject.activeSelf ? int.Parse(due.Find("Amount").GetComponent<Text>().text) : 0;
+            if (amount > 0 && (shown.Count == 0 || shown[shown.Count - 1] != amount))
+            {
+                shown.Add(amount);
+            }
+        }
+        Assert.Equal(10, game.CurrentPlayer.GetThrowResultsForFrame(0)[0].NumPinsDown);
+        Assert.Equal(7u, Paid() - paid);
+        Assert.Equal(new[] { 7, 6, 5, 4, 3, 2, 1 }, shown);
+        Assert.False(due.gameObject.activeSelf);
     }
 
     [Fact]
