@@ -27,7 +27,7 @@ public class AIPlayerTests : HostTest
     }
 
     [Fact]
-    public void WithTheFileSayingActiveTheCabinetLeftAloneGoesFromAttractThroughTheMenusIntoAGame()
+    public void WithTheFileSayingActiveTheCabinetLeftAloneGoesFromAttractThroughTheMenusIntoAGameAndBowls()
     {
         Host cabinet = PowerOnWith("[AIPlayer]\n; plays by itself\nActive=true\n");
         Adjustables.freePlayOn = 0;
@@ -70,6 +70,19 @@ public class AIPlayerTests : HostTest
         for (int i = 0; i < 4; i++)
         {
             Assert.Equal(bowlers[i], Settings.Instance.GetBowlerData(i).Bowler);
+        }
+
+        // In the game it lines up and throws for each bowler in turn, well within the game's time-outs;
+        // the scores screen after the first frame shows all four bowlers' throws.
+        Bowling game = GameObject.Find("GameManager").GetComponent<Bowling>();
+        for (int i = 0; i < 150 && game.GetState().GetStateName() != "StateScoresScreen"; i++)
+        {
+            cabinet.Wait(1);
+        }
+        string show = Host.Show();
+        for (int i = 1; i <= 4; i++)
+        {
+            Assert.Contains("ScoresScreen/Scoreboard_P" + i + "/F1 Throw", show);
         }
     }
 
