@@ -216,7 +216,7 @@ public static partial class Scenes
         {
             Obj(name, screens);
         }
-        Obj("TournWonGameScreen", Obj("TournamentCanvas"));
+        TournamentCanvas();
 
         // Each graphic plays as long as its one clip; its Name shows whose it is.
         GameObject graphics = Obj("ScreenGraphicCanvas");

@@ -78,10 +78,10 @@ public class TournamentTests : HostTest, System.IDisposable
         Assert.Equal("P2", tournament.GetPlayer(4, 0, 0).GetName());
     }
 
-    [Fact]
-    public void TheMenusTournamentPathReachesTheGameWithFourBowlersTheirInitialsAndThePricePaid()
+    // From the Menus scene: a 4-player tournament, its $4.00 paid in bills, and each bowler i picks the character at i
+    // (Peter, Lois, Brian, Chris) and the initials BAA, CAA, DAA, EAA (first letter rolled on i + 1 times); then Game loads.
+    void EnterFourBowlers()
     {
-        ulong tournaments = Audits.fourPlayerTournaments, plays = Audits.totalPlays;
         Adjustables.freePlayOn = 0;
         Adjustables.swipeCardOn = 0;
         Adjustables.tournaments = 1;
@@ -89,12 +89,9 @@ public class TournamentTests : HostTest, System.IDisposable
         SceneManager.LoadScene("Menus");
         host.Wait(0.5f);
 
-        // Tournament, then 4 bowlers (the first choice); $4.00 due.
         Do("roll 0 -300", "press select", "press select");
         Assert.Contains("text MoneyInMenuCanvas/MoneyDue: $4.00", Host.Show());
         Do("bill", "bill", "bill", "bill");
-
-        // Each bowler: the prompt, the highlighted character, then initials (first letter rolled on i + 1 times).
         for (int i = 0; i < 4; i++)
         {
             Do("press select", "press select");
@@ -105,6 +102,94 @@ public class TournamentTests : HostTest, System.IDisposable
             Do("press select", "press select", "press select");
             host.Wait(1);   // the initials slide off, the next bowler's prompt slides on
         }
+    }
+
+    // The screens and graphics that SELECT closes, as a player in a hurry closes them.
+    static readonly string[] Skipped = { "StateTournBracket", "StateTournNextGame", "StateEntryScreen", "StateScreenGraphic",
+        "GameStateReplay", "StateScoresScreen", "StateEndOfGameScreen", "StateBowlerCelebrate", "StateTournEndGameScreen" };
+
+    static string State()
+    {
+        Bowling game = SceneManager.GetActiveScene().name == "Game" ? GameObject.Find("GameManager").GetComponent<Bowling>() : null;
+        return game == null ? SceneManager.GetActiveScene().name : game.GetState().GetStateName();
+    }
+
+    // Runs frames (pressing SELECT on the screens it closes) until the game is in one of these states (or that scene).
+    string Until(params string[] states)
+    {
+        for (int i = 0; i < 60 * 60 && System.Array.IndexOf(states, State()) < 0; i++)
+        {
+            if (System.Array.IndexOf(Skipped, State()) >= 0)
+            {
+                host.Do("press select");
+            }
+            else
+            {
+                host.Frame();
+            }
+        }
+        Assert.Contains(State(), states);
+        return State();
+    }
+
+    // Bowls a tournament game from its next-game screen: each bowler throws at the head pin through the 9th frame (the
+    // loser through the 8th), then into the gutter. Returns the won-game screen's winner.
+    string BowlGame(int winner)
+    {
+        Until("StateOnApproach");
+        do
+        {
+            Bowling game = GameObject.Find("GameManager").GetComponent<Bowling>();
+            if (game.CurrentFrame >= (game.CurrentPlayerIdx == winner ? 9 : 8))
+            {
+                host.Do("roll 1000 0");
+            }
+            host.Do("roll 0 -400");
+            host.Do("roll 0 1200");
+            Until("StatePinSetter");
+        }
+        while (Until("StateOnApproach", "StateTournEndGameScreen") == "StateOnApproach");
+        return GameObject.Find("TournamentCanvas/TournWonGameScreen/Name").GetComponent<UnityEngine.UI.Text>().text;
+    }
+
+    [Fact]
+    public void AFourPlayerTournamentBowledGameByGameCrownsTheWinnerOfTheFinalAndAttractShowsItsBracket()
+    {
+        Adjustables.adultGameOn = 0;
+        Adjustables.alwaysReplay = 0;
+        EnterFourBowlers();
+
+        // Lois beats Peter, Brian beats Chris, and Lois, first up in the final, beats Brian.
+        Assert.Equal("CAA", BowlGame(1));
+        Assert.Equal("DAA", BowlGame(0));
+        Until("StateTournNextGame");
+        string final = Host.Show();
+        Assert.Contains("text TournamentCanvas/TournFinalGameScreen/Player1/Name: CAA", final);
+        Assert.Contains("text TournamentCanvas/TournFinalGameScreen/Player2/Name: DAA", final);
+        Assert.Equal("CAA", BowlGame(0));
+
+        Until("StateScreenGraphic");
+        Assert.Contains("image ScreenGraphicCanvas/TournamentChampion/Name: Name_Lois", Host.Show());
+
+        // The bracket, then Attract, which shows the saved bracket in its turn.
+        Until("Attract");
+        for (int i = 0; i < 120 && !Host.Show().Contains("AttractModeCanvas/TournamentBracket4/"); i++)
+        {
+            host.Wait(1);
+        }
+        string bracket = Host.Show();
+        foreach (string slot in new[] { "Round1/Player1/Name: BAA", "Round1/Player4/Name: EAA", "Round2/Player1/Name: CAA",
+            "Round2/Player2/Name: DAA", "Champion/Name: CAA" })
+        {
+            Assert.Contains("text AttractModeCanvas/TournamentBracket4/" + slot, bracket);
+        }
+    }
+
+    [Fact]
+    public void TheMenusTournamentPathReachesTheGameWithFourBowlersTheirInitialsAndThePricePaid()
+    {
+        ulong tournaments = Audits.fourPlayerTournaments, plays = Audits.totalPlays;
+        EnterFourBowlers();
 
         Assert.Equal("Game", SceneManager.GetActiveScene().name);
         Assert.True(Settings.Instance.IsTournament);

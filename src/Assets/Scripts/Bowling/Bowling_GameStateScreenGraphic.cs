@@ -46,7 +46,7 @@ public class GameStateScreenGraphic : FSMState<Bowling>
                 break;
         }
 
-        screenGraphic.Activate(game.CurrentPlayer);
+        screenGraphic.Activate(((Settings.Graphics)stateData == Settings.Graphics.TOURN_CHAMP) ? game.GetLeader() : game.CurrentPlayer);
         
         controller.Clear();
 
