@@ -246,7 +246,7 @@ public static partial class Scenes
         ContinueGameMoneyScreen moneyScreen = money.AddComponent<ContinueGameMoneyScreen>();
         moneyScreen.coinSoundSource = money.AddComponent<AudioSource>();
         moneyScreen.clockSoundSource = money.AddComponent<AudioSource>();
-        Obj("TournWonGameScreen", Obj("TournamentCanvas"));
+        TournamentCanvas();
 
         // Each graphic plays as long as its one clip; its Name shows whose it is.
         GameObject graphics = Obj("ScreenGraphicCanvas");
