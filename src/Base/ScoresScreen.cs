@@ -3,19 +3,15 @@ using System.Collections.Generic;
 
 // The screen between frames with every player's scoreboard: rows "Scoreboard_P1" to "Scoreboard_P4",
 // each a PlayerScore. It closes after its time or on SELECT.
-public class ScoresScreen : MonoBehaviour
+public class ScoresScreen : UIScreen
 {
 	private const int MaxPlayerScores = 4;
 
 	private List<PlayerScore> playerScores;
-	private VirtualIOController controller;
-	private bool isActive;
-	private float timer;
 
-	void Start()
+	protected override void Start()
 	{
-		InputManager inputManager = GameObject.Find("InputManager").GetComponent<InputManager>();
-		controller = inputManager.GetController();
+		base.Start();
 
 		playerScores = new List<PlayerScore>();
 		for (int i = 0; i < MaxPlayerScores; i++)
@@ -23,19 +19,7 @@ public class ScoresScreen : MonoBehaviour
 			playerScores.Add(transform.Find("Scoreboard_P" + (i + 1)).GetComponent<PlayerScore>());
 		}
 
-		isActive = false;
 		gameObject.SetActive(false);
-	}
-
-	void Update()
-	{
-		if (isActive)
-		{
-			if (controller.IsActionSet(VirtualIOController.GameActions.SELECT_BUTTON) || Time.time >= timer)
-			{
-				isActive = false;
-			}
-		}
 	}
 
 	// Puts each player's name and avatar on a row and hides the rows nobody bowls on
@@ -58,9 +42,9 @@ public class ScoresScreen : MonoBehaviour
 		}
 	}
 
-	public void Activate(Bowling game, float seconds)
+	public override void Activate(Bowling game, float seconds)
 	{
-		gameObject.SetActive(true);
+		base.Activate(game, seconds);
 
 		int lastFrame = System.Math.Min(game.CurrentFrame, game.NumFrames - 1);
 		for (int i = 0; i < game.NumPlayers; i++)
@@ -72,20 +56,5 @@ public class ScoresScreen : MonoBehaviour
 				playerScores[i].UpdateFrame(frame, player.GetScore(frame), player.GetThrowResultsForFrame(frame));
 			}
 		}
-
-		controller.Clear();
-		timer = Time.time + seconds;
-		isActive = true;
-	}
-
-	public void DeActivate()
-	{
-		isActive = false;
-		gameObject.SetActive(false);
-	}
-
-	public bool IsActive()
-	{
-		return isActive;
 	}
 }
