@@ -56,7 +56,6 @@ typedef struct { int open, size, head, n; char msg[PORT_QUEUE][MAX_MSG + 1]; } P
 /* All zero is the power-on state. */
 static Board B[VIO_BOARDS];
 static int connected;
-static unsigned long long boardTime;
 static int cardState;                 /* 0 ready, 1 empty, 2 jammed */
 static unsigned cardsDispensed, cardResets;
 static Port ports[MAX_PORTS];
@@ -73,7 +72,7 @@ API void VIO_Reset(void)
     gameLog = NULL;
     memset(B, 0, sizeof B);
     memset(ports, 0, sizeof ports);
-    connected = 0; boardTime = 0; cardState = 0; cardsDispensed = cardResets = 0; queueDisabled = 0;
+    connected = 0; cardState = 0; cardsDispensed = cardResets = 0; queueDisabled = 0;
 }
 
 static void meterClicks(Meter *m, unsigned n) { if (m->defined) m->pending += n; }
@@ -135,19 +134,6 @@ API void VIO_SetSpitterEmpty(unsigned board, unsigned spitter, int empty)
 API void VIO_SetCardDispenser(int state) { if (state >= 0 && state <= 2) cardState = state; }
 API unsigned VIO_CardsDispensed(void) { return cardsDispensed; }
 API unsigned VIO_CardResets(void) { return cardResets; }
-API unsigned long long VIO_BoardTime(void) { return boardTime; }
-
-API int VIO_GetOutputDC(unsigned board, unsigned channel)
-{ Board *p = bd(board); return p && channel < 32 ? p->dc[channel] : -1; }
-
-API void VIO_GetAmp(unsigned board, int *standby, int *mute, int *volume)
-{
-    Board *p = bd(board);
-    if (!p) return;
-    if (standby) *standby = p->ampStandby;
-    if (mute) *mute = p->ampMute;
-    if (volume) *volume = p->ampVolume;
-}
 
 /* ---------- board time ---------- */
 
@@ -231,7 +217,6 @@ API void VIO_Advance(unsigned ms)
         memset(p->spinPending, 0, sizeof p->spinPending);
         for (unsigned i = 1; i <= ms; i++) boardStep(p, i, ms, total);
     }
-    boardTime += ms;
 }
 
 /* ---------- connection and identity ---------- */
