@@ -4,60 +4,10 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issue 7: games bowled to their end, the money asked for mid-game and the replay of a strike.
-public class EndOfGameTests : HostTest
+public class EndOfGameTests : GameTest
 {
-	private Bowling game;
-	private readonly List<string> states = new List<string> { "" };
-
-	public EndOfGameTests( )
-	{
-		Adjustables.freePlayOn = 0;
-		Adjustables.redPinGame = 0;
-		Adjustables.alwaysReplay = 0;
-		Adjustables.threeFrameGame = 0;
-		Adjustables.adultGameOn = 0;
-		Settings.Instance.IsTournament = false;
-	}
-
-	// Seats the bowlers as the menus would, from that frame on (the frames before are strikes), and loads Game
-	private void StartGame( int startFrame, params BowlerData.Character[] bowlers )
-	{
-		Adjustables.startFrame = startFrame;
-		Settings.Instance.NumPlayers = bowlers.Length;
-		for ( int i = 0; i < bowlers.Length; i++ )
-		{
-			Settings.Instance.SetBowler( i, bowlers[i] );
-		}
-		SceneManager.LoadScene( "Game" );
-		host.Wait( 1 );
-		game = GameObject.Find( "GameManager" ).GetComponent<Bowling>( );
-		host.Do( "press select" );
-	}
-
-	// Runs frames until the game is in that state, noting every state it passes
-	private void Until( string state )
-	{
-		for ( int i = 0; i < 60 * 60 && game.GetState( ).GetStateName( ) != state; i++ )
-		{
-			host.Frame( );
-			string name = game.GetState( ).GetStateName( );
-			if ( states[states.Count - 1] != name )
-			{
-				states.Add( name );
-			}
-		}
-		Assert.Equal( state, game.GetState( ).GetStateName( ) );
-	}
-
+	// How far right of the centre to throw from: straight at the head pin is a strike, 1000 is in the gutter
 	private const int Strike = 0, Gutter = 1000;
-
-	// A ball from so far right of the centre: straight at the head pin is a strike, 1000 is in the gutter
-	private void Throw( int sideways )
-	{
-		Until( "StateOnApproach" );
-		Do( "roll " + sideways + " 0", "roll 0 -400", "roll 0 1200" );
-		Until( "StatePinSetter" );
-	}
 
 	private void Do( params string[] commands )
 	{
@@ -74,8 +24,8 @@ public class EndOfGameTests : HostTest
 		ulong finished = Audits.gamesFinished;
 		StartGame( 10, BowlerData.Character.PETER );
 
-		Throw( Gutter );
-		Throw( Gutter );
+		Throw( Gutter, 1200 );
+		Throw( Gutter, 1200 );
 		Until( "StateEndOfGameScreen" );
 		Assert.Contains( "text GameScreensCanvas/EndOfGameScreen/FinalScore: 240", Host.Show( ) );
 
@@ -106,8 +56,8 @@ public class EndOfGameTests : HostTest
 		StartGame( 3, BowlerData.Character.LOIS );
 		ulong continued = Audits.threeFrameGames1Continue;
 
-		Throw( Gutter );
-		Throw( Gutter );
+		Throw( Gutter, 1200 );
+		Throw( Gutter, 1200 );
 		Until( "StateMoneyScreen" );
 		Assert.Contains( "text GameScreensCanvas/ContinueGameMoneyScreen/MoneyDue: $1.00", Host.Show( ) );
 
@@ -124,7 +74,7 @@ public class EndOfGameTests : HostTest
 		StartGame( 1, BowlerData.Character.CHRIS );
 		ulong skipped = Audits.replaysSkipped;
 
-		Throw( Strike );
+		Throw( Strike, 1200 );
 		Until( "GameStateReplay" );
 		host.Wait( 0.5f );
 		Assert.Contains( "Cameras/ReplayCamera", Host.Show( ) );
@@ -135,8 +85,7 @@ public class EndOfGameTests : HostTest
 		Assert.DoesNotContain( "Cameras/ReplayCamera", Host.Show( ) );
 
 		// With every throw replayed: a first ball that leaves pins, its replay skipped before the ball reaches them
-		Throw( -70 );
-		int pinsDown = game.CurrentPlayer.GetThrowResultsForFrame( 1 )[0].NumPinsDown;
+		int pinsDown = Throw( -70, 1200 );
 		Until( "GameStateReplay" );
 		Do( "wait 0.5", "press select" );
 		Until( "StateOnApproach" );
@@ -155,13 +104,13 @@ public class EndOfGameTests : HostTest
 		}
 		StartGame( 10, BowlerData.Character.PETER, BowlerData.Character.BRIAN );
 
-		Throw( Gutter );
-		Throw( Gutter );
+		Throw( Gutter, 1200 );
+		Throw( Gutter, 1200 );
 		Until( "StateEndOfGameScreen" );
 		Do( "press select" );
-		Throw( Strike );
-		Throw( Gutter );
-		Throw( Gutter );
+		Throw( Strike, 1200 );
+		Throw( Gutter, 1200 );
+		Throw( Gutter, 1200 );
 		Until( "StateEndOfGameScreen" );
 		Do( "press select" );
 		Until( "StateWinnerScreen" );

@@ -3,22 +3,28 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 6: the Game scene bowled through the trackball, with the pins knocked by the physics stand-in.
-public class GameTests : HostTest
+// A game seated as the menus would seat it, and a way to run it to a state.
+public abstract class GameTest : HostTest
 {
-	private Bowling game;
-	private readonly List<string> states = new List<string>();
+	protected Bowling game;
+	protected readonly List<string> states = new List<string> { "" };
 
-	// Seats the bowlers as the menus would and loads Game, skipping the entry clip with SELECT
-	private void StartGame( params BowlerData.Character[] bowlers )
+	protected GameTest( )
 	{
-		Adjustables.startFrame = 1;
+		Adjustables.freePlayOn = 0;
 		Adjustables.redPinGame = 0;
 		Adjustables.alwaysReplay = 0;
 		Adjustables.threeFrameGame = 0;
+		Adjustables.adultGameOn = 0;
 		Adjustables.useLaneLeftRightMarker = 1;
 		Adjustables.bowlerDirectionalThrow = 1;
 		Settings.Instance.IsTournament = false;
+	}
+
+	// Loads Game with these bowlers from that frame on (the frames before are strikes), skipping the entry clip with SELECT
+	protected void StartGame( int startFrame, params BowlerData.Character[] bowlers )
+	{
+		Adjustables.startFrame = startFrame;
 		Settings.Instance.NumPlayers = bowlers.Length;
 		for ( int i = 0; i < bowlers.Length; i++ )
 		{
@@ -31,13 +37,13 @@ public class GameTests : HostTest
 	}
 
 	// Runs frames until the game is in that state, noting every state it passes
-	private void Until( string state )
+	protected void Until( string state )
 	{
 		for ( int i = 0; i < 60 * 60 && game.GetState( ).GetStateName( ) != state; i++ )
 		{
 			host.Frame( );
 			string name = game.GetState( ).GetStateName( );
-			if ( states.Count == 0 || states[states.Count - 1] != name )
+			if ( states[states.Count - 1] != name )
 			{
 				states.Add( name );
 			}
@@ -46,7 +52,7 @@ public class GameTests : HostTest
 	}
 
 	// Walks the bowler sideways, pulls the trackball back and pushes it forward; returns the pins the throw knocked down
-	private int Throw( int sideways, int push )
+	protected int Throw( int sideways, int push )
 	{
 		Until( "StateOnApproach" );
 		if ( sideways != 0 )
@@ -59,7 +65,11 @@ public class GameTests : HostTest
 		List<ThrowResult> frame = game.CurrentPlayer.GetThrowResultsForFrame( game.CurrentFrame );
 		return frame[frame.Count - 1].NumPinsDown;
 	}
+}
 
+// Issue 6: the Game scene bowled through the trackball, with the pins knocked by the physics stand-in.
+public class GameTests : GameTest
+{
 	private Lane Lane
 	{
 		get { return GameObject.Find( "lane_01" ).GetComponent<Lane>( ); }
@@ -68,7 +78,7 @@ public class GameTests : HostTest
 	[Fact]
 	public void AThrowAtTheHeadPinKnocksPinsDownAndTheScoreboardShowsIt( )
 	{
-		StartGame( BowlerData.Character.PETER );
+		StartGame( 1, BowlerData.Character.PETER );
 
 		int pinsDown = Throw( 0, 1500 );
 		Until( "StateOnApproach" );
@@ -82,7 +92,7 @@ public class GameTests : HostTest
 	[Fact]
 	public void AThrowWideOfThePinsFallsInTheGutterAndScoresNothing( )
 	{
-		StartGame( BowlerData.Character.LOIS );
+		StartGame( 1, BowlerData.Character.LOIS );
 		List<int> gutters = new List<int>( );
 		UnityEngine.Events.UnityAction<int> onGutter = delegate( int player ) { gutters.Add( player ); };
 		EventManager.StartListening( EventManager.EventID.GUTTER_THROWN, onGutter );
@@ -98,7 +108,7 @@ public class GameTests : HostTest
 	[Fact]
 	public void TheSecondBallOfAFrameSeesOnlyTheStandingPins( )
 	{
-		StartGame( BowlerData.Character.STEWIE );
+		StartGame( 1, BowlerData.Character.STEWIE );
 
 		int first = Throw( -150, 1200 );
 		Until( "StateOnApproach" );
@@ -117,7 +127,7 @@ public class GameTests : HostTest
 	[Fact]
 	public void TwoPlayersTakeTurnsWithNextUpAndTheScoresScreenBetweenFrames( )
 	{
-		StartGame( BowlerData.Character.PETER, BowlerData.Character.BRIAN );
+		StartGame( 1, BowlerData.Character.PETER, BowlerData.Character.BRIAN );
 
 		Throw( 0, 1200 );
 		Until( "StateNextUp" );
