@@ -6,14 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class AdjustablesTests : HostTest, IDisposable
+public class AdjustablesTests : HostTest
 {
-    // Settings the tests change go back to the factory defaults for the tests that follow.
-    public void Dispose()
-    {
-        Adjustables.Clear();
-    }
-
     void Open()
     {
         SceneManager.LoadScene("Adjustables");

@@ -5,14 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class AttractTests : HostTest, System.IDisposable
+public class AttractTests : HostTest
 {
-    // The adjustables these tests set go back to a new machine's.
-    public void Dispose()
-    {
-        Adjustables.Clear();
-    }
-
     static AttractMode Mode()
     {
         return GameObject.Find("AttractManager").GetComponent<AttractManager>().GetCurrentMode();

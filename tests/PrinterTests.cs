@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 
 // Issue 10: the receipt printer on serial port 0, read back from the stand-in's printed receipts.
-public class PrinterTests : HostTest, IDisposable
+public class PrinterTests : HostTest
 {
     static PrinterManager Printer()
     {
@@ -24,11 +24,6 @@ public class PrinterTests : HostTest, IDisposable
         return new string(' ', (columns - text.Length) / 2) + text;
     }
 
-    // The next test's cabinet boots with the printer off, as Adjustables.Clear leaves it.
-    public void Dispose()
-    {
-        Adjustables.printerEnabled = 0;
-    }
 
     [Fact]
     public void PrinterTestPrintsTheTestSheetAndCutsIt()

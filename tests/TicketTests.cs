@@ -6,14 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class TicketTests : HostTest, IDisposable
+public class TicketTests : HostTest
 {
-    public void Dispose()
-    {
-        Adjustables.Clear();
-        Audits.ticketsToDispense = 0;
-    }
-
     static uint Paid()
     {
         return Board.VIO_TicketsPaid(0, 0) + Board.VIO_TicketsPaid(0, 1);

@@ -5,14 +5,8 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // Issue 11: tournaments.
-public class TournamentTests : HostTest, System.IDisposable
+public class TournamentTests : HostTest
 {
-    public void Dispose()
-    {
-        Adjustables.Clear();
-        Settings.Instance.IsTournament = false;
-    }
-
     void Do(params string[] commands)
     {
         foreach (string command in commands)
