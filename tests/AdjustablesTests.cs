@@ -95,6 +95,27 @@ public class AdjustablesTests : HostTest
         Assert.NotEqual(0UL, lifetime);
     }
 
+    // SELECT2 is an ordinary select; only the service-credit input held while choosing it clears everything.
+    [Fact]
+    public void FactoryResetClearsLifetimeAuditsOnlyWithTheServiceCreditInputHeld()
+    {
+        host.Do("coin 1");
+        host.Wait(0.2f);
+        Open();
+        Pick("adjust Coins, Game");
+        Pick("Reset ALL defaults");
+        GoTo("Reset all Adjustables");
+        host.Do("press select2");
+        host.Wait(0.2f);
+        Assert.NotEqual(0UL, LifetimeAudits.coin1);
+
+        Pick("Reset ALL defaults");
+        Board.VIO_SetSwitch(0, 3, 1); // SW_SERVICECREDIT
+        Pick("Reset all Adjustables");
+        Board.VIO_SetSwitch(0, 3, 0);
+        Assert.Equal(0UL, LifetimeAudits.coin1);
+    }
+
     [Fact]
     public void TheSwitchTestNamesAPressedSwitch()
     {

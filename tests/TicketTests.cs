@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class TicketTests : HostTest
+public class TicketTests : GameTest
 {
     static uint Paid()
     {
@@ -97,9 +97,15 @@ public class TicketTests : HostTest
         Audits.Clear();
         Audits.Load();
         Host restarted = new Host();
-        restarted.Wait(5);
+        restarted.Wait(6);
         Assert.Equal(40u, Paid());
         Assert.Contains("owed 0", restarted.Do("tickets"));
+
+        // Paid once: the next start owes nothing more.
+        Audits.Clear();
+        Audits.Load();
+        new Host().Wait(6);
+        Assert.Equal(0u, Paid());
     }
 
     // A strike's tickets as the game hands them to the player (Bowling.PlayerTickets → Player.AddTickets).
@@ -117,6 +123,27 @@ public class TicketTests : HostTest
         host.Wait(2);
         Assert.Equal(paid, Paid());
         Assert.DoesNotContain("TicketsDue", Host.Show());
+    }
+
+    // Mercy Ticket: a game that won no ticket, with a score that pays none, pays one ticket at its end.
+    [Theory]
+    [InlineData(1, 1u)]
+    [InlineData(0, 0u)]
+    public void AGameThatWonNoTicketPaysOneMercyTicketOnlyWithMercyTicketOn(int mercyTicket, uint paid)
+    {
+        Adjustables.dispenseTickets = 1;
+        Adjustables.ticketsPerTicket = 1;
+        Adjustables.displayPointsNotTickets = 0;
+        Adjustables.eTicketsUsed = 0;
+        Adjustables.ticketsPer200Game = 0;
+        Adjustables.mercyTicket = mercyTicket;
+        StartGame(10, BowlerData.Character.PETER);
+        Throw(1000, 1200);
+        Throw(1000, 1200);
+        Until("StateEndOfGameScreen");
+        host.Wait(1);
+        Assert.Equal(240, game.CurrentPlayer.GetScore());
+        Assert.Equal(paid, Paid());
     }
 
     [Fact]

@@ -25,6 +25,7 @@ public class TicketManager : MonoBehaviour
             if (ticketsOwed > 0)
             {
                 VeltaVoIO.AddTickets(0, 0, (uint)ticketsOwed);
+                previousTicketsOwed = (uint)ticketsOwed;
             }
         }
 

@@ -42,6 +42,12 @@ public class GameStateEndOfGameScreen : FSMState<Bowling>
         {
             tickets = Adjustables.ticketsPerUnder100Game;
         }
+
+        // Mercy Ticket: a player who has won no ticket in the game gets one
+        if (tickets == 0 && Adjustables.mercyTicket == 1 && game.CurrentPlayer.GetNumTicketsWon() == 0)
+        {
+            tickets = 1;
+        }
         game.PlayerTickets(game.CurrentPlayerIdx, tickets);
 
         endOfGameScreen.Activate(game, screenTimeLimit);

@@ -44,7 +44,7 @@ public class MenuClearAdjustables : AdjustablesMenu {
 
         uint inputs = (uint) VeltaVoIO.InputState(0);
 
-        if ( (inputs & (uint) IOBoardDevice.IO_Inputs.SW_SELECT2 ) > 0 ) {
+        if ( (inputs & (uint) IOBoardDevice.IO_Inputs.SW_SERVICECREDIT ) > 0 ) {
             ClearEverything();
         }
 
