@@ -264,7 +264,9 @@ public static partial class Scenes
             graphic.AddComponent<ScreenGraphic>();
         }
 
-        GameObject overlay = Image("AttractBowlOverlay", Obj("AttractBowlCanvas")).gameObject;
+        // Laid out switched off: Bowling.StartGame shows it for an attract game only.
+        GameObject overlay = Obj("AttractBowlOverlay", Obj("AttractBowlCanvas"), false);
+        overlay.AddComponent<Image>();
         Image("Text", overlay);
         overlay.AddComponent<AttractBowlingOverlay>();
 

@@ -54,7 +54,7 @@ public class Host
         }
     }
 
-    // Runs one typed command and returns what it prints.
+    // Runs one typed command and returns what it prints; a mistyped word is answered in a line and does nothing.
     public string Do(string line)
     {
         string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
@@ -63,10 +63,27 @@ public class Host
             return "";
         }
 
+        try
+        {
+            return Run(words, line);
+        }
+        catch (FormatException e)
+        {
+            return e.Message + "\n";
+        }
+    }
+
+    string Run(string[] words, string line)
+    {
         switch (words[0])
         {
             case "coin":
-                Board.VIO_DropCoin(0, (uint)(Arg(words, 1, 1) - 1));
+                float mech = Arg(words, 1, 1);
+                if (mech != 1 && mech != 2)
+                {
+                    throw new FormatException("no coin mech " + words[1] + ": coin takes 1 or 2");
+                }
+                Board.VIO_DropCoin(0, (uint)(mech - 1));
                 Frame();
                 return "";
             case "bill":
@@ -75,23 +92,29 @@ public class Host
                 return "";
             case "press":
             case "hold":
+                float seconds = words[0] == "hold" ? Arg(words, 2, 1) : PressSeconds;
                 SetSwitches(words[1], 1);
-                Wait(words[0] == "hold" ? Arg(words, 2, 1) : PressSeconds);
+                Wait(seconds);
                 SetSwitches(words[1], 0);
                 Frame();
                 return "";
             case "roll":
+                int dx = (int)Arg(words, 1, 0), dy = (int)Arg(words, 2, 0);
                 for (int i = 0; i < RollFrames; i++)
                 {
                     // IOMouseDevice reads spinner 8 as minus X and spinner 9 as Y.
-                    Board.VIO_MoveSpinner(0, 8, -(int)Arg(words, 1, 0) / RollFrames);
-                    Board.VIO_MoveSpinner(0, 9, (int)Arg(words, 2, 0) / RollFrames);
+                    Board.VIO_MoveSpinner(0, 8, -dx / RollFrames);
+                    Board.VIO_MoveSpinner(0, 9, dy / RollFrames);
                     Frame();
                 }
                 Frame();
                 return "";
             case "key":
-                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1], true);
+                KeyCode key;
+                if (!Enum.TryParse(words[1], true, out key))
+                {
+                    throw new FormatException("unknown key: " + words[1]);
+                }
                 Input.SetKey(key, true);
                 Frame();
                 Input.SetKey(key, false);
@@ -139,13 +162,25 @@ public class Host
     {
         foreach (string name in names.Split('+'))
         {
+            if (!switches.ContainsKey(name))
+            {
+                throw new FormatException("unknown switch: " + name);
+            }
+        }
+        foreach (string name in names.Split('+'))
+        {
             Board.VIO_SetSwitch(0, (uint)Math.Log2((double)switches[name]), down);
         }
     }
 
     static float Arg(string[] words, int index, float defaultValue)
     {
-        return words.Length > index ? float.Parse(words[index], CultureInfo.InvariantCulture) : defaultValue;
+        float value = defaultValue;
+        if (words.Length > index && !float.TryParse(words[index], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
+        {
+            throw new FormatException("not a number: " + words[index]);
+        }
+        return value;
     }
 
     static string Outputs()
