@@ -55,7 +55,6 @@ public class CoinManager : MonoBehaviour
             if (Settings.Instance.IsAttractGame())
             {
                 Settings.Instance.EndAttractBowling();
-                GameObject.Find("StartScene").GetComponent<AIPlayer>().DeActivate();
                 SceneManager.LoadScene("Menus");
             }
         }

@@ -40,13 +40,11 @@ public class InputManager : MonoBehaviour
             if (virtualController.IsActionSet(VirtualIOController.GameActions.START_BUTTON))
             {
                 Settings.Instance.EndAttractBowling();
-                GameObject.Find("StartScene").GetComponent<AIPlayer>().DeActivate();
                 SceneManager.LoadScene("Menus");
             }
             else if (virtualController.IsActionSet(VirtualIOController.GameActions.ADJUSTABLES))
             {
                 Settings.Instance.EndAttractBowling();
-                GameObject.Find("StartScene").GetComponent<AIPlayer>().DeActivate();
                 SceneManager.LoadScene("Adjustables");
             }
             return;

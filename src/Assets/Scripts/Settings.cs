@@ -100,8 +100,13 @@ public class Settings
 		attractModeIndex = modeIndex;
 	}
 
+	// Every way out of an attract game comes here: the AI it switched on goes back to the operator's setting
 	public void EndAttractBowling()
 	{
+		if ( attractGame )
+		{
+			GameObject.Find( "StartScene" ).GetComponent<AIPlayer>().DeActivate();
+		}
 		attractGame = false;
 	}
 

@@ -89,7 +89,6 @@ public class GameStateThrowComplete : FSMState<Bowling>
     {
         if (pauseForAttract && (Time.time > timer))
         {
-            GameObject.Find("StartScene").GetComponent<AIPlayer>().DeActivate();
             UnityEngine.SceneManagement.SceneManager.LoadScene("Attract");
         }
     }
