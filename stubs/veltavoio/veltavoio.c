@@ -1,8 +1,6 @@
-/* Stand-in for veltavoio, the cabinet's IO board library: a simulated board in memory (switches, coins, meters, ticket spitters, card dispenser, outputs, spinners, loopback comm links, game log) that moves only on VIO_Advance time; no hardware, no threads, no wall clock for timed work; IO_IsSecure always refuses. */
-#define _POSIX_C_SOURCE 200809L
+/* Stand-in for veltavoio, the cabinet's IO board library: a simulated board in memory (switches, coins, meters, ticket spitters, card dispenser, outputs, spinners) that moves only on VIO_Advance time; no hardware, no threads, no wall clock; IO_InitGameLog opens GameLog.txt, which nothing writes; no comm links; IO_IsSecure always refuses. */
 #include <stdio.h>
 #include <string.h>
-#include <time.h>
 
 #define API __attribute__((visibility("default")))
 
@@ -14,14 +12,10 @@
 #define MAX_SPITTERS 8
 #define MAX_GROUPS 8
 #define MAX_SPINNERS 16         /* the game reads spinners 8 and 9 */
-#define SPIN_HIST 4             /* windows in the average */
 #define DEFAULT_SPIN_DELAY 20   /* ms per spinner window until IO_SpinnerUpdateDelay */
 #define TICKET_MS 100           /* one ticket per spitter every 100 ms */
 #define COIN_PULSE_MS 50        /* a dropped coin shows on its input this long */
 #define METER_MS 30             /* coin meter pulse on/off time */
-#define MAX_PORTS 16
-#define PORT_QUEUE 32
-#define MAX_MSG 1024
 
 #define IN_CARD_READY  (1u << 19)
 #define IN_CARD_EMPTY  (1u << 20)
@@ -33,33 +27,27 @@ typedef struct { int defined, input, meter; unsigned cents, cash, newCoins; } Me
 typedef struct {
     int defined, output;
     unsigned duration, delay, centsPerCoin, clicksPerCoin, cents;
-    unsigned pending, count, timer; int phase;   /* phase 0 idle, 1 on, 2 gap */
+    unsigned pending, timer; int phase;   /* phase 0 idle, 1 on, 2 gap */
 } Meter;
-typedef struct { int defined, input, invert, echo, empty, on; unsigned output, diag, paid, timer; } Spitter;
+typedef struct { int defined, input, invert, echo, empty, on; unsigned output, paid, timer; } Spitter;
 typedef struct { int defined; unsigned start, count, remaining; } Group;
 
 typedef struct {
-    unsigned switches, pulseBits, outputs, defaultOutputs, driven;
+    unsigned switches, pulseBits, outputs, driven;
     unsigned pulse[32];
-    unsigned char dc[32]; int ampStandby, ampMute, ampVolume;
     Mech mech[MAX_MECHS];
     Meter coinMeter[MAX_METERS], ticketMeter[MAX_METERS];
     Spitter spit[MAX_SPITTERS];
     Group group[MAX_GROUPS];
-    unsigned spinDelay, spinElapsed, spinPos;
+    unsigned spinDelay, spinElapsed;
     int spinPending[MAX_SPINNERS], spinAccum[MAX_SPINNERS], spinCur[MAX_SPINNERS];
-    int spinHist[MAX_SPINNERS][SPIN_HIST];
 } Board;
-
-typedef struct { int open, size, head, n; char msg[PORT_QUEUE][MAX_MSG + 1]; } Port;
 
 /* All zero is the power-on state. */
 static Board B[VIO_BOARDS];
 static int connected;
 static int cardState;                 /* 0 ready, 1 empty, 2 jammed */
 static unsigned cardsDispensed, cardResets;
-static Port ports[MAX_PORTS];
-static int queueDisabled;
 static FILE *gameLog;
 
 static Board *bd(unsigned b) { return b < VIO_BOARDS ? &B[b] : NULL; }
@@ -71,8 +59,7 @@ API void VIO_Reset(void)
     if (gameLog) fclose(gameLog);
     gameLog = NULL;
     memset(B, 0, sizeof B);
-    memset(ports, 0, sizeof ports);
-    connected = 0; cardState = 0; cardsDispensed = cardResets = 0; queueDisabled = 0;
+    connected = 0; cardState = 0; cardsDispensed = cardResets = 0;
 }
 
 static void meterClicks(Meter *m, unsigned n) { if (m->defined) m->pending += n; }
@@ -119,12 +106,6 @@ API void VIO_MoveSpinner(unsigned board, unsigned spinner, int delta)
     if (p && spinner < MAX_SPINNERS) p->spinPending[spinner] += delta;
 }
 
-API unsigned VIO_GetCoinMeter(unsigned board, unsigned idx)
-{ Board *p = bd(board); return p && idx < MAX_METERS ? p->coinMeter[idx].count : 0; }
-
-API unsigned VIO_GetTicketMeter(unsigned board, unsigned idx)
-{ Board *p = bd(board); return p && idx < MAX_METERS ? p->ticketMeter[idx].count : 0; }
-
 API unsigned VIO_TicketsPaid(unsigned board, unsigned spitter)
 { Board *p = bd(board); return p && spitter < MAX_SPITTERS ? p->spit[spitter].paid : 0; }
 
@@ -140,7 +121,6 @@ API unsigned VIO_CardResets(void) { return cardResets; }
 static int spitterWork(Board *p, int s, Group **from)
 {
     *from = NULL;
-    if (p->spit[s].diag) return 1;
     for (int g = 0; g < MAX_GROUPS; g++) {
         Group *gr = &p->group[g];
         if (gr->defined && gr->remaining && (unsigned)s >= gr->start && (unsigned)s < gr->start + gr->count) {
@@ -154,7 +134,7 @@ static void meterStep(Meter *m, unsigned *driven)
 {
     if (!m->defined) return;
     if (m->phase == 0 && m->pending) {
-        m->pending--; m->count++; m->phase = 1; m->timer = m->duration ? m->duration : 1;
+        m->pending--; m->phase = 1; m->timer = m->duration ? m->duration : 1;
     }
     if (m->phase == 0) return;
     if (m->phase == 1 && m->output >= 0 && m->output < 32) *driven |= 1u << m->output;
@@ -175,10 +155,8 @@ static void boardStep(Board *p, unsigned i, unsigned ms, const int *total)
     if (++p->spinElapsed >= (p->spinDelay ? p->spinDelay : DEFAULT_SPIN_DELAY)) {
         for (int s = 0; s < MAX_SPINNERS; s++) {
             p->spinCur[s] = p->spinAccum[s];
-            p->spinHist[s][p->spinPos] = p->spinAccum[s];
             p->spinAccum[s] = 0;
         }
-        p->spinPos = (p->spinPos + 1) % SPIN_HIST;
         p->spinElapsed = 0;
     }
 
@@ -192,7 +170,7 @@ static void boardStep(Board *p, unsigned i, unsigned ms, const int *total)
         sp->on = 1;
         if (++sp->timer >= TICKET_MS) {
             sp->timer = 0;
-            if (sp->diag) sp->diag--; else gr->remaining--;
+            gr->remaining--;
             sp->paid++;
             if (sp->echo >= 0 && sp->echo < MAX_METERS) meterClicks(&p->ticketMeter[sp->echo], 1);
             sp->on = spitterWork(p, s, &gr);
@@ -226,7 +204,7 @@ API void IO_StartThreads(int isPrimary) { (void)isPrimary; connected = 1; }
 API void IO_EndThread(void)
 {
     connected = 0;
-    for (int b = 0; b < VIO_BOARDS; b++) B[b].outputs = B[b].defaultOutputs;
+    for (int b = 0; b < VIO_BOARDS; b++) B[b].outputs = 0;
 }
 
 API int IO_IsConnected(unsigned board) { return connected && board < VIO_BOARDS; }
@@ -235,7 +213,6 @@ API int IO_GetSerialNumber(unsigned board) { return IO_IsConnected(board) ? 2017
 static void putStr(char *buf, const char *s) { if (buf) { strncpy(buf, s, 7); buf[7] = 0; } }
 API void IO_GetVersion(unsigned board, char *v) { putStr(v, board < VIO_BOARDS ? "STUB1.0" : ""); }
 API void IO_GetHWVersion(unsigned board, char *v) { putStr(v, board < VIO_BOARDS ? "SIMHW1" : ""); }
-API void IO_GetDeviceInfo(unsigned board, char *v) { putStr(v, board < VIO_BOARDS ? "VIOSIM" : ""); }
 
 API int IO_IsSecure(const unsigned char *source, unsigned *flags)
 {
@@ -373,12 +350,6 @@ API void IO_ClearTickets(unsigned board, unsigned group)
 API unsigned IO_TicketsRemaining(unsigned board, unsigned group)
 { Board *p = bd(board); return p && group < MAX_GROUPS ? p->group[group].remaining : 0; }
 
-API void IO_AddSpitterDiagTickets(unsigned board, unsigned spitter, unsigned count)
-{ Board *p = bd(board); if (p && spitter < MAX_SPITTERS) p->spit[spitter].diag += count; }
-
-API void IO_ClearAllDiagTickets(unsigned board)
-{ Board *p = bd(board); for (int s = 0; p && s < MAX_SPITTERS; s++) p->spit[s].diag = 0; }
-
 /* ---------- spinners ---------- */
 
 API void IO_SpinnerUpdateDelay(unsigned board, unsigned updateDelay)
@@ -386,15 +357,6 @@ API void IO_SpinnerUpdateDelay(unsigned board, unsigned updateDelay)
 
 API int IO_SpinnerGetCurrentValue(unsigned board, unsigned spinner)
 { Board *p = bd(board); return p && spinner < MAX_SPINNERS ? p->spinCur[spinner] : 0; }
-
-API int IO_SpinnerGetAverageValue(unsigned board, unsigned spinner)
-{
-    Board *p = bd(board);
-    int sum = 0;
-    if (!p || spinner >= MAX_SPINNERS) return 0;
-    for (int i = 0; i < SPIN_HIST; i++) sum += p->spinHist[spinner][i];
-    return sum / SPIN_HIST;
-}
 
 /* ---------- outputs ---------- */
 
@@ -415,85 +377,11 @@ API void IO_Output(unsigned board, unsigned output, int state)
 
 API void IO_WriteOutputs(unsigned board, unsigned outputs) { Board *p = bd(board); if (p) setOutputs(p, board, outputs); }
 API unsigned IO_GetOutputs(unsigned board) { Board *p = bd(board); return p ? p->outputs | p->driven : 0; }
-API void IO_SetDefaultOutputs(unsigned board, unsigned outputs) { Board *p = bd(board); if (p) p->defaultOutputs = outputs; }
-API void IO_SetOutputDC(unsigned board, unsigned channel, unsigned char dc)
-{ Board *p = bd(board); if (p && channel < 32) p->dc[channel] = dc; }
 
-API void IO_SetAmp(unsigned board, int standby, int mute, unsigned char volume)
-{
-    Board *p = bd(board);
-    if (p) { p->ampStandby = standby != 0; p->ampMute = mute != 0; p->ampVolume = volume; }
-}
+/* ---------- comm links: none is opened ---------- */
 
-/* ---------- comm links: a loopback queue per port ---------- */
-
-static Port *port(int n) { return n >= 0 && n < MAX_PORTS && ports[n].open ? &ports[n] : NULL; }
-
-API int IO_DefineCommLink(int portNum, int messageSize, int portType)
-{
-    (void)portType;
-    if (portNum < 0 || portNum >= MAX_PORTS) return 0;
-    Port *q = &ports[portNum];
-    if (!q->open) { q->head = q->n = 0; }
-    q->open = 1;
-    q->size = messageSize < 1 ? 1 : messageSize > MAX_MSG ? MAX_MSG : messageSize;
-    return 1;
-}
-
-API void IO_CloseCommLink(int portNum)
-{ if (portNum >= 0 && portNum < MAX_PORTS) memset(&ports[portNum], 0, sizeof(Port)); }
-
-API void IO_SendCommMessage(const char *msg, int portNum)
-{
-    Port *q = port(portNum);
-    if (!q || !msg) return;
-    if (queueDisabled) q->head = q->n = 0;          /* no queue: only the latest message is kept */
-    if (q->n == PORT_QUEUE) { q->head = (q->head + 1) % PORT_QUEUE; q->n--; }  /* full: drop the oldest */
-    char *slot = q->msg[(q->head + q->n) % PORT_QUEUE];
-    strncpy(slot, msg, (size_t)q->size);
-    slot[q->size] = 0;
-    q->n++;
-}
-
-API void IO_PostToSign(const char *msg, int portNum) { IO_SendCommMessage(msg, portNum); }
-
-API int IO_RecvCommMessage(char *msg, int *portNum)
-{
-    int want = portNum ? *portNum : -1;
-    for (int n = 0; n < MAX_PORTS; n++) {
-        Port *q = port(n);
-        if (!q || !q->n || (want >= 0 && n != want)) continue;
-        if (msg) strcpy(msg, q->msg[q->head]);
-        q->head = (q->head + 1) % PORT_QUEUE; q->n--;
-        if (portNum) *portNum = n;
-        return 1;
-    }
-    return 0;
-}
-
-API void IO_EnableCommMessageQueue(int enable) { queueDisabled = !enable; }
-API void IO_EndCommThreads(void) { memset(ports, 0, sizeof ports); }
+API void IO_EndCommThreads(void) { }
 
 /* ---------- game log ---------- */
 
-API void IO_GetTimeString(char *timeStr)
-{
-    time_t now = time(NULL);
-    struct tm t;
-    if (!timeStr) return;
-    localtime_r(&now, &t);
-    strftime(timeStr, 20, "%Y-%m-%d %H:%M:%S", &t);
-}
-
 API void IO_InitGameLog(int isPrimary) { (void)isPrimary; if (!gameLog) gameLog = fopen("GameLog.txt", "a"); }
-
-API void IO_Log(const char *text)
-{
-    char ts[20];
-    if (!gameLog) return;
-    IO_GetTimeString(ts);
-    fprintf(gameLog, "%s %s\n", ts, text ? text : "");
-    fflush(gameLog);
-}
-
-API void IO_CloseGameLog(void) { if (gameLog) fclose(gameLog); gameLog = NULL; }
