@@ -1,6 +1,5 @@
-/* Stand-in for serialio, the cabinet's serial port library, and for the ESC/POS receipt printer on port 0: it keeps what each port was sent, prints port 0's receipts as text lines into PrinterOutput.txt in the current folder (each paper cut a "---- cut ----" line) and answers the status request FS v (28,118) with its paper state, which the host sets. */
+/* Stand-in for serialio, the cabinet's serial port library, and for the ESC/POS receipt printer on port 0: it prints port 0's receipts as text lines into PrinterOutput.txt in the current folder (each paper cut a "---- cut ----" line) and answers the status request FS v (28,118) with its paper state, which the host sets. */
 #include <stdio.h>
-#include <stdlib.h>
 #include <string.h>
 
 #define API __attribute__((visibility("default")))
@@ -16,7 +15,6 @@ enum { PAPER_OK, PAPER_LOW, PAPER_EMPTY };
 
 typedef struct {
     int open, mode;
-    unsigned char *sent; size_t nSent, capSent;      /* every byte the port was sent */
     unsigned char answer[MAX_ANSWER]; int nAnswer;   /* bytes waiting for SP_RecvMessage */
 } Port;
 
@@ -75,30 +73,15 @@ static void printerByte(Port *p, unsigned char c)
         if (cmd[1] == '!') { fontB = c & 1; doubleWidth = (c & 0x20) != 0; }
         else if (cmd[1] == 'a') { if (c <= 2) justify = c; else if (c >= '0' && c <= '2') justify = c - '0'; }
         else if (cmd[1] == 'V') {
-            if (c == 65 || c == 66) { cmd[1] = 'W'; nCmd = 2; }   /* feed-and-cut takes one more byte */
             if (nLine > 0) printLine();
             printOut("---- cut ----");
         }
-        else if (cmd[1] == 'W') { /* the feed amount of GS V 65/66 */ }
         return;
     }
     if (c == 27 || c == 28 || c == 29) { cmd[0] = c; nCmd = 1; return; }
     if (c == 10) { printLine(); return; }
     if (c < 32 || c > 126) return;                   /* CR and other controls */
     if (nLine < MAX_LINE) line[nLine++] = (char)c;
-}
-
-static void keep(Port *p, const unsigned char *buf, int len)
-{
-    if (p->nSent + (size_t)len > p->capSent) {
-        size_t cap = p->capSent ? p->capSent : 1024;
-        while (cap < p->nSent + (size_t)len) cap *= 2;
-        unsigned char *s = realloc(p->sent, cap);
-        if (!s) return;
-        p->sent = s; p->capSent = cap;
-    }
-    memcpy(p->sent + p->nSent, buf, (size_t)len);
-    p->nSent += (size_t)len;
 }
 
 /* ---- the library the game calls ---- */
@@ -124,7 +107,6 @@ API void SP_SendMessage(const unsigned char *buf, int len, int port)
     if (!buf || len <= 0 || port < 0 || port >= MAX_PORTS) return;
     Port *p = &ports[port];
     if (!p->open || p->mode == MODE_MSGREAD) return;
-    keep(p, buf, len);
     if (port == PRINTER_PORT)
         for (int i = 0; i < len; i++) printerByte(p, buf[i]);
 }
@@ -145,19 +127,10 @@ API int SP_RecvMessage(unsigned char *buf, int len, int port)
 
 API void SP_HostSetPaper(int state) { if (state >= PAPER_OK && state <= PAPER_EMPTY) paper = state; }
 
-/* copies up to max of the bytes the port was sent into buf; returns how many it keeps in all */
-API int SP_HostGetSent(int port, unsigned char *buf, int max)
-{
-    if (port < 0 || port >= MAX_PORTS) return 0;
-    Port *p = &ports[port];
-    if (buf && max > 0) memcpy(buf, p->sent, p->nSent < (size_t)max ? p->nSent : (size_t)max);
-    return (int)p->nSent;
-}
-
-/* forgets what was sent and waiting answers, paper back to ok, printer to its power-on mode; open ports stay open and PrinterOutput.txt is left as it is */
+/* forgets waiting answers, paper back to ok, printer to its power-on mode; open ports stay open and PrinterOutput.txt is left as it is */
 API void SP_HostReset(void)
 {
-    for (int i = 0; i < MAX_PORTS; i++) { free(ports[i].sent); ports[i].sent = NULL; ports[i].nSent = ports[i].capSent = 0; ports[i].nAnswer = 0; }
+    for (int i = 0; i < MAX_PORTS; i++) ports[i].nAnswer = 0;
     paper = PAPER_OK;
     printerReset();
 }

@@ -1,4 +1,3 @@
-using System;
 using System.Runtime.InteropServices;
 
 
@@ -46,20 +45,12 @@ public static class SerialIO
 
     public static void SendMessage( ref byte[] buf, int len, int port )
     {
-        if ( buf != null && len > 0 )
-        {
-            SP_SendMessage( buf, Math.Min( len, buf.Length ), port );
-        }
+        SP_SendMessage( buf, len, port );
     }
 
     // true when len bytes from the device were waiting; they are copied into buf
     public static bool RecvMessage( ref byte[] buf, int len, int port )
     {
-        if ( buf == null || len <= 0 || len > buf.Length )
-        {
-            return false;
-        }
-
         return SP_RecvMessage( buf, len, port );
     }
 }
