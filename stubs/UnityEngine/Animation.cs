@@ -424,12 +424,11 @@ namespace UnityEngine
         }
     }
 
-    // Timing only: the current state's normalized time grows by deltaTime * speed / state length.
+    // Timing only: the current state's normalized time grows by deltaTime * speed (every state lasts 1 second).
     public sealed class Animator : DirectorPlayer
     {
         static readonly Dictionary<int, string> s_HashNames = new Dictionary<int, string>();
 
-        Dictionary<string, float> m_Lengths = new Dictionary<string, float>();
         string m_State;
         float m_NormalizedTime;
 
@@ -491,24 +490,13 @@ namespace UnityEngine
             return new AnimatorStateInfo(m_NormalizedTime);
         }
 
-        // Host API (not Unity's): how long a state lasts; 1 second unless set.
-        public void SetStateLength(string state, float seconds)
-        {
-            m_Lengths[state] = seconds;
-        }
-
         internal void Tick(float dt)
         {
             if (m_State == null || m_Stopped)
             {
                 return;
             }
-            float len;
-            if (!m_Lengths.TryGetValue(m_State, out len) || len <= 0f)
-            {
-                len = 1f;
-            }
-            m_NormalizedTime += dt * speed / len;
+            m_NormalizedTime += dt * speed;
         }
 
         // Like Unity, an Animator whose object is deactivated starts over when it comes back.
@@ -524,7 +512,6 @@ namespace UnityEngine
         internal override void ResetForClone()
         {
             base.ResetForClone();
-            m_Lengths = new Dictionary<string, float>(m_Lengths);
             m_State = null;
             m_NormalizedTime = 0f;
         }

@@ -427,7 +427,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Held = new HashSet<KeyCode>();
         static HashSet<KeyCode> s_DownPending = new HashSet<KeyCode>();
         static HashSet<KeyCode> s_DownThisFrame = new HashSet<KeyCode>();
-        static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
         static string s_TypedPending = "";
 
         // The characters typed during this frame, as the keyboard gives them to a focused InputField.
@@ -459,8 +458,7 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName)
         {
-            float v;
-            return s_Axes.TryGetValue(axisName, out v) ? v : 0f;
+            return 0f;
         }
 
         // Host API: press or release a key; GetKeyDown is true during the next frame after a press.
@@ -483,12 +481,6 @@ namespace UnityEngine
         public static void Type(string text)
         {
             s_TypedPending += text;
-        }
-
-        // Host API: the value GetAxis returns until the host changes it.
-        public static void SetAxis(string axis, float value)
-        {
-            s_Axes[axis] = value;
         }
 
         static KeyCode KeyFromName(string name)
@@ -522,7 +514,6 @@ namespace UnityEngine
             s_Held.Clear();
             s_DownPending.Clear();
             s_DownThisFrame.Clear();
-            s_Axes.Clear();
             s_TypedPending = "";
             inputString = "";
         }

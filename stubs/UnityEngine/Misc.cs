@@ -15,16 +15,6 @@ namespace UnityEngine
             Log(message);
         }
 
-        public static void LogWarning(object message)
-        {
-            Console.WriteLine("WARNING: " + Format(message));
-        }
-
-        public static void LogWarning(object message, Object context)
-        {
-            LogWarning(message);
-        }
-
         public static void LogError(object message)
         {
             Console.WriteLine("ERROR: " + Format(message));

@@ -76,11 +76,9 @@ namespace UnityEngine
         public PhysicMaterial()
         {
             dynamicFriction = 0.6f;
-            staticFriction = 0.6f;
         }
 
         public float dynamicFriction { get; set; }
-        public float staticFriction { get; set; }
     }
 
     public class Collider : Component
