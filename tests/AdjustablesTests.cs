@@ -14,29 +14,6 @@ public class AdjustablesTests : HostTest
         host.Wait(0.5f);
     }
 
-    static string Help()
-    {
-        return GameObject.Find("HelpText").GetComponent<Text>().text;
-    }
-
-    // Rolls the trackball down, one item at a time, to the item with that help text.
-    void GoTo(string help)
-    {
-        for (int i = 0; i < 30 && !Help().Contains(help); i++)
-        {
-            host.Do("roll 0 -150");
-            host.Wait(0.1f);
-        }
-        Assert.Contains(help, Help());
-    }
-
-    void Pick(string help)
-    {
-        GoTo(help);
-        host.Do("press select");
-        host.Wait(0.2f);
-    }
-
     static string Money(ulong cents)
     {
         return ((decimal)cents / 100).ToString("C2", new CultureInfo("en-US"));

@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -21,5 +24,33 @@ public abstract class HostTest
         Settings.Instance.IsTournament = false;
         host = new Host();
         host.Wait(1);
+    }
+
+    // In the operator menus: rolls the trackball down, one item at a time, to the item with that help text.
+    protected void GoTo(string help)
+    {
+        Text helpText = GameObject.Find("HelpText").GetComponent<Text>();
+        for (int i = 0; i < 30 && !helpText.text.Contains(help); i++)
+        {
+            host.Do("roll 0 -150");
+            host.Wait(0.1f);
+        }
+        Assert.Contains(help, helpText.text);
+    }
+
+    protected void Pick(string help)
+    {
+        GoTo(help);
+        host.Do("press select");
+        host.Wait(0.2f);
+    }
+
+    // Operator menus › Diagnostics › the page with that help text.
+    protected void OpenDiagnostics(string help)
+    {
+        SceneManager.LoadScene("Adjustables");
+        host.Wait(0.5f);
+        Pick("Run system diagnostics");
+        Pick(help);
     }
 }

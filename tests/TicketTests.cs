@@ -13,28 +13,6 @@ public class TicketTests : HostTest
         return Board.VIO_TicketsPaid(0, 0) + Board.VIO_TicketsPaid(0, 1);
     }
 
-    // In the operator menus: rolls down to the item with that help text and selects it.
-    void Pick(string help)
-    {
-        Text helpText = GameObject.Find("HelpText").GetComponent<Text>();
-        for (int i = 0; i < 20 && !helpText.text.Contains(help); i++)
-        {
-            host.Do("roll 0 -150");
-            host.Wait(0.1f);
-        }
-        Assert.Contains(help, helpText.text);
-        host.Do("press select");
-        host.Wait(0.2f);
-    }
-
-    void OpenDiagnostics(string help)
-    {
-        SceneManager.LoadScene("Adjustables");
-        host.Wait(0.5f);
-        Pick("Run system diagnostics");
-        Pick(help);
-    }
-
     // The job: a one-player free game picked through the menus, a straight throw from the centre for a strike;
     // the board pays ticketsPerStrike and the loading canvas's TicketsDue counts down until it goes.
     [Fact]
