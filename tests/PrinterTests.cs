@@ -26,9 +26,10 @@ public class PrinterTests : HostTest
 
 
     [Fact]
-    public void PrinterTestPrintsTheTestSheetAndCutsIt()
+    public void ThePrinterTestMenuPrintsTheTestSheetAndCutsIt()
     {
-        Printer().PrintTest();  // what MenuPrinterTests.OnPrinterTest calls
+        OpenDiagnostics("Test the printer.");
+        Pick("Print out a test sheet");
 
         string[] sheet =
         {
