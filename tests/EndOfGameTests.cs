@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -21,7 +23,12 @@ public class EndOfGameTests : GameTest
 	public void AGameBowledToTheTenthFrameEndsWithItsScoreTakesInitialsIntoTheHighScoresAndReturnsToAttract( )
 	{
 		HighScoresManager.Instance.ClearHighScores( );
-		ulong finished = Audits.gamesFinished;
+		Adjustables.printerEnabled = 1;
+		Adjustables.printedAchievementScore3 = 200;
+		PrinterManager printer = GameObject.Find( "AppManager" ).GetComponent<PrinterManager>( );
+		printer.SetPrintoutText( PrinterManager.PrintoutType.SCORE3, "FREE SODA" );
+		printer.SetPrintoutText( PrinterManager.PrintoutType.LOCATION, "QUAHOG LANES" );
+		ulong finished = Audits.gamesFinished, coupons = Audits.printerCoupon3Earned;
 		StartGame( 10, BowlerData.Character.PETER );
 
 		Throw( Gutter, 1200 );
@@ -44,6 +51,11 @@ public class EndOfGameTests : GameTest
 		Do( "press select" );
 		Until( "StatePlayAgain" );
 		Assert.Equal( finished + 1, Audits.gamesFinished );
+
+		// Bowling.EndOfGame's prize: 240 reaches the third prize score
+		string[] printed = File.ReadAllLines( "PrinterOutput.txt" ).Select( line => line.Trim( ) ).Where( line => line != "" ).ToArray( );
+		Assert.Equal( new[] { "YOU BOWLED 240", System.DateTime.Now.ToString( "MM/dd/yyyy" ), "QUAHOG LANES", "FREE SODA", "---- cut ----" }, printed );
+		Assert.Equal( coupons + 1, Audits.printerCoupon3Earned );
 		Do( "roll 100 0", "press select", "wait 0.5" );
 		Assert.Equal( "Attract", SceneManager.GetActiveScene( ).name );
 	}

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -58,38 +57,25 @@ public class PrinterTests : HostTest
         Assert.True(shown);
     }
 
-    // Bowling.EndOfGame hands each player to PrintPrizes; it runs only in the Game scene (its players come from
-    // Bowling.Start and StartGame), so the player here is scored through Player.ThrowComplete as the game scores it.
-    [Theory]
-    [InlineData(3, true)]
-    [InlineData(2, false)]
-    public void GameThatBowlsScore3PrintsItsPrizeAndALowerScoreNothing(int lastThrow, bool prints)
+    // Bowling.EndOfGame hands each player to PrintPrizes (EndOfGameTests finds the prize of a game bowled to its end):
+    // a score below every prize score prints nothing.
+    [Fact]
+    public void AScoreBelowEveryPrizeScorePrintsNothing()
     {
         Adjustables.printerEnabled = 1;
-        Adjustables.printedAchievementScore1 = 300;
-        Adjustables.printedAchievementScore2 = 250;
         Adjustables.printedAchievementScore3 = 60;
         PrinterManager printer = Printer();
         printer.SetPrintoutText(PrinterManager.PrintoutType.SCORE3, "FREE SODA");  // as DataEntryScreen saves it
-        printer.SetPrintoutText(PrinterManager.PrintoutType.LOCATION, "QUAHOG LANES");
         ulong coupons = Audits.printerCoupon3Earned;
 
         Player player = new Player(10, null, 0);
         for (int i = 0; i < 20; i++)
         {
-            player.ThrowComplete(i / 2, i == 19 ? lastThrow : 3, new List<int>(new int[10]));
+            player.ThrowComplete(i / 2, i == 19 ? 2 : 3, new List<int>(new int[10]));
         }
         printer.PrintPrizes(player);
 
-        string[] printed = Printed().Select(line => line.Trim()).Where(line => line != "").ToArray();
-        if (prints)
-        {
-            Assert.Equal(new[] { "YOU BOWLED 60", DateTime.Now.ToString("MM/dd/yyyy"), "QUAHOG LANES", "FREE SODA", "---- cut ----" }, printed);
-        }
-        else
-        {
-            Assert.Empty(printed);
-        }
-        Assert.Equal(coupons + (prints ? 1UL : 0UL), Audits.printerCoupon3Earned);
+        Assert.Empty(Printed());
+        Assert.Equal(coupons, Audits.printerCoupon3Earned);
     }
 }
