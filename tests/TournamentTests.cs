@@ -151,7 +151,21 @@ public class TournamentTests : HostTest
     {
         Adjustables.adultGameOn = 0;
         Adjustables.alwaysReplay = 0;
+        ulong tournaments = Audits.fourPlayerTournaments, plays = Audits.totalPlays;
         EnterFourBowlers();
+
+        Assert.Equal("Game", SceneManager.GetActiveScene().name);
+        Assert.True(Settings.Instance.IsTournament);
+        Assert.Equal(4, Settings.Instance.NumTournamentPlayers);
+        BowlerData.Character[] picked = { BowlerData.Character.PETER, BowlerData.Character.LOIS, BowlerData.Character.BRIAN, BowlerData.Character.CHRIS };
+        for (int i = 0; i < 4; i++)
+        {
+            Assert.Equal(picked[i], Settings.Instance.GetBowlerData(i).Bowler);
+            Assert.Equal((char)('B' + i) + "AA", Settings.Instance.GetTournamentInitials(i));
+        }
+        Assert.Equal(0u, VeltaVoIO.CashAvailable(0));
+        Assert.Equal(tournaments + 1, Audits.fourPlayerTournaments);
+        Assert.Equal(plays + 4, Audits.totalPlays);
 
         // Lois beats Peter, Brian beats Chris, and Lois, first up in the final, beats Brian.
         Assert.Equal("CAA", BowlGame(1));
@@ -177,25 +191,5 @@ public class TournamentTests : HostTest
         {
             Assert.Contains("text AttractModeCanvas/TournamentBracket4/" + slot, bracket);
         }
-    }
-
-    [Fact]
-    public void TheMenusTournamentPathReachesTheGameWithFourBowlersTheirInitialsAndThePricePaid()
-    {
-        ulong tournaments = Audits.fourPlayerTournaments, plays = Audits.totalPlays;
-        EnterFourBowlers();
-
-        Assert.Equal("Game", SceneManager.GetActiveScene().name);
-        Assert.True(Settings.Instance.IsTournament);
-        Assert.Equal(4, Settings.Instance.NumTournamentPlayers);
-        BowlerData.Character[] picked = { BowlerData.Character.PETER, BowlerData.Character.LOIS, BowlerData.Character.BRIAN, BowlerData.Character.CHRIS };
-        for (int i = 0; i < 4; i++)
-        {
-            Assert.Equal(picked[i], Settings.Instance.GetBowlerData(i).Bowler);
-            Assert.Equal((char)('B' + i) + "AA", Settings.Instance.GetTournamentInitials(i));
-        }
-        Assert.Equal(0u, VeltaVoIO.CashAvailable(0));
-        Assert.Equal(tournaments + 1, Audits.fourPlayerTournaments);
-        Assert.Equal(plays + 4, Audits.totalPlays);
     }
 }
