@@ -86,22 +86,33 @@ public class AttractTests : HostTest
         host.Frame();
     }
 
+    // The job: left alone, Attract reaches its demo game, the AI bowls its frame and Attract goes on by itself.
     [Fact]
-    public void WaitingWalksThroughTheModesInOrder()
+    public void LeftAloneAttractWalksItsModesBowlsItsDemoGameAndGoesOnAfterIt()
     {
         Seed();
+        AIPlayer ai = GameObject.Find("StartScene").GetComponent<AIPlayer>();
 
         Assert.Equal(new[] { "StaticScreen Backgrounds/AttractScreenChooseEight", "Tickets ", "Printout ", "Movie ", "HighScores ", "Club300 ",
             "TournamentResults 4", "StaticScreen Backgrounds/AttractScreenRealPhysics", "Bowl " }, Walk(120));
         Assert.Equal("Game", Scene());
         Assert.True(Settings.Instance.IsAttractGame());
 
-        // The attract game over, Attract goes on after it (the printouts pass in a frame: printer off).
-        SceneManager.LoadScene("Attract");
+        Bowling game = GameObject.Find("GameManager").GetComponent<Bowling>();
+        for (float t = 0; t < 60 && Scene() == "Game"; t += Engine.FrameTime)
+        {
+            host.Frame();
+        }
+        Assert.Equal("Attract", Scene());
+        Assert.True(game.CurrentPlayer.HasFinishedFrame(0, false));
+
+        // Attract goes on after the demo game (the printouts pass in a frame: printer off).
         host.Frame();
         Assert.Equal(new[] { "Printout ", "Movie VeltaVoMovie", "StaticScreen Backgrounds/AttractScreenBowlersEqual", "StaticScreen Backgrounds/AttractScreenLegal",
             "TournamentResults 8", "StaticScreen Backgrounds/FamilyGuyTitleScreen", "CostToPlay ", "StaticScreen Backgrounds/AttractScreenRedPin",
             "StaticScreen Backgrounds/AttractScreenChooseEight" }, Walk(55));
+        Assert.False(Settings.Instance.IsAttractGame());
+        Assert.False(ai.enabled);
     }
 
     [Theory]
