@@ -3,7 +3,6 @@ using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 public class AdjustablesTests : HostTest
@@ -96,9 +95,7 @@ public class AdjustablesTests : HostTest
     [Fact]
     public void TheSwitchTestNamesAPressedSwitch()
     {
-        Open();
-        Pick("Run system diagnostics");
-        Pick("Switch Test screen");
+        OpenDiagnostics("Switch Test screen");
 
         Board.VIO_SetSwitch(0, 10, 1); // SW_START
         host.Wait(0.2f);
