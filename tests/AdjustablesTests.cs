@@ -7,12 +7,6 @@ using Xunit;
 
 public class AdjustablesTests : HostTest
 {
-    void Open()
-    {
-        SceneManager.LoadScene("Adjustables");
-        host.Wait(0.5f);
-    }
-
     static string Money(ulong cents)
     {
         return ((decimal)cents / 100).ToString("C2", new CultureInfo("en-US"));

@@ -45,11 +45,17 @@ public abstract class HostTest
         host.Wait(0.2f);
     }
 
-    // Operator menus › Diagnostics › the page with that help text.
-    protected void OpenDiagnostics(string help)
+    // Loads the operator menus.
+    protected void Open()
     {
         SceneManager.LoadScene("Adjustables");
         host.Wait(0.5f);
+    }
+
+    // Operator menus › Diagnostics › the page with that help text.
+    protected void OpenDiagnostics(string help)
+    {
+        Open();
         Pick("Run system diagnostics");
         Pick(help);
     }
