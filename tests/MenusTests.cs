@@ -90,6 +90,9 @@ public class MenusTests : HostTest
         Adjustables.freePlayOn = 1;
         Do("press select", "press select");
         Assert.True(Showing("SelectBowlerMenuCanvas"));
+        // The music dips while Peter falls down the stairs, then comes back up
+        host.Wait(2.5f);
+        Assert.Equal(0.7f, GameObject.Find("MusicManager").GetComponent<MusicManager>().GetVolume());
 
         Do("press select");
         Assert.Equal("Game", SceneManager.GetActiveScene().name);

@@ -151,6 +151,7 @@ public class TournamentTests : HostTest
     {
         Adjustables.adultGameOn = 0;
         Adjustables.alwaysReplay = 0;
+        Adjustables.useLaneLeftRightMarker = 0;
         ulong tournaments = Audits.fourPlayerTournaments, plays = Audits.totalPlays;
         EnterFourBowlers();
 

@@ -147,7 +147,7 @@ public class AudioPlayer : MonoBehaviour
         // Only queue if something is already playing
         if (queued && audioSource.isPlaying)
         {
-            QueueClip queueClip = new QueueClip(clipToPlay, 0, looping);
+            QueueClip queueClip = new QueueClip(clipToPlay, audioSource.volume, looping);
             soundQueue.Enqueue(queueClip);
         }
         else
@@ -242,7 +242,7 @@ public class AudioPlayer : MonoBehaviour
         // Only start fade, if currently playing
         if (audioSource.enabled && IsPlaying() == true && desiredVolume != audioSource.volume)
         {
-            volumeToFade = audioSource.volume;
+            volumeToFade = Mathf.Abs(desiredVolume - audioSource.volume);
 
             // User specified time between volume changes
             targetVolume = desiredVolume;

@@ -144,7 +144,7 @@ public class MenuUpdateProcess : AdjustablesMenu
 			// Unzip new release to our new directory
 			String unzipArgument = "-o \"" + MenuUpdateSelect.flashMount + "/" + MenuUpdateSelect.updateFilename + "\" -d \"" + update + "\"";
 			int retVal = SystemCall("unzip", unzipArgument);
-			if (retVal > 2)
+			if (retVal < 0 || retVal > 2)
 			{
 				if (Directory.Exists(update))
 				{

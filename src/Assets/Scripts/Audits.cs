@@ -152,7 +152,7 @@ public class Audits : AuditAdjustablesBase
 
     static Audits()
     {
-        if (!HardwareSettings.IsHomeMode())
+        if (HardwareSettings.IsHomeMode())
         {
             Clear();
             Load();

@@ -32,12 +32,12 @@ public class MenuButton : MenuSelectableItem
         }
     }
 
-    override public void SetDisabled(bool isDisabled)
+    override public void SetDisabled(bool isSelectable)
     {
-        base.SetDisabled(isDisabled);
+        base.SetDisabled(isSelectable);
         if (image != null)
         {
-            image.sprite = disabled;
+            image.sprite = isEnabled ? unHighlighted : disabled;
         }
     }
 

@@ -101,13 +101,13 @@ public class MenuButtonAnimated : MenuSelectableItem
         EventManager.TriggerEvent(EventManager.EventID.MENU_SELECTION_MADE);
     }
 
-    override public void SetDisabled(bool isDisabled)
+    override public void SetDisabled(bool isSelectable)
     {
-        base.SetDisabled(isDisabled);
+        base.SetDisabled(isSelectable);
         var image = GetComponent<Image>();
         if (image != null)
         {
-            image.sprite = disabled;
+            image.sprite = isEnabled ? unHighlighted : disabled;
         }
     }
 }

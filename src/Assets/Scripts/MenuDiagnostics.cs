@@ -67,7 +67,10 @@ public class MenuDiagnostics : AdjustablesMenu
     }
 
     public void OnAudioTest() {
-        AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+        AudioSource audioSource = GetComponent<AudioSource>();
+        if (audioSource == null) {
+            audioSource = gameObject.AddComponent<AudioSource>();
+        }
         AudioClip testSound = (AudioClip)Resources.Load("Audio/Music/FGB_Spare01");
         audioSource.PlayOneShot(testSound, 1);
     }

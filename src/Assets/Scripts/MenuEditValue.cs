@@ -125,7 +125,10 @@ public class MenuEditValue : AdjustablesMenu
     {
         menuHeader.SetItemValue((int)(menuHeader.Max));
         if (menuHeader.DisplayText == "Sound Volume") {
-            AudioSource audioSource = gameObject.AddComponent<AudioSource>();
+            AudioSource audioSource = GetComponent<AudioSource>();
+            if (audioSource == null) {
+                audioSource = gameObject.AddComponent<AudioSource>();
+            }
             AudioListener.volume = (int)(menuHeader.Max)/100.0f;
             AudioClip testSound = (AudioClip)Resources.Load("Audio/FX/FGB_ClickSofter");
             audioSource.clip = testSound;

@@ -113,7 +113,8 @@ public class PrinterManager : MonoBehaviour
         else if (cutLevel == PaperCut.HALF)
             buf[2] = 0x01;
 
-        SerialIO.SendMessage(ref buf, buf.Length, SerialPort0);
+        if (cutLevel != PaperCut.NONE)
+            SerialIO.SendMessage(ref buf, buf.Length, SerialPort0);
 
         LineFeed(3);
     }

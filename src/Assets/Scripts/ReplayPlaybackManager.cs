@@ -94,7 +94,6 @@ public class ReplayPlaybackManager : MonoBehaviour
 		isPlaying = false;
 
 		// A replay cut short leaves everything where the throw left it, as one played to its end does
-		nextFrame = replayFrames.Count - 1;
 		PlayFramesUpTo(float.MaxValue);
 
 		foreach (ReplayObject replayObject in replayObjects)

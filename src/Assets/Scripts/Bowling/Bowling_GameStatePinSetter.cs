@@ -162,7 +162,7 @@ public class GameStatePinSetter : FSMState<Bowling>
         }
 
         // Always replay logic
-        if ((Adjustables.alwaysReplay == 1) && (nextNextState != game.stateReplay))
+        if ((Adjustables.alwaysReplay == 1) && (nextNextState != game.stateReplay) && (nextState != game.state300Game))
         {
             nextState = game.stateReplay;
         }

@@ -378,6 +378,11 @@ public class VeltaVoIO : MonoBehaviour
                 return IO_UseCash( board, count, idx );
             }
 
+            if ( count > CashAvailable( board ) )
+            {
+                return false;
+            }
+
             while( count > 0 && ++idx < 3 )
             {
                 uint used = (uint)IO_CashAvailable( board, idx ) + (uint)Audits.coinsAtBoot;

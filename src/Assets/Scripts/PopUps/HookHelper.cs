@@ -78,6 +78,7 @@ public class HookHelper : Helper
 	{
 		base.Activate ();
 		leftButton.sprite = buttonDown;
+		rightButton.sprite = buttonUp;
 		timer = Time.time + hookSetTime;
 		state = State.HOOK_LEFT;
 	}

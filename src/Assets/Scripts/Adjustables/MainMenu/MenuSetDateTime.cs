@@ -147,10 +147,14 @@ public class MenuSetDateTime : AdjustablesMenu
 
         int result = system("sudo", args);
         
-        result = system("sudo", "/sbin/hwclock --systohc");
+        if (result == 0)
+        {
+            result = system("sudo", "/sbin/hwclock --systohc");
+        }
         if (result != 0)
         {
-            result = 0;
+            helpText.text = "Problem occurred while trying to set the date and time";
+            return;
         }
         
         Application.Quit();

@@ -68,7 +68,8 @@ public class UIBlinkingImage : MonoBehaviour
 
     public void BlinkOff()
     {
-        this.image.sprite = this.spriteOff;
+        this.currentSprite = this.spriteOff;
+        this.SetCurrentSprite(this.currentSprite);
         this.isBlinking = false;
     }
 

@@ -16,6 +16,8 @@ public class UIManager : MonoBehaviour
 
     private VirtualIOController virtualController;
 
+    private GameObject leftRightMarker;
+
     void Awake()
     {
         uiObjects = new List<UIObject>();
@@ -37,6 +39,8 @@ public class UIManager : MonoBehaviour
         virtualController = inputMgr.GetController();
 
         bowlingGame = GameObject.Find("GameManager").GetComponent<Bowling>();
+
+        leftRightMarker = GameObject.Find("LeftRightMarker");
     }
 
     void Update()
@@ -146,7 +150,7 @@ public class UIManager : MonoBehaviour
         miniScoresTimer = 0.0f;
 
         // enable or disable lane left right marker
-        GameObject obj = GameObject.Find("LeftRightMarker");
+        GameObject obj = leftRightMarker;
         if (Adjustables.useLaneLeftRightMarker == 0)
         {
             obj.SetActive(false);

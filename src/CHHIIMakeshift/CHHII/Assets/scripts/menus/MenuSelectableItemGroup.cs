@@ -128,7 +128,7 @@ public class MenuSelectableItemGroup {
         } else {
             float delta = Mathf.DeltaAngle(this.trackballAngle, inputAngle);
 
-            if (delta < 45) {
+            if (Mathf.Abs(delta) < 45) {
                 this.trackballMovement += inputMagnitude;
             } else {
                 this.trackballMovement = inputMagnitude;
