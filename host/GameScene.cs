@@ -151,7 +151,7 @@ public static partial class Scenes
             boardObj.AddComponent<Scoreboard>();
             for (int p = 1; p <= 4; p++)
             {
-                Obj("Scoreboard_P" + p, boardObj).AddComponent<PlayerScore>();
+                ScoreRow("Scoreboard_P" + p, boardObj);
             }
         }
         GameObject current = ScoreRow("CurrentPlayerScoreboard", ui);
@@ -280,7 +280,11 @@ public static partial class Scenes
     // Named clips of the given length on the object's Animation.
     static Animation Clips(GameObject go, float seconds, params string[] names)
     {
-        Animation anim = go.GetComponent<Animation>() ?? go.AddComponent<Animation>();
+        Animation anim = go.GetComponent<Animation>();
+        if (anim == null)
+        {
+            anim = go.AddComponent<Animation>();
+        }
         foreach (string name in names)
         {
             AnimationClip clip = new AnimationClip();

@@ -93,7 +93,7 @@ public class Host
             case "press":
             case "hold":
                 float seconds = words[0] == "hold" ? Arg(words, 2, 1) : PressSeconds;
-                SetSwitches(words[1], 1);
+                SetSwitches(Word(words, 1, "a switch name"), 1);
                 Wait(seconds);
                 SetSwitches(words[1], 0);
                 Frame();
@@ -103,15 +103,15 @@ public class Host
                 for (int i = 0; i < RollFrames; i++)
                 {
                     // IOMouseDevice reads spinner 8 as minus X and spinner 9 as Y.
-                    Board.VIO_MoveSpinner(0, 8, -dx / RollFrames);
-                    Board.VIO_MoveSpinner(0, 9, dy / RollFrames);
+                    Board.VIO_MoveSpinner(0, 8, -(dx * (i + 1) / RollFrames - dx * i / RollFrames));
+                    Board.VIO_MoveSpinner(0, 9, dy * (i + 1) / RollFrames - dy * i / RollFrames);
                     Frame();
                 }
                 Frame();
                 return "";
             case "key":
                 KeyCode key;
-                if (!Enum.TryParse(words[1], true, out key))
+                if (!Enum.TryParse(Word(words, 1, "a key name"), true, out key))
                 {
                     throw new FormatException("unknown key: " + words[1]);
                 }
@@ -121,6 +121,7 @@ public class Host
                 Frame();
                 return "";
             case "type":
+                Word(words, 1, "text");
                 Input.Type(line.Trim().Substring(5));
                 Frame();
                 return "";
@@ -132,21 +133,21 @@ public class Host
             case "tickets":
                 for (uint i = 0; i < 2 && words.Length > 1; i++)
                 {
-                    Board.VIO_SetSpitterEmpty(0, i, words[1] == "empty" ? 1 : 0);
+                    Board.VIO_SetSpitterEmpty(0, i, State(words, "ok", "empty"));
                 }
                 return string.Format("paid: spitter1 {0}, spitter2 {1}; owed {2}\n",
                     Board.VIO_TicketsPaid(0, 0), Board.VIO_TicketsPaid(0, 1), Board.IO_TicketsRemaining(0, 0) + Board.IO_TicketsRemaining(0, 1));
             case "cards":
                 if (words.Length > 1)
                 {
-                    Board.VIO_SetCardDispenser(Array.IndexOf(new[] { "ready", "empty", "jammed" }, words[1]));
+                    Board.VIO_SetCardDispenser(State(words, "ready", "empty", "jammed"));
                     Frame();
                 }
                 return string.Format("cards: dispensed {0}, resets {1}\n", Board.VIO_CardsDispensed(), Board.VIO_CardResets());
             case "outputs":
                 return Outputs();
             case "paper":
-                SerialPrinter.SP_HostSetPaper(Array.IndexOf(new[] { "ok", "low", "empty" }, words[1]));
+                SerialPrinter.SP_HostSetPaper(State(words, "ok", "low", "empty"));
                 Frame();
                 return "";
             case "quit":
@@ -171,6 +172,26 @@ public class Host
         {
             Board.VIO_SetSwitch(0, (uint)Math.Log2((double)switches[name]), down);
         }
+    }
+
+    static string Word(string[] words, int index, string what)
+    {
+        if (words.Length <= index)
+        {
+            throw new FormatException(words[0] + " takes " + what);
+        }
+        return words[index];
+    }
+
+    // The index of the command's state word among its states.
+    static int State(string[] words, params string[] states)
+    {
+        int state = Array.IndexOf(states, Word(words, 1, string.Join(", ", states)));
+        if (state < 0)
+        {
+            throw new FormatException("unknown state " + words[1] + ": " + words[0] + " takes " + string.Join(", ", states));
+        }
+        return state;
     }
 
     static float Arg(string[] words, int index, float defaultValue)

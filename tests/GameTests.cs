@@ -145,5 +145,6 @@ public class GameTests : GameTest
 		Assert.Equal( 0, game.CurrentPlayerIdx );
 		Assert.Equal( 1, game.CurrentFrame );
 		Assert.Contains( "image UI Canvas/CurrentPlayerScoreboard/Name: Name_Peter", Host.Show( ) );
+		Assert.Contains( "image UI Canvas/AllPlayersScoreboard/Scoreboard_P2/Name: Name_Brian", Host.Show( ) );
 	}
 }
