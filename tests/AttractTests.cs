@@ -24,7 +24,7 @@ public class AttractTests : HostTest
         for (float t = 0; t < seconds && Scene() == "Attract"; t += Engine.FrameTime)
         {
             AttractMode mode = Mode();
-            string name = mode.State.GetStateName().Replace("AttractState", "") + " " + mode.ResourseFileName;
+            string name = mode.State.GetStateName().Replace("AttractState", "") + " " + mode.ResourceFileName;
             if (shown.Count == 0 || shown[shown.Count - 1] != name)
             {
                 shown.Add(name);

@@ -55,8 +55,8 @@ public class AttractManager : MonoBehaviour
 		}
 		else if (Adjustables.swipeCardOn == 1) 
 		{
-			Sprite freePlay = Resources.Load( "Attract/SlideCard", typeof( Sprite ) ) as Sprite;
-			overlayRight.sprite = freePlay;
+			Sprite slideCard = Resources.Load( "Attract/SlideCard", typeof( Sprite ) ) as Sprite;
+			overlayRight.sprite = slideCard;
 		}
 		else
 		{
@@ -116,13 +116,13 @@ public class AttractManager : MonoBehaviour
 
 		if(Settings.Instance.FamilyMode == false)
 		{
-			AttractMode modeToInsert = new AttractMode(stateVideoClip, "", false);
+			AttractMode modeToInsert = new AttractMode(stateVideoClip, "", StartMessageOff);
 			modes.Insert(2, modeToInsert);
 		}
 
 		if (Adjustables.proMode == 1) 
 		{
-			AttractMode modeToInsert = new AttractMode(stateStaticScreen, "Backgrounds/AttractScreenRealPhysics", true, true, 7);
+			AttractMode modeToInsert = new AttractMode(stateStaticScreen, "Backgrounds/AttractScreenRealPhysics", StartMessageOn, MoneyMessageOn, 7);
 			modes.Insert( 6, modeToInsert);
 		}
 
@@ -131,19 +131,19 @@ public class AttractManager : MonoBehaviour
 			&& (Adjustables.freePlayOn == 0) 
 			&& (Adjustables.startFrame == 1)) 
 		{
-			AttractMode modeToInsert = new AttractMode(stateCostToPlay, "", true, true, 7);
+			AttractMode modeToInsert = new AttractMode(stateCostToPlay, "", StartMessageOn, MoneyMessageOn, 7);
 			modes.Insert(modes.Count, modeToInsert);
 		}
 
 		if (Adjustables.redPinGame == 1) 
 		{
-			AttractMode modeToInsert = new AttractMode(stateStaticScreen, "Backgrounds/AttractScreenRedPin", true, true, 6);
+			AttractMode modeToInsert = new AttractMode(stateStaticScreen, "Backgrounds/AttractScreenRedPin", StartMessageOn, MoneyMessageOn, 6);
 			modes.Insert(modes.Count, modeToInsert);
 		}
 
 		if (Adjustables.dispenseTickets == 1) 
 		{
-			AttractMode modeToInsert = new AttractMode(stateTicketScreen, "", false, true, 7);
+			AttractMode modeToInsert = new AttractMode(stateTicketScreen, "", StartMessageOff, MoneyMessageOn, 7);
 			modes.Insert(1, modeToInsert);
 		}
 
@@ -171,37 +171,37 @@ public class AttractManager : MonoBehaviour
 			int endTime						= Adjustables.adultModeEndTime / 100;
 			DateTime now					= DateTime.Now;
 			int currentHour					= now.Hour;
-			int on							= Adjustables.adultGameOn;
+			int adultGameOn					= Adjustables.adultGameOn;
 
 			if( endTime > startTime )
 			{
 				if( currentHour >= startTime && currentHour < endTime )
 				{
-					on = 1;
+					adultGameOn = 1;
 				}
 				else
 				{
-					on = 0;
+					adultGameOn = 0;
 				}
 			}
 			else if( endTime < startTime )
 			{
 				if( currentHour >= startTime || currentHour < endTime )
 				{
-					on = 1;
+					adultGameOn = 1;
 				}
 				else
 				{
-					on = 0;
+					adultGameOn = 0;
 				}
 
 			}
 			else
-				on = 0;
+				adultGameOn = 0;
 
-			if( on != Adjustables.adultGameOn )
+			if( adultGameOn != Adjustables.adultGameOn )
 			{
-				Adjustables.adultGameOn = on;
+				Adjustables.adultGameOn = adultGameOn;
 				Adjustables.Save();
 			}
 		}
@@ -325,7 +325,7 @@ public class AttractMode
 		}
 	}
 
-	public string ResourseFileName
+	public string ResourceFileName
 	{
 		get
 		{

@@ -15,7 +15,7 @@ public class AttractStateCostToPlay : FSMState<AttractManager>
     public override void OnEnter(AttractManager attractManager)
     {
         // Show "Cost To Play" screen
-        costToPlayScreen.Activate(PrintoutTimeInSeconds);
+        costToPlayScreen.Activate(CostToPlayTimeInSeconds);
     }
 
     public override void OnExit(AttractManager attractManager)
@@ -41,7 +41,7 @@ public class AttractStateCostToPlay : FSMState<AttractManager>
     #endregion
 
     #region Private Fields
-    private const int PrintoutTimeInSeconds = 7;
+    private const int CostToPlayTimeInSeconds = 7;
     private AttractCostToPlayScreen costToPlayScreen;
     #endregion
 }

@@ -22,7 +22,7 @@ public class AttractStateMovie : FSMState<AttractManager>
         MovieTexture movie = null;
 
         // Load a random video if none was specified in the AttractMode object
-        if (attractMode.ResourseFileName == string.Empty || attractMode.ResourseFileName == null)
+        if (attractMode.ResourceFileName == string.Empty || attractMode.ResourceFileName == null)
         {
             // Load a random animation
             ClipManager clipManager = GameObject.Find("ClipManager").GetComponent<ClipManager>();
@@ -32,7 +32,7 @@ public class AttractStateMovie : FSMState<AttractManager>
         else
         {
             // Resource path is relative to Resources
-            string path = string.Format("Video/Attract/{0}", attractMode.ResourseFileName);
+            string path = string.Format("Video/Attract/{0}", attractMode.ResourceFileName);
             movie = (MovieTexture)Resources.Load(path, typeof(MovieTexture));
         }
 

@@ -19,7 +19,7 @@ public class AttractStateStaticScreen : FSMState<AttractManager>
         // Set sprite and playback time
         AttractMode attractMode = attractManager.GetCurrentMode();
 
-        string path = string.Format("Attract/{0}", attractMode.ResourseFileName);
+        string path = string.Format("Attract/{0}", attractMode.ResourceFileName);
         Sprite spriteImage = (Sprite)Resources.Load(path, typeof(Sprite));
         sprite.SetImage(spriteImage);
 

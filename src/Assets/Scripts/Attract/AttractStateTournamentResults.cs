@@ -10,7 +10,7 @@ public class AttractStateTournamentResults : FSMState<AttractManager>
 
     public override void OnEnter(AttractManager attractManager)
     {
-        string numPlayersText = attractManager.GetCurrentMode().ResourseFileName;
+        string numPlayersText = attractManager.GetCurrentMode().ResourceFileName;
         int numPlayers = System.Convert.ToInt32(numPlayersText);
 
         string bracketType = (numPlayers == 4) ? "TournamentBracket4" : "TournamentBracket8";
@@ -27,7 +27,7 @@ public class AttractStateTournamentResults : FSMState<AttractManager>
         {
             tournamentBracketScreen.gameObject.SetActive(true);
 
-            tournamentBracketScreen.Activate((Bowling)null, FinishedTournamentTimeInSeconds);
+            tournamentBracketScreen.Activate(null, FinishedTournamentTimeInSeconds);
         }
         // Nothing to show
         else
