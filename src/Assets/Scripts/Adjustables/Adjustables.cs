@@ -187,12 +187,12 @@ public class Adjustables : AuditAdjustablesBase
 			redPinAlwaysPrint = 0;
 
 			//TICKETS
-			dispenseTickets = 0;
-			ticketValue = 100;
-			ticketsPerTicket = 1;
-			echoTicketRunTime = 30;
-			echoTicketWaitTime = 30;
-			trackTicketsDispensing = 1;
+			dispenseTickets = AdjustableDefaults.DefaultDispenseTickets;
+			ticketValue = AdjustableDefaults.DefaultTicketValue;
+			ticketsPerTicket = AdjustableDefaults.DefaultTicketsPerTicket;
+			echoTicketRunTime = AdjustableDefaults.DefaultEchoTicketRunTime;
+			echoTicketWaitTime = AdjustableDefaults.DefaultEchoTicketWaitTime;
+			trackTicketsDispensing = AdjustableDefaults.DefaultTrackTicketsDispensing;
 			eTicketsUsed = 0;
 			mercyTicket = 1;
 			autoTickets = 0;

@@ -42,7 +42,7 @@ public class MenuClearAdjustables : AdjustablesMenu {
         Adjustables.Save();
         AudioListener.volume = Adjustables.volume / 100.0f;
 
-        uint inputs = (uint) VeltaVoIO.InputState(0);
+        uint inputs = VeltaVoIO.InputState(0);
 
         if ( (inputs & (uint) IOBoardDevice.IO_Inputs.SW_SERVICECREDIT ) > 0 ) {
             ClearEverything();
@@ -61,12 +61,12 @@ public class MenuClearAdjustables : AdjustablesMenu {
 
     private void ClearEverything() {
         ulong unused;
-        int  oldcoins;
+        ulong oldcoins;
 
         unused = Audits.unusedCoins;
-        oldcoins = (int) Audits.coinsAtBoot;
+        oldcoins = Audits.coinsAtBoot;
         Audits.Clear();
-        Audits.coinsAtBoot = (ulong) oldcoins;
+        Audits.coinsAtBoot = oldcoins;
         Audits.unusedCoins = unused;
         Audits.Save();
 

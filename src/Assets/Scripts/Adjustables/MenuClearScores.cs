@@ -10,7 +10,7 @@ public class MenuClearScores : AdjustablesMenu {
 
     private string highScoresClearedMessage      = "No High Scores Saved";
     private string highScores300ClearedMessage   = "No 300 Club Scores Saved";
-    private string tournamentResutlsClearMessage = "No Tournament Results Saved";
+    private string tournamentResultsClearedMessage = "No Tournament Results Saved";
 
     public MenuClearScores() {}
 
@@ -93,6 +93,6 @@ public class MenuClearScores : AdjustablesMenu {
     }
 
     private void SetTournamentResultsButtonCleared() {
-        menu[ResetTournamentButtonIdx].SetText(tournamentResutlsClearMessage);
+        menu[ResetTournamentButtonIdx].SetText(tournamentResultsClearedMessage);
     }
 }

@@ -40,18 +40,18 @@ public class SwitchTestScreen : MonoBehaviour
 			uint curInput = VeltaVoIO.InputState(0);
 			if (controllerAction == VirtualIOController.GameActions.SELECT_DOWN) 
 			{
-				if( ioBoardInput == 0x1000 )
+				if( ioBoardInput == (uint)IOBoardDevice.IO_Inputs.SW_SELECT )
 				{
-					if( (curInput & 0x1000) > 0)
+					if( (curInput & (uint)IOBoardDevice.IO_Inputs.SW_SELECT) > 0)
 						button.SetOn();
 					else
 						button.SetOff();
 
 				}
 
-				if( ioBoardInput == 0x0100 )
+				if( ioBoardInput == (uint)IOBoardDevice.IO_Inputs.SW_SELECT2 )
 				{
-					if( (curInput & 0x0100) > 0)
+					if( (curInput & (uint)IOBoardDevice.IO_Inputs.SW_SELECT2) > 0)
 						button.SetOn();
 					else
 						button.SetOff();
@@ -120,11 +120,11 @@ public class SwitchTestScreen : MonoBehaviour
 		buttons.Add( switchTestButton );
 
 		btn = transform.Find( "SelectButton" ).transform.Find( "Button" ).GetComponent<UIBlinkingImage>();
-		switchTestButton = new SwitchTestButton( btn, VirtualIOController.GameActions.SELECT_DOWN, 0x1000 );
+		switchTestButton = new SwitchTestButton( btn, VirtualIOController.GameActions.SELECT_DOWN, (uint)IOBoardDevice.IO_Inputs.SW_SELECT );
 		buttons.Add( switchTestButton );
 
 		btn = transform.Find( "SelectButton2" ).transform.Find( "Button" ).GetComponent<UIBlinkingImage>();
-		switchTestButton = new SwitchTestButton( btn, VirtualIOController.GameActions.SELECT_DOWN, 0x0100 );
+		switchTestButton = new SwitchTestButton( btn, VirtualIOController.GameActions.SELECT_DOWN, (uint)IOBoardDevice.IO_Inputs.SW_SELECT2 );
 		buttons.Add( switchTestButton );
 
 		btn = transform.Find( "StartButton" ).transform.Find( "Button" ).GetComponent<UIBlinkingImage>();
@@ -208,20 +208,20 @@ public class SwitchTestScreen : MonoBehaviour
 
         if (!HardwareSettings.IsHomeMode())
         {
-            if ((curInput & 0x01) > 0)
+            if ((curInput & (uint)IOBoardDevice.IO_Inputs.SW_COIN1) > 0)
                 coin1Text.color = Color.red;
 
-            if ((curInput & 0x02) > 0)
+            if ((curInput & (uint)IOBoardDevice.IO_Inputs.SW_COIN2) > 0)
                 coin2Text.color = Color.red;
 
-            if ((curInput & 0x04) > 0)
+            if ((curInput & (uint)IOBoardDevice.IO_Inputs.SW_DBA) > 0)
                 dba1Text.color = Color.red;
 
-            if ((curInput & 0x08) > 0)
+            if ((curInput & (uint)IOBoardDevice.IO_Inputs.SW_SERVICECREDIT) > 0)
                 serviceCreditText.color = Color.red;
         }
 
-        if ((curInput & 0x40) > 0)
+        if ((curInput & (uint)IOBoardDevice.IO_Inputs.SW_ADJUSTABLES) > 0)
             testText.color = Color.red;
 
 
