@@ -85,8 +85,7 @@ public class Lane : MonoBehaviour
         for (int p = 0; p < 10; p++)
         {
             string pinName = "Pin" + (p + 1).ToString("D2");
-            Transform tempTransform = pinRack.transform.Find(pinName);
-            Pin pin = tempTransform.GetComponent<Pin>();
+            Pin pin = pinRack.transform.Find(pinName).GetComponent<Pin>();
             pins.Add(pin);
         }
 
@@ -250,18 +249,18 @@ public class Lane : MonoBehaviour
 
         for (int i = 0; i < pins.Count; i++)
         {
-            pinStatus.Add((int)0); 
+            pinStatus.Add(0); 
         }
 
         for (int i = 0; i < pins.Count; i++)
         {
             if (pins[i].IsDown() || !pins[i].InPlay)
             {
-                pinStatus[i] = (int)0;
+                pinStatus[i] = 0;
             }
             else
             {
-                pinStatus[i] = (int)1;
+                pinStatus[i] = 1;
             }
            
         }
@@ -329,7 +328,7 @@ public class Lane : MonoBehaviour
     }
 
     // Draws the oil pattern as a heat map in the scene
-    void OnDrawGizmosFOO()
+    void DrawOilHeatMapGizmos()
     {
         for(int h = 0; h < laneLengthInches; h++)
         {

@@ -42,37 +42,14 @@ public class Pin : ReplayObject
     {
         base.Start( );
 
-        Transform sphereTopT = transform.Find("SphereTop");
-
-		sphereColliderTop = sphereTopT.GetComponent<Collider>();
-
-        Transform sphereTop2T = transform.Find("SphereTop2");
-
-		sphereColliderTop2 = sphereTop2T.GetComponent<Collider>();
-
-        Transform sphereTop3T = transform.Find("SphereTop3");
-
-		sphereColliderTop3 = sphereTop3T.GetComponent<Collider>();
-
-        Transform spherecollider1T = transform.Find("Sphere1");
-
-		sphereCollider1 = spherecollider1T.GetComponent<Collider>();
-
-        Transform spherecollider2T = transform.Find("Sphere2");
-
-		sphereCollider2 = spherecollider2T.GetComponent<Collider>();
-
-        Transform pinMiddleT = transform.Find("PinMiddle0");
-
-		midCollider = pinMiddleT.GetComponent<Collider>();
-
-        Transform bottomT = transform.Find("pin_base");
-
-		baseCollider = bottomT.GetComponent<Collider>();
-
-        Transform cylinderT = transform.Find("Cylinder");
-
-		cylinderColliderNeck = cylinderT.GetComponent<Collider>();
+		sphereColliderTop = transform.Find("SphereTop").GetComponent<Collider>();
+		sphereColliderTop2 = transform.Find("SphereTop2").GetComponent<Collider>();
+		sphereColliderTop3 = transform.Find("SphereTop3").GetComponent<Collider>();
+		sphereCollider1 = transform.Find("Sphere1").GetComponent<Collider>();
+		sphereCollider2 = transform.Find("Sphere2").GetComponent<Collider>();
+		midCollider = transform.Find("PinMiddle0").GetComponent<Collider>();
+		baseCollider = transform.Find("pin_base").GetComponent<Collider>();
+		cylinderColliderNeck = transform.Find("Cylinder").GetComponent<Collider>();
 
         if ( Adjustables.proMode == 1 )
         {

@@ -51,7 +51,7 @@ public class Player
         redPinFrame = -1;
         numRedPinStrikes = 0;
 
-		helperCount = new int[5];
+		helperCount = new int[(int)HelperManager.HelperType.NUM_HELPERS];
         for(int i = 0; i < helperCount.Length; i++)
         {
             helperCount[i] = 0;
@@ -324,16 +324,16 @@ public class Player
 	public bool HasFinishedFrame( int frameNum, bool isLastFrame)
 	{
 		bool hasFinished = false;
-		List<ThrowResult> tempThrowResults = GetThrowResultsForFrame( frameNum );
+		List<ThrowResult> throwResults = GetThrowResultsForFrame( frameNum );
 
 		if ( isLastFrame )
 		{
-			if ( tempThrowResults.Count == 3 || (tempThrowResults.Count == 2 && !IsSpare( frameNum ) && !IsStrike( frameNum, 0 ) && !IsStrike( frameNum, 1 )) )
+			if ( throwResults.Count == 3 || (throwResults.Count == 2 && !IsSpare( frameNum ) && !IsStrike( frameNum, 0 ) && !IsStrike( frameNum, 1 )) )
 			{
 				hasFinished = true;
 			}
 		}
-		else if ( IsStrike( frameNum ) || IsSpare( frameNum ) || tempThrowResults.Count == 2 )
+		else if ( IsStrike( frameNum ) || IsSpare( frameNum ) || throwResults.Count == 2 )
 		{
 			hasFinished = true;
 		}

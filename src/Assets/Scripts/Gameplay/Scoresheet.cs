@@ -66,25 +66,25 @@ public class Scoresheet
 		int total = 0;
 		for ( int f = 0; f <= frameNum; f++ )
 		{
-			List<ThrowResult> t = frames[f];
+			List<ThrowResult> throws = frames[f];
 			int numRolls;	// rolls counted for this frame, from its first one on
 
-			if ( t.Count >= 1 && t[0].NumPinsDown == 10 )
+			if ( throws.Count >= 1 && throws[0].NumPinsDown == 10 )
 			{
 				numRolls = 3;
 			}
-			else if ( t.Count < 2 )
+			else if ( throws.Count < 2 )
 			{
 				return -1;
 			}
 			else
 			{
-				numRolls = ( t[0].NumPinsDown + t[1].NumPinsDown == 10 ) ? 3 : 2;
+				numRolls = ( throws[0].NumPinsDown + throws[1].NumPinsDown == 10 ) ? 3 : 2;
 			}
 
 			// the last frame holds its own bonus throws; the others take them from the frames after
 			bool isLastFrame = ( f == frames.Length - 1 );
-			if ( isLastFrame ? ( t.Count < numRolls ) : ( rolls.Count < frameStart[f] + numRolls ) )
+			if ( isLastFrame ? ( throws.Count < numRolls ) : ( rolls.Count < frameStart[f] + numRolls ) )
 			{
 				return -1;
 			}
@@ -114,15 +114,15 @@ public class Scoresheet
 	// so in the last frame throw 1, or throw 2 after X and a throw short of 10.
 	public bool IsStrike( int frameNum, int throwNum )
 	{
-		List<ThrowResult> t = Throws( frameNum );
-		return throwNum >= 0 && throwNum < t.Count && StartsRack( t, throwNum ) && t[throwNum].NumPinsDown == 10;
+		List<ThrowResult> throws = Throws( frameNum );
+		return throwNum >= 0 && throwNum < throws.Count && StartsRack( throws, throwNum ) && throws[throwNum].NumPinsDown == 10;
 	}
 
 	public bool IsSpare( int frameNum, int throwNum )
 	{
-		List<ThrowResult> t = Throws( frameNum );
-		return throwNum > 0 && throwNum < t.Count && !StartsRack( t, throwNum ) &&
-			t[throwNum - 1].NumPinsDown + t[throwNum].NumPinsDown == 10;
+		List<ThrowResult> throws = Throws( frameNum );
+		return throwNum > 0 && throwNum < throws.Count && !StartsRack( throws, throwNum ) &&
+			throws[throwNum - 1].NumPinsDown + throws[throwNum].NumPinsDown == 10;
 	}
 
 	// Whether any throw of the frame is a spare
@@ -145,13 +145,13 @@ public class Scoresheet
 	// 4-5, 2-4-5, 3-6-10, 2-8 and single pins are not.
 	public bool IsSplit( int frameNum, int throwNum )
 	{
-		List<ThrowResult> t = Throws( frameNum );
-		if ( throwNum < 0 || throwNum >= t.Count || !StartsRack( t, throwNum ) )
+		List<ThrowResult> throws = Throws( frameNum );
+		if ( throwNum < 0 || throwNum >= throws.Count || !StartsRack( throws, throwNum ) )
 		{
 			return false;
 		}
 
-		List<int> status = t[throwNum].PinStatus;
+		List<int> status = throws[throwNum].PinStatus;
 		if ( status == null || status.Count < 10 || status[0] != 0 || status.IndexOf( 1 ) < 0 )
 		{
 			return false;
@@ -232,12 +232,12 @@ public class Scoresheet
 	}
 
 	// Whether a throw is the first on a full rack: the first of the frame, or the one after a strike or a spare
-	private static bool StartsRack( List<ThrowResult> t, int throwNum )
+	private static bool StartsRack( List<ThrowResult> throws, int throwNum )
 	{
 		bool startsRack = true;
 		for ( int i = 1; i <= throwNum; i++ )
 		{
-			startsRack = !startsRack || t[i - 1].NumPinsDown == 10;
+			startsRack = !startsRack || throws[i - 1].NumPinsDown == 10;
 		}
 		return startsRack;
 	}
