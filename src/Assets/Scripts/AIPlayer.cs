@@ -530,21 +530,21 @@ public class AIPlayer : MonoBehaviour
 
 	void StartThrow()
 	{
-		int value = -3;
+		int hookValue = -3;
 		if(bowlingGame.GetCurrentThrow() == Bowling.THROW_NUMBER.FIRST_THROW)
 		{
 			//strike
 			if(bowlingGame.CurrentPlayer.GetBowlerData().Handedness == BowlerData.ThrowArm.LEFT)
-				value = -value;
+				hookValue = -hookValue;
 		}
 		else 
 		{
-			value = 0;
+			hookValue = 0;
 		}
 
-		HookSelector hs = GameObject.Find("UI Canvas").transform.Find("HookIndicator").GetComponent<HookSelector>();
-		hs.SetHookValue(value);
-		EventManager.TriggerEvent(EventManager.EventID.HOOK_SELECTION_CHANGED, value);
+		HookSelector hookSelector = GameObject.Find("UI Canvas").transform.Find("HookIndicator").GetComponent<HookSelector>();
+		hookSelector.SetHookValue(hookValue);
+		EventManager.TriggerEvent(EventManager.EventID.HOOK_SELECTION_CHANGED, hookValue);
 
 		gameState = GameState.APPROACH;
 	}

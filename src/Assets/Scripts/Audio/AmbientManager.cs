@@ -32,15 +32,15 @@ public class AmbientManager : MonoBehaviour
         // Load random VO
         randomVO = new List<AudioClip>();
         randomVOIndex = new List<int>();
-        AudioClip[] tempClip = Resources.LoadAll<AudioClip>("Audio/RandomVO");
-        foreach(AudioClip clip in tempClip)
+        AudioClip[] randomClips = Resources.LoadAll<AudioClip>("Audio/RandomVO");
+        foreach(AudioClip clip in randomClips)
         {
             randomVO.Add(clip);
         }
         if (!Settings.Instance.FamilyMode)
         {
-            AudioClip[] adultClip = Resources.LoadAll<AudioClip>("Audio/RandomVOAdult");
-            foreach (AudioClip clip in adultClip)
+            AudioClip[] adultClips = Resources.LoadAll<AudioClip>("Audio/RandomVOAdult");
+            foreach (AudioClip clip in adultClips)
             {
                 randomVO.Add(clip);
             }
@@ -99,8 +99,8 @@ public class AmbientManager : MonoBehaviour
             ambientAlleyAudioSource.Play();
 
             Lane lane = GameObject.Find("lane_01").GetComponent<Lane>();
-            AudioSource sloAudioSource = lane.transform.Find("PinBall").GetComponent<AudioSource>();
-            sloAudioSource.Play();
+            AudioSource pinBallAudioSource = lane.transform.Find("PinBall").GetComponent<AudioSource>();
+            pinBallAudioSource.Play();
         }        
     }
 
@@ -109,8 +109,8 @@ public class AmbientManager : MonoBehaviour
         ambientAlleyAudioSource.Stop();
 
         Lane lane = GameObject.Find("lane_01").GetComponent<Lane>();
-        AudioSource sloAudioSource = lane.transform.Find("PinBall").GetComponent<AudioSource>();
-        sloAudioSource.Stop();
+        AudioSource pinBallAudioSource = lane.transform.Find("PinBall").GetComponent<AudioSource>();
+        pinBallAudioSource.Stop();
     }
 
     void OnEnable()

@@ -50,7 +50,7 @@ public class AudioPlayer : MonoBehaviour
     #region Private Fields
     private AudioSource audioSource;
     private FadeState fadeState;
-    private float fadeSpeed;
+    private float fadeSeconds;
     private float volumeToFade;
     private float targetVolume;
     private Queue<QueueClip> soundQueue;
@@ -84,7 +84,7 @@ public class AudioPlayer : MonoBehaviour
             // Don't go under targetVolume
             if (audioSource.volume > targetVolume)
             {
-                audioSource.volume -= (volumeToFade * Time.deltaTime / fadeSpeed);
+                audioSource.volume -= (volumeToFade * Time.deltaTime / fadeSeconds);
 
                 // Go to target
                 if (audioSource.volume < targetVolume)
@@ -113,7 +113,7 @@ public class AudioPlayer : MonoBehaviour
         {
             if (audioSource.volume < targetVolume)
             {
-                audioSource.volume += (volumeToFade * Time.deltaTime / fadeSpeed);
+                audioSource.volume += (volumeToFade * Time.deltaTime / fadeSeconds);
 
                 // Go to target
                 if (audioSource.volume > targetVolume)
@@ -230,7 +230,7 @@ public class AudioPlayer : MonoBehaviour
             volumeToFade = audioSource.volume;
 
             // User specified time between volume changes
-            fadeSpeed = timeInSecondsToFade;
+            fadeSeconds = timeInSecondsToFade;
 
             targetVolume = 0.0f;
             fadeState = FadeState.FADING_OUT;
@@ -246,7 +246,7 @@ public class AudioPlayer : MonoBehaviour
 
             // User specified time between volume changes
             targetVolume = desiredVolume;
-            fadeSpeed = secondsToFade;
+            fadeSeconds = secondsToFade;
 
             // Let update handle increasing or decreasing depending on if desired is > than current
             if (desiredVolume > audioSource.volume)
