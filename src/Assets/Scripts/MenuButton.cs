@@ -32,9 +32,9 @@ public class MenuButton : MenuSelectableItem
         }
     }
 
-    override public void SetDisabled(bool isSelectable)
+    override public void SetEnabled(bool isSelectable)
     {
-        base.SetDisabled(isSelectable);
+        base.SetEnabled(isSelectable);
         if (image != null)
         {
             image.sprite = isEnabled ? unHighlighted : disabled;

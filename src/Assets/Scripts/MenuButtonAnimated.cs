@@ -101,9 +101,9 @@ public class MenuButtonAnimated : MenuSelectableItem
         EventManager.TriggerEvent(EventManager.EventID.MENU_SELECTION_MADE);
     }
 
-    override public void SetDisabled(bool isSelectable)
+    override public void SetEnabled(bool isSelectable)
     {
-        base.SetDisabled(isSelectable);
+        base.SetEnabled(isSelectable);
         var image = GetComponent<Image>();
         if (image != null)
         {

@@ -334,7 +334,7 @@ public class MenuSelectBowler : MenuScreen {
         // Move selection implemented in MenuScreen checks the isEnabled
         // variable on the selectable object before moving
         numSelectionsMade++;
-        currentButton.SetDisabled (false);
+        currentButton.SetEnabled (false);
 
         if (numSelectionsMade >= numPlayers) {
             audioSource.Stop ();

@@ -20,7 +20,7 @@ public abstract class MenuSelectableItem : MonoBehaviour {
 
     public abstract void Selected ();
 
-    public virtual void SetDisabled(bool isSelectable) {
+    public virtual void SetEnabled(bool isSelectable) {
         this.isEnabled = isSelectable;
     }
 
