@@ -14,20 +14,20 @@ public class MenuManager : MonoBehaviour {
     // Use this for initialization
     void Start () {
         menus = new Dictionary<int, MenuScreen>();
-        GameObject numPlayersCanvas = GameObject.Find("NumberOfPlayersCanvas");
-        MenuScreen newMenu = numPlayersCanvas.GetComponent<MenuScreen>();
+        GameObject menuCanvas = GameObject.Find("NumberOfPlayersCanvas");
+        MenuScreen newMenu = menuCanvas.GetComponent<MenuScreen>();
         menus.Add((int)Menu.MENU_NUM_PLAYERS, newMenu);
-        numPlayersCanvas = GameObject.Find("SelectBowlerMenuCanvas");
-        newMenu = numPlayersCanvas.GetComponent<MenuScreen>();
+        menuCanvas = GameObject.Find("SelectBowlerMenuCanvas");
+        newMenu = menuCanvas.GetComponent<MenuScreen>();
         menus.Add((int)Menu.MENU_SELECT_BOWLER, newMenu);
-        numPlayersCanvas = GameObject.Find("MoneyInMenuCanvas");
-        newMenu = numPlayersCanvas.GetComponent<MenuScreen>();
+        menuCanvas = GameObject.Find("MoneyInMenuCanvas");
+        newMenu = menuCanvas.GetComponent<MenuScreen>();
         menus.Add((int)Menu.MENU_MONEY_DUE, newMenu);
-        numPlayersCanvas = GameObject.Find("GameTypeMenuCanvas");
-        newMenu = numPlayersCanvas.GetComponent<MenuScreen>();
+        menuCanvas = GameObject.Find("GameTypeMenuCanvas");
+        newMenu = menuCanvas.GetComponent<MenuScreen>();
         menus.Add((int)Menu.MENU_GAME_TYPE, newMenu);
-        numPlayersCanvas = GameObject.Find("TournamentCanvas");
-        newMenu = numPlayersCanvas.transform.Find("TournamentNumPlayers").GetComponent<MenuScreen>();
+        menuCanvas = GameObject.Find("TournamentCanvas");
+        newMenu = menuCanvas.transform.Find("TournamentNumPlayers").GetComponent<MenuScreen>();
         menus.Add((int)Menu.MENU_TOURN_NUM_PLAYERS, newMenu);
 
         // Deactivate or hide some menus based on adjustables

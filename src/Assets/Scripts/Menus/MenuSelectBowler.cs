@@ -151,14 +151,14 @@ public class MenuSelectBowler : MenuScreen {
         currentSelection = 0;
 
         characterButtons = new Dictionary<MenuSelectableItem, int> ();
-        characterButtons.Add (selectPeter, 0);
-        characterButtons.Add (selectLois, 1);
-        characterButtons.Add (selectStewie, 3);
-        characterButtons.Add (selectBrian, 2);
-        characterButtons.Add (selectChris, 4);
-        characterButtons.Add (selectMeg, 5);
-        characterButtons.Add (selectQuagmire, 6);
-        characterButtons.Add (selectCleveland, 7);
+        characterButtons.Add (selectPeter, (int)BowlerData.Character.PETER);
+        characterButtons.Add (selectLois, (int)BowlerData.Character.LOIS);
+        characterButtons.Add (selectStewie, (int)BowlerData.Character.STEWIE);
+        characterButtons.Add (selectBrian, (int)BowlerData.Character.BRIAN);
+        characterButtons.Add (selectChris, (int)BowlerData.Character.CHRIS);
+        characterButtons.Add (selectMeg, (int)BowlerData.Character.MEG);
+        characterButtons.Add (selectQuagmire, (int)BowlerData.Character.QUAGMIRE);
+        characterButtons.Add (selectCleveland, (int)BowlerData.Character.CLEVELAND);
 
         // dont show the player numbers, their generated dynamically
         // after characters are selected
@@ -254,7 +254,7 @@ public class MenuSelectBowler : MenuScreen {
                     enterInitials.DeActivate ();
 
                     if (numSelectionsMade >= numPlayers) {
-                        EventManager.TriggerEvent (EventManager.EventID.MENU_COMPLETE, 1);
+                        EventManager.TriggerEvent (EventManager.EventID.MENU_COMPLETE, (int)MenuManager.Menu.MENU_SELECT_BOWLER);
                     } else {
                         BowlerSelectionComplete ();
                     }
@@ -311,7 +311,6 @@ public class MenuSelectBowler : MenuScreen {
 
     protected override void SelectionMade () {
         if (Settings.Instance.IsTournament) {
-            int numSelectionsMade = this.numSelectionsMade;
             enterInitials.gameObject.SetActive (true);
             enterInitials.Activate (numSelectionsMade);
             state = State.ENTER_INITIALS;
@@ -338,7 +337,7 @@ public class MenuSelectBowler : MenuScreen {
 
         if (numSelectionsMade >= numPlayers) {
             audioSource.Stop ();
-            EventManager.TriggerEvent (EventManager.EventID.MENU_COMPLETE, 1);
+            EventManager.TriggerEvent (EventManager.EventID.MENU_COMPLETE, (int)MenuManager.Menu.MENU_SELECT_BOWLER);
         } else {
             MenuSelectableItem currentMenuItem = buttonGroup.GetSelectableItem (currentSelection);
 

@@ -138,7 +138,7 @@ public class MenuSelectableItemGroup {
         }
 
         if (Mathf.Abs(this.trackballMovement) >= this.highlightChangeThreshold) {
-            RaycastHit2D[] hitResults =  Physics2D.RaycastAll((Vector2)this.selectableItems[currentSelection].transform.position, this.controller.InputDeltaVector);
+            RaycastHit2D[] hitResults =  Physics2D.RaycastAll(this.selectableItems[currentSelection].transform.position, this.controller.InputDeltaVector);
                         
             int oldSelection = this.selectableItems[currentSelection].Index;
             int affirmedItemToSelect = oldSelection;
