@@ -46,9 +46,9 @@ public class EnterInitialsScreen : MonoBehaviour
 		{
 			string textBoxName = string.Format("Initial{0}", i+1);
 
-			EnterInitialsTextBox teib = transform.Find(textBoxName).GetComponent<EnterInitialsTextBox>();
+			EnterInitialsTextBox textBox = transform.Find(textBoxName).GetComponent<EnterInitialsTextBox>();
 
-			initialsTextBox.Add(teib);
+			initialsTextBox.Add(textBox);
 
 			initialsString += 'A';
 		}
@@ -109,8 +109,8 @@ public class EnterInitialsScreen : MonoBehaviour
 				}
 				else
 				{
-					Vector3 v = controller.InputDeltaVector;
-					if (v.magnitude == 0)
+					Vector3 inputDelta = controller.InputDeltaVector;
+					if (inputDelta.magnitude == 0)
 					{
 						trackballMove = 0.0f;
 					}
@@ -123,11 +123,11 @@ public class EnterInitialsScreen : MonoBehaviour
 							// if along both the x and y axis, overall movement is down or left  (down) 
 							if (trackballMove > 0)
 							{
-								trackballMove = -v.magnitude;
+								trackballMove = -inputDelta.magnitude;
 							}
 							else
 							{
-								trackballMove -= v.magnitude;
+								trackballMove -= inputDelta.magnitude;
 							}
 						}
 						//+Y (normal x angle)
@@ -136,11 +136,11 @@ public class EnterInitialsScreen : MonoBehaviour
 							// if along both the x and y axis, overall movement is up or right (up)
 							if (trackballMove < 0)
 							{
-								trackballMove = v.magnitude;
+								trackballMove = inputDelta.magnitude;
 							}
 							else
 							{
-								trackballMove += v.magnitude;
+								trackballMove += inputDelta.magnitude;
 							}
 						}
 						if (Mathf.Abs(trackballMove) > trackballMoveThreshold)
@@ -150,13 +150,13 @@ public class EnterInitialsScreen : MonoBehaviour
 							
 							if (trackballMove > 0)
 							{
-								bool isNot = (currentInitial != 0);
-								initialsTextBox[currentInitial].NextLetter(isNot);
+								bool canGoBack = (currentInitial != 0);
+								initialsTextBox[currentInitial].NextLetter(canGoBack);
 							}
 							else
 							{
-								bool isNot = (currentInitial != 0);
-								initialsTextBox[currentInitial].PreviousLetter(isNot);
+								bool canGoBack = (currentInitial != 0);
+								initialsTextBox[currentInitial].PreviousLetter(canGoBack);
 							}
 							trackballMove = 0;
 						}
