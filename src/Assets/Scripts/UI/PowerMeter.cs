@@ -7,7 +7,7 @@ public class PowerMeter : UIObject
 {
     private const float slideOffTime = 1.3f;
     private const float meterFillTime = 0.15f;
-    private Image background;
+    private Image fillImage;
     private bool isMeterFilling;
     private float fillPct;
     private float slideOffTimer;
@@ -20,12 +20,12 @@ public class PowerMeter : UIObject
         base.Start();
 
         GameObject fill = transform.Find("PowerMeterIntensity").gameObject;
-        background = fill.GetComponent<Image>();
-        background.type = Image.Type.Filled;
-        background.fillMethod = Image.FillMethod.Horizontal;
-        background.fillOrigin = (int)Image.OriginHorizontal.Left;
+        fillImage = fill.GetComponent<Image>();
+        fillImage.type = Image.Type.Filled;
+        fillImage.fillMethod = Image.FillMethod.Horizontal;
+        fillImage.fillOrigin = (int)Image.OriginHorizontal.Left;
 
-        background.fillAmount = 0.0f;
+        fillImage.fillAmount = 0.0f;
 
         fillPct = 0.0f;
         isSlideOffTimerActive = false;
@@ -37,9 +37,9 @@ public class PowerMeter : UIObject
     {
         if (isMeterFilling)
         {
-            background.fillAmount += (1.0f / meterFillTime) * Time.deltaTime;
+            fillImage.fillAmount += (1.0f / meterFillTime) * Time.deltaTime;
 
-            if (background.fillAmount >= fillPct)
+            if (fillImage.fillAmount >= fillPct)
             {
                 isMeterFilling = false;
             }
@@ -64,7 +64,7 @@ public class PowerMeter : UIObject
 
     private void ThrowVelocitySet(int velocity)
     {
-        fillPct = (((float)velocity/100.0f) - Bowler.MinThrowVelZ) / (Bowler.MaxThrowVelZ - Bowler.MinThrowVelZ);
+        fillPct = ((velocity/100.0f) - Bowler.MinThrowVelZ) / (Bowler.MaxThrowVelZ - Bowler.MinThrowVelZ);
         isMeterFilling = true;
     }
 
@@ -76,7 +76,7 @@ public class PowerMeter : UIObject
 
     public override void PrepareForThrow(Bowling game)
     {
-        background.fillAmount = 0.0f;
+        fillImage.fillAmount = 0.0f;
 
         fillPct = 0.0f;
         isSlideOffTimerActive = false;
@@ -85,7 +85,7 @@ public class PowerMeter : UIObject
 
     public override void StartGame(int numPlayers)
     {
-        background.fillAmount = 0.0f;
+        fillImage.fillAmount = 0.0f;
 
         fillPct = 0.0f;
         isSlideOffTimerActive = false;

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class PowerMeterIcon : MonoBehaviour
 {
     private const float meterFillTime = 0.15f;
-    private Image background;
+    private Image fillImage;
     private bool isMeterFilling;
     private float fillPct;
 
@@ -13,12 +13,12 @@ public class PowerMeterIcon : MonoBehaviour
     {
         // Load state for power meter icon
         GameObject fill = transform.Find("PowerMeterIntensity").gameObject;
-        background = fill.GetComponent<Image>();
-        background.type = Image.Type.Filled;
-        background.fillMethod = Image.FillMethod.Horizontal;
-        background.fillOrigin = (int)Image.OriginHorizontal.Left;
+        fillImage = fill.GetComponent<Image>();
+        fillImage.type = Image.Type.Filled;
+        fillImage.fillMethod = Image.FillMethod.Horizontal;
+        fillImage.fillOrigin = (int)Image.OriginHorizontal.Left;
 
-        background.fillAmount = 0.0f;
+        fillImage.fillAmount = 0.0f;
 
         fillPct = 0.0f;
         isMeterFilling = false;
@@ -29,9 +29,9 @@ public class PowerMeterIcon : MonoBehaviour
     {
         if (isMeterFilling)
         {
-            background.fillAmount += (1.0f / meterFillTime) * Time.deltaTime;
+            fillImage.fillAmount += (1.0f / meterFillTime) * Time.deltaTime;
 
-            if (background.fillAmount >= fillPct)
+            if (fillImage.fillAmount >= fillPct)
             {
                 isMeterFilling = false;
             }
@@ -46,7 +46,7 @@ public class PowerMeterIcon : MonoBehaviour
 
     public void Reset()
     {
-        background.fillAmount = 0.0f;
+        fillImage.fillAmount = 0.0f;
         fillPct = 0.0f;
         isMeterFilling = false;
     }

@@ -126,8 +126,8 @@ public class Scoreboard : MonoBehaviour
 
         for (int playerCnt = 0; playerCnt < Scoreboard.MaxPlayerScores; ++playerCnt)
         {
-            string playerScore = "Scoreboard_P" + (playerCnt + 1);
-            GameObject playerScoreObj = transform.Find(playerScore).gameObject;
+            string playerScoreName = "Scoreboard_P" + (playerCnt + 1);
+            GameObject playerScoreObj = transform.Find(playerScoreName).gameObject;
 
             PlayerScore ps = playerScoreObj.GetComponent<PlayerScore>();
             ps.Clear();

@@ -22,11 +22,11 @@ public class TicketsDue : MonoBehaviour
     void Update()
     {
         uint numTicketsRemaining = VeltaVoIO.TicketsRemaining(0, 0) + VeltaVoIO.TicketsRemaining(0, 1);
-        int credits = (int)numTicketsRemaining;
+        int numTickets = (int)numTicketsRemaining;
 
-        if (credits > 0)
+        if (numTickets > 0)
         {
-            UpdateCount(credits * Adjustables.ticketsPerTicket);
+            UpdateCount(numTickets * Adjustables.ticketsPerTicket);
         }
         else
         {

@@ -48,9 +48,9 @@ public class UIBlinkingImage : MonoBehaviour
         }
     }
 
-    public void SetBlinkInterval(float blinkSpeed)
+    public void SetBlinkInterval(float interval)
     {
-        this.blinkTimeInterval = blinkSpeed;
+        this.blinkTimeInterval = interval;
     }
 
     public void BlinkOn()
@@ -60,9 +60,9 @@ public class UIBlinkingImage : MonoBehaviour
         this.isBlinking = true;
     }
 
-    public void BlinkOn(float blinkSpeed)
+    public void BlinkOn(float interval)
     {
-        this.blinkTimeInterval = blinkSpeed;
+        this.blinkTimeInterval = interval;
         this.BlinkOn();
     }
 

@@ -150,14 +150,13 @@ public class UIManager : MonoBehaviour
         miniScoresTimer = 0.0f;
 
         // enable or disable lane left right marker
-        GameObject obj = leftRightMarker;
         if (Adjustables.useLaneLeftRightMarker == 0)
         {
-            obj.SetActive(false);
+            leftRightMarker.SetActive(false);
         }
         else
         {
-            obj.SetActive(true);
+            leftRightMarker.SetActive(true);
         }
     }
 
