@@ -19,20 +19,20 @@ public class DebugManager : MonoBehaviour
     private float lowY;
     private float highX;
     private float highY;
-    private float maxM;
+    private float maxMagnitude;
 
 	private string viewText = string.Empty;
 
 	void Start()
 	{
-        GameObject dCanvas = GameObject.Find("DebugCanvas");
+        GameObject debugCanvas = GameObject.Find("DebugCanvas");
 
-        fpsText = dCanvas.transform.Find("FPS").GetComponent<Text>();
-        memoryText1 = dCanvas.transform.Find("Memory1").GetComponent<Text>();
-        memoryText2 = dCanvas.transform.Find("Memory2").GetComponent<Text>();
-        memoryText3 = dCanvas.transform.Find("Memory3").GetComponent<Text>();
+        fpsText = debugCanvas.transform.Find("FPS").GetComponent<Text>();
+        memoryText1 = debugCanvas.transform.Find("Memory1").GetComponent<Text>();
+        memoryText2 = debugCanvas.transform.Find("Memory2").GetComponent<Text>();
+        memoryText3 = debugCanvas.transform.Find("Memory3").GetComponent<Text>();
 
-        backdrop = dCanvas.transform.Find("Backdrop").gameObject;
+        backdrop = debugCanvas.transform.Find("Backdrop").gameObject;
 
         displayFPS = Adjustables.showFPS == 1 ? true : false;
         displayMem = Adjustables.showFPS2 == 1 ? true : false;    
@@ -81,9 +81,9 @@ public class DebugManager : MonoBehaviour
     {
     	if (displayFPS)
     	{
-	  		GameObject gameMgr = GameObject.Find("InputManager");
-      		InputManager script = (InputManager)gameMgr.GetComponent( "InputManager" );
-	        controller = script.GetController();
+	  		GameObject inputManagerObject = GameObject.Find("InputManager");
+      		InputManager inputManager = (InputManager)inputManagerObject.GetComponent( "InputManager" );
+	        controller = inputManager.GetController();
             
             Vector2 inputDelta = controller.InputDeltaVector;
             if (inputDelta.x < lowX) lowX = inputDelta.x;
@@ -92,11 +92,11 @@ public class DebugManager : MonoBehaviour
             if (inputDelta.x > highX) highX = inputDelta.x;
             if (inputDelta.y > highY) highY = inputDelta.y;
             
-            if (inputDelta.magnitude > maxM) maxM = inputDelta.magnitude;
+            if (inputDelta.magnitude > maxMagnitude) maxMagnitude = inputDelta.magnitude;
 
-	    	float fpsInt = 1.0f / Time.deltaTime;
-	    	int fpsIntInt = (int)fpsInt;
-	    	fpsText.text = "FPS: " + fpsIntInt + "\nval: " + inputDelta.x + "," + inputDelta.y + "\nMag: " + inputDelta.magnitude;
+	    	float fps = 1.0f / Time.deltaTime;
+	    	int fpsInt = (int)fps;
+	    	fpsText.text = "FPS: " + fpsInt + "\nval: " + inputDelta.x + "," + inputDelta.y + "\nMag: " + inputDelta.magnitude;
     	}
 
         if (displayMem)

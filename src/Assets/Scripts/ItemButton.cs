@@ -38,14 +38,14 @@ public class ItemButton : AdjustablesItem
 
     protected override void UpdateTextByValue()
     {
-        GameObject b = GameObject.Find(objectName);
-        b.GetComponentInChildren<Text>().text = GetButtonText();
+        GameObject buttonObject = GameObject.Find(objectName);
+        buttonObject.GetComponentInChildren<Text>().text = GetButtonText();
     }
 
     public override void SetText(string text)
     {
-        GameObject b = GameObject.Find(objectName);
-        b.GetComponentInChildren<Text>().text = text;
+        GameObject buttonObject = GameObject.Find(objectName);
+        buttonObject.GetComponentInChildren<Text>().text = text;
         DisplayText = text;
     }
 

@@ -21,9 +21,9 @@ public class ItemLabel : AdjustablesItem
 
     public override void SetText(string text)
     {
-        GameObject a = GameObject.Find(objectName);
-        Text t = a.GetComponent<Text>();
-        t.text = text;
+        GameObject labelObject = GameObject.Find(objectName);
+        Text label = labelObject.GetComponent<Text>();
+        label.text = text;
     }
 
     protected override void UpdateTextByValue()

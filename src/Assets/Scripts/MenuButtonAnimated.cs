@@ -48,10 +48,10 @@ public class MenuButtonAnimated : MenuSelectableItem
             Animation anim = GetComponent<Animation>();
 
             // Don't want the animation to auto-play, so we send 0 speed for the highlighted animation
-            AnimationState urState = anim["ButtonPopOut"];
-            urState.enabled = true;
-            urState.speed = 0.0f;
-            urState.normalizedTime = 1f;
+            AnimationState popOutState = anim["ButtonPopOut"];
+            popOutState.enabled = true;
+            popOutState.speed = 0.0f;
+            popOutState.normalizedTime = 1f;
 
             anim.Play("ButtonPopOut");
 
@@ -70,7 +70,7 @@ public class MenuButtonAnimated : MenuSelectableItem
             if (highlighted != null)
             {
                 float anim_length = anim["ButtonPopIn"].length;
-                StartCoroutine(PopOutAnimDone(anim_length));
+                StartCoroutine(PopInAnimDone(anim_length));
             }
 
             // Don't play sound on startup
@@ -83,7 +83,7 @@ public class MenuButtonAnimated : MenuSelectableItem
         isHighlighted = true;
     }
 
-    IEnumerator PopOutAnimDone(float waitTime)
+    IEnumerator PopInAnimDone(float waitTime)
     {
         yield return new WaitForSeconds(waitTime);
 

@@ -54,78 +54,78 @@ public class MenuCoinDiagnostics : AdjustablesMenu
         string meterName = "Meters.0.1";
         int subStrLimit = meterName.IndexOf(".");
 
-        uint denomIndex; // 0 or 1
+        uint board;
         int meterIndex; // 0 or 1
-        denomIndex = 0;
+        board = 0;
         meterIndex = 0;
         int pulseValue;
         pulseValue = Convert.ToInt32(meterName.Substring(subStrLimit + 3));
-        VeltaVoIO.ClickCoinMeter(denomIndex, meterIndex, pulseValue);
+        VeltaVoIO.ClickCoinMeter(board, meterIndex, pulseValue);
     }
 
     public void OnCoinMeter1Advance5() {
         string meterName = "Meters.0.5";
         int subStrLimit = meterName.IndexOf(".");
 
-        uint denomIndex; // 0 or 1
+        uint board;
         int meterIndex; // 0 or 1
-        denomIndex = 0;
+        board = 0;
         meterIndex = 0;
         int pulseValue;
         pulseValue = Convert.ToInt32(meterName.Substring(subStrLimit + 3));
-        VeltaVoIO.ClickCoinMeter(denomIndex, meterIndex, pulseValue);
+        VeltaVoIO.ClickCoinMeter(board, meterIndex, pulseValue);
     }
 
     public void OnCoinMeter1Advance10() {
         string meterName = "Meters.0.10";
         int subStrLimit = meterName.IndexOf(".");
 
-        uint denomIndex; // 0 or 1
+        uint board;
         int meterIndex; // 0 or 1
-        denomIndex = 0;
+        board = 0;
         meterIndex = 0;
         int pulseValue;
         pulseValue = Convert.ToInt32(meterName.Substring(subStrLimit + 3));
-        VeltaVoIO.ClickCoinMeter(denomIndex, meterIndex, pulseValue);
+        VeltaVoIO.ClickCoinMeter(board, meterIndex, pulseValue);
     }
 
     public void OnCoinMeter2Advance1() {
         string meterName = "Meters.1.1";
         int subStrLimit = meterName.IndexOf(".");
 
-        uint denomIndex; // 0 or 1
+        uint board;
         int meterIndex; // 0 or 1
-        denomIndex = 0;
+        board = 0;
         meterIndex = 1;
         int pulseValue;
         pulseValue = Convert.ToInt32(meterName.Substring(subStrLimit + 3));
-        VeltaVoIO.ClickCoinMeter(denomIndex, meterIndex, pulseValue);
+        VeltaVoIO.ClickCoinMeter(board, meterIndex, pulseValue);
     }
 
     public void OnCoinMeter2Advance5() {
         string meterName = "Meters.1.5";
         int subStrLimit = meterName.IndexOf(".");
 
-        uint denomIndex; // 0 or 1
+        uint board;
         int meterIndex; // 0 or 1
-        denomIndex = 0;
+        board = 0;
         meterIndex = 1;
         int pulseValue;
         pulseValue = Convert.ToInt32(meterName.Substring(subStrLimit + 3));
-        VeltaVoIO.ClickCoinMeter(denomIndex, meterIndex, pulseValue);
+        VeltaVoIO.ClickCoinMeter(board, meterIndex, pulseValue);
     }
 
     public void OnCoinMeter2Advance10() {
         string meterName = "Meters.1.10";
         int subStrLimit = meterName.IndexOf(".");
 
-        uint denomIndex; // 0 or 1
+        uint board;
         int meterIndex; // 0 or 1
-        denomIndex = 0;
+        board = 0;
         meterIndex = 1;
         int pulseValue;
         pulseValue = Convert.ToInt32(meterName.Substring(subStrLimit + 3));
-        VeltaVoIO.ClickCoinMeter(denomIndex, meterIndex, pulseValue);
+        VeltaVoIO.ClickCoinMeter(board, meterIndex, pulseValue);
     }
 
     public void OnTicketMeter1Advance1() {

@@ -274,22 +274,22 @@ public class PrinterManager : MonoBehaviour
         }
     }
 
-    public void SetPrintoutText(PrinterManager.PrintoutType idx, string text)
+    public void SetPrintoutText(PrinterManager.PrintoutType type, string text)
     {
-        int tmp = (int)idx;
-        if (idx == 0 && printoutText.Count == 0 || (tmp >= 0 && tmp < printoutText.Count))
+        int index = (int)type;
+        if (type == 0 && printoutText.Count == 0 || (index >= 0 && index < printoutText.Count))
         {
-            printoutText[tmp] = text;
+            printoutText[index] = text;
         }
     }
 
-    public string GetPrintoutText(PrinterManager.PrintoutType idx)
+    public string GetPrintoutText(PrinterManager.PrintoutType type)
     {
         string ret = string.Empty;
-        int tmp = (int)idx;
-        if (tmp >= 0 && tmp < printoutText.Count)
+        int index = (int)type;
+        if (index >= 0 && index < printoutText.Count)
         {
-            ret = printoutText[tmp];
+            ret = printoutText[index];
         }
         return ret;
     }

@@ -31,12 +31,12 @@ public class HelperManager : MonoBehaviour
 		InputManager inputManager = GameObject.Find( "InputManager" ).GetComponent<InputManager>();
 		controller = inputManager.GetController();
 		bowlingGame = GameObject.Find( "GameManager" ).GetComponent<Bowling>();
-		GameObject foundObject = GameObject.Find( "UI Canvas" );
-		Helper throwBallHelper = foundObject.transform.Find( "HelperThrowBall" ).GetComponent<ThrowBallHelper>();
-		Helper sideHelper = foundObject.transform.Find( "HelperSideMove" ).GetComponent<BowlerSideMoveHelper>();
-		Helper hookHelper = foundObject.transform.Find( "HelperHook" ).GetComponent<HookHelper>();
-		Helper powerHelper = foundObject.transform.Find( "HelperPowerMeter" ).GetComponent<PowerMeterHelper>();
-		Helper resetBowlerHelper = foundObject.transform.Find( "HelperResetBowler" ).GetComponent<Helper>();
+		GameObject uiCanvas = GameObject.Find( "UI Canvas" );
+		Helper throwBallHelper = uiCanvas.transform.Find( "HelperThrowBall" ).GetComponent<ThrowBallHelper>();
+		Helper sideHelper = uiCanvas.transform.Find( "HelperSideMove" ).GetComponent<BowlerSideMoveHelper>();
+		Helper hookHelper = uiCanvas.transform.Find( "HelperHook" ).GetComponent<HookHelper>();
+		Helper powerHelper = uiCanvas.transform.Find( "HelperPowerMeter" ).GetComponent<PowerMeterHelper>();
+		Helper resetBowlerHelper = uiCanvas.transform.Find( "HelperResetBowler" ).GetComponent<Helper>();
 		helpers = new Dictionary<HelperType, Helper>();
 		helpers.Add( HelperType.THROW_HELPER, throwBallHelper );
 		helpers.Add( HelperType.SIDE_HELPER, sideHelper );
