@@ -51,8 +51,7 @@ public class ItemButton : AdjustablesItem
 
     protected virtual string GetButtonText()
     {
-        string colonString = ": ";
-        return GetDisplayText(colonString);
+        return GetDisplayText(": ");
     }
 
     public override void SetHighlight(bool isHighlighted)

@@ -82,19 +82,18 @@ public class MenuAdultConfirm : AdjustablesMenu
 
     private string GetTimeString(int militaryTime)
     {
-        string timeString = "AM";
-        string time = string.Empty;
+        string amPm = "AM";
 
         int hour = militaryTime / 100;
         if (hour >= 12)
         {
             if (hour == 24)
             {
-                timeString = "AM";
+                amPm = "AM";
             }
             else
             {
-                timeString = "PM";
+                amPm = "PM";
             }
 
             if (hour >= 13)
@@ -103,9 +102,7 @@ public class MenuAdultConfirm : AdjustablesMenu
             }
         }
 
-        time = String.Format("{0}:00 {1}", hour, timeString);
-
-        return time;
+        return String.Format("{0}:00 {1}", hour, amPm);
     }
 
     public void OnAdultModeAlwaysOff()

@@ -51,19 +51,18 @@ public class MenuAdultModeTimes : AdjustablesMenu
 
     private string GetTimeString(int militaryTime)
     {
-        string timeString = "AM";
-        string time = string.Empty;
+        string amPm = "AM";
 
         int hour = militaryTime / 100;
         if (hour >= 12)
         {
             if (hour == 24)
             {
-                timeString = "AM";
+                amPm = "AM";
             }
             else
             {
-                timeString = "PM";
+                amPm = "PM";
             }
 
             if (hour >= 13)
@@ -72,9 +71,7 @@ public class MenuAdultModeTimes : AdjustablesMenu
             }
         }
 
-        time = String.Format("{0}:00 {1}", hour, timeString);
-
-        return time;
+        return String.Format("{0}:00 {1}", hour, amPm);
     }
 
     public void OnSetAdultStartTime()

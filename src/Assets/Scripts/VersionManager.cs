@@ -20,9 +20,7 @@ public class VersionManager : MonoBehaviour
 
     public string GetVersionNumber()
     {
-        string ret = string.Format("{0}.{1:D2}.{2:D2}", Version, SubVersion1, SubVersion2);
-
-        return ret;
+        return string.Format("{0}.{1:D2}.{2:D2}", Version, SubVersion1, SubVersion2);
     }
 
     public int Version
