@@ -49,7 +49,7 @@ public class HighScoresScrollingPanel : MonoBehaviour
 
     public void Create300ClubEntry(int rank, HighScoreEntry entry, HighScoresScreenRow screenRowPrefab, bool highlightEntry = false)
     {
-        HighScoresScreenRow newRow = Instantiate(screenRowPrefab) as HighScoresScreenRow;
+        HighScoresScreenRow newRow = Instantiate(screenRowPrefab);
         newRow.Init(entry.PlayerInitials, entry.Date, entry.CharacterName);
         
         GameObject rowHighlight = newRow.transform.FindChild("RowHighlight").gameObject;
@@ -74,7 +74,7 @@ public class HighScoresScrollingPanel : MonoBehaviour
 
     public void CreateEntry(int rank, HighScoreEntry entry, HighScoresScreenRow screenRowPrefab, bool highlightEntry = false)
     {
-        HighScoresScreenRow newRow = Instantiate(screenRowPrefab) as HighScoresScreenRow;
+        HighScoresScreenRow newRow = Instantiate(screenRowPrefab);
         newRow.Init(rank, entry.PlayerInitials, entry.Score, entry.CharacterName);
 
         GameObject rowHighlight = newRow.transform.FindChild("RowHighlight").gameObject;

@@ -19,8 +19,8 @@ public class IOMouseDevice : MonoBehaviour
 		// handle mouse here
 		Vector3 mousedelta;
 
-		float deltax = -((float)VeltaVoIO.SpinnerGetCurrentValue( 0, 8 )) * 0.033f;
-		float deltay = (float)VeltaVoIO.SpinnerGetCurrentValue( 0, 9 ) * 0.033f;
+		float deltax = -VeltaVoIO.SpinnerGetCurrentValue( 0, 8 ) * 0.033f;
+		float deltay = VeltaVoIO.SpinnerGetCurrentValue( 0, 9 ) * 0.033f;
 
 		mousedelta.x = deltax;
 		mousedelta.y = deltay;

@@ -106,7 +106,7 @@ public class MenuEditValue : AdjustablesMenu
             menu = boolEditMenu;
             menuHeader = menu[0];
             menu[2].DisplayText = "Set to " + OnOff[max];
-            menu[3].DisplayText = "Set to Default (" + OnOff[(int)def] +")";
+            menu[3].DisplayText = "Set to Default (" + OnOff[def] +")";
             menu[4].DisplayText = "Set to " + OnOff[min];
             menuHeader.ItemType = AdjustablesItem.Type.BOOL;
         }

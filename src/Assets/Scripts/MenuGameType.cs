@@ -67,6 +67,6 @@ public class MenuGameType : MenuScreen
         {
             Settings.Instance.IsTournament = false;
         }
-        EventManager.TriggerEvent(EventManager.EventID.MENU_COMPLETE, 3);
+        EventManager.TriggerEvent(EventManager.EventID.MENU_COMPLETE, (int)MenuManager.Menu.MENU_GAME_TYPE);
     }
 }

@@ -385,7 +385,7 @@ public class VeltaVoIO : MonoBehaviour
 
             while( count > 0 && ++idx < 3 )
             {
-                uint used = (uint)IO_CashAvailable( board, idx ) + (uint)Audits.coinsAtBoot;
+                uint used = IO_CashAvailable( board, idx ) + (uint)Audits.coinsAtBoot;
 
                 if ( used > 0 )
                 {
