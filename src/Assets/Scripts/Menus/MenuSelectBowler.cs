@@ -364,7 +364,7 @@ public class MenuSelectBowler : MenuScreen {
     }
 
 
-    void OnDrawGizmosFoo () {
+    void DrawButtonLineGizmos () {
         Gizmos.color = Color.red;
         Vector3 from = selectPeter.transform.position;
         Vector3 to = selectQuagmire.transform.position;
