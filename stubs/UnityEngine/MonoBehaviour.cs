@@ -249,17 +249,17 @@ namespace UnityEngine
                     Finish();
                     return;
                 }
-                object y = m_Routine.Current;
+                object yielded = m_Routine.Current;
                 m_ReadyFrame = Engine.s_FrameCount + 1;
                 m_ReadyTime = 0;
-                WaitForSeconds wait = y as WaitForSeconds;
+                WaitForSeconds wait = yielded as WaitForSeconds;
                 if (wait != null)
                 {
                     m_ReadyTime = Engine.s_Time + wait.m_Seconds;
                     return;
                 }
-                m_WaitFor = y as Coroutine;
-                IEnumerator nested = y as IEnumerator;
+                m_WaitFor = yielded as Coroutine;
+                IEnumerator nested = yielded as IEnumerator;
                 if (nested != null)
                 {
                     m_WaitFor = m_Owner.StartCoroutine(nested);
