@@ -86,7 +86,7 @@ public class AttractTests : HostTest
         host.Frame();
     }
 
-    // The job: left alone, Attract reaches its demo game, the AI bowls its frame and Attract goes on by itself.
+    // Left alone, Attract reaches its demo game, the AI bowls its frame and Attract goes on by itself.
     [Fact]
     public void LeftAloneAttractWalksItsModesBowlsItsDemoGameAndGoesOnAfterIt()
     {

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 7: games bowled to their end, the money asked for mid-game and the replay of a strike.
+// Games bowled to their end, the money asked for mid-game and the replay of a strike.
 public class EndOfGameTests : GameTest
 {
 	// How far right of the centre to throw from: straight at the head pin is a strike, 1000 is in the gutter

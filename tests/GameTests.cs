@@ -67,7 +67,7 @@ public abstract class GameTest : HostTest
 	}
 }
 
-// Issue 6: the Game scene bowled through the trackball, with the pins knocked by the physics stand-in.
+// The Game scene bowled through the trackball, with the pins knocked by the physics stand-in.
 public class GameTests : GameTest
 {
 	private Lane Lane

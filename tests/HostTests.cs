@@ -1,6 +1,6 @@
 using Xunit;
 
-// Issue 22: the host's typed commands.
+// The host's typed commands.
 public class HostTests : HostTest
 {
     [Fact]

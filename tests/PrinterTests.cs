@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: the receipt printer on serial port 0, read back from the stand-in's printed receipts.
+// The receipt printer on serial port 0, read back from the stand-in's printed receipts.
 public class PrinterTests : HostTest
 {
     static PrinterManager Printer()

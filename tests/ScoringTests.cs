@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// Issue 3: the ten-pin rules of Scoresheet, read through Player as the game states and screens read them.
+// The ten-pin rules of Scoresheet, read through Player as the game states and screens read them.
 public class ScoringTests
 {
 	private const int NumFrames = 10;

@@ -13,7 +13,7 @@ public class TicketTests : GameTest
         return Board.VIO_TicketsPaid(0, 0) + Board.VIO_TicketsPaid(0, 1);
     }
 
-    // The job: a one-player free game picked through the menus, a straight throw from the centre for a strike;
+    // A one-player free game picked through the menus, a straight throw from the centre for a strike;
     // the board pays ticketsPerStrike and the loading canvas's TicketsDue counts down until it goes.
     [Fact]
     public void AStrikeInAOnePlayerGamePaysTicketsPerStrikeAndTicketsDueCountsDownToZero()

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Issue 11: tournaments.
+// Tournaments.
 public class TournamentTests : HostTest
 {
     void Do(params string[] commands)
