@@ -152,8 +152,8 @@ public class Ball : ReplayObject
                 isInGutter = true;
                 PlayClip(ballHitsGutter);
 
-                GameObject gameObject = GameObject.Find("GameManager");
-                Bowling bowling = (Bowling)gameObject.GetComponent("Bowling");
+                GameObject gameManager = GameObject.Find("GameManager");
+                Bowling bowling = (Bowling)gameManager.GetComponent("Bowling");
                 EventManager.TriggerEvent(EventManager.EventID.GUTTER_THROWN, bowling.CurrentPlayerIdx);
             }
         }

@@ -56,11 +56,11 @@ public class Bowler : ReplayObject {
 
     void Awake()
 	{
-		GameObject obj = GameObject.Find("BowlingBall");
-		bowlingBall = (Ball)obj.GetComponent("Ball");
+		GameObject ballObject = GameObject.Find("BowlingBall");
+		bowlingBall = (Ball)ballObject.GetComponent("Ball");
 
-        GameObject inputMgr = GameObject.Find("InputManager");
-        InputManager inputManager = (InputManager)inputMgr.GetComponent("InputManager");
+        GameObject inputObject = GameObject.Find("InputManager");
+        InputManager inputManager = (InputManager)inputObject.GetComponent("InputManager");
         virtualController = inputManager.GetController();
 
 		throwVelocities = new List<float>();
@@ -177,10 +177,10 @@ public class Bowler : ReplayObject {
 		
 		//INPUT
 		float vel_z = Mathf.Max(throwVelocities.ToArray());
-		const float THIS_IS_NOT_MAGIC = 4.01f;
-		float m_ThrowVelZ = Mathf.Log(vel_z, 2) * THIS_IS_NOT_MAGIC;
+		const float throwVelZScale = 4.01f;
+		float throwVelZ = Mathf.Log(vel_z, 2) * throwVelZScale;
 		
-		Vector3 throwVelocity = new Vector3(throwVelocityX, 0.0f, m_ThrowVelZ);
+		Vector3 throwVelocity = new Vector3(throwVelocityX, 0.0f, throwVelZ);
 		if( throwVelocity.z < MinThrowVelZ ){ throwVelocity.z = MinThrowVelZ; }
 		if( throwVelocity.z > MaxThrowVelZ ){ throwVelocity.z = MaxThrowVelZ; }
 
@@ -199,9 +199,9 @@ public class Bowler : ReplayObject {
             int hookIdx = System.Math.Abs(hookValue);
             torqueVector.y = 1;
 
-            torqueVector.x = ((1 - ((float)hookIdx / (float)fullRightHookIdx)) * projMax);
-            torqueVector.y = -(((float)hookIdx / (float)fullRightHookIdx) * throwHookNoise);
-            torqueVector.z = (((float)hookIdx / (float)fullRightHookIdx) * hookNoise);
+            torqueVector.x = ((1 - ((float)hookIdx / fullRightHookIdx)) * projMax);
+            torqueVector.y = -(((float)hookIdx / fullRightHookIdx) * throwHookNoise);
+            torqueVector.z = (((float)hookIdx / fullRightHookIdx) * hookNoise);
 
             if (hookValue > 0)
             {
@@ -230,14 +230,14 @@ public class Bowler : ReplayObject {
         //Check the position of the ball relative to the bowler and set the bowler's position so the ball fits the lane left or right.
 	    if (Adjustables.useLaneLeftRightMarker == 1)
 	    {
-            AnimationState bowlerState = bowlerAnim["Idle"];
-            bowlerState.enabled = true;
-            bowlerState.weight = 1.0f;
-            bowlerState.normalizedTime = 0f;
+            AnimationState idleState = bowlerAnim["Idle"];
+            idleState.enabled = true;
+            idleState.weight = 1.0f;
+            idleState.normalizedTime = 0f;
             bowlerAnim.Sample();
 
-            Vector3 bowlerPos = bowlingBall.transform.position;
-            float dist = bowlerPos.x - transform.position.x;
+            Vector3 ballPos = bowlingBall.transform.position;
+            float dist = ballPos.x - transform.position.x;
             Vector3 newBowlerPos = new Vector3(-dist, resetPosition.y, resetPosition.z);
             transform.position = newBowlerPos;
 	    }
@@ -336,9 +336,9 @@ public class Bowler : ReplayObject {
 		transform.localEulerAngles = new Vector3(0.0f, yRot, 0.0f);
 
 		bool hasSitIdle = false;
-		foreach (AnimationState bowlerState in bowlerAnim)
+		foreach (AnimationState animState in bowlerAnim)
 		{
-		    if (bowlerState.name == "SitIdle")
+		    if (animState.name == "SitIdle")
 		    {
 		        hasSitIdle = true;
 		        break;
@@ -366,9 +366,9 @@ public class Bowler : ReplayObject {
 		string sitString = string.Format("SitReact{0}", reactionIdx);
 		Animation bowlerAnim = GetComponent<Animation>();
 
-        foreach (AnimationState bowlerState in bowlerAnim)
+        foreach (AnimationState animState in bowlerAnim)
 	    {
-	        if (bowlerState.name == sitString)
+	        if (animState.name == sitString)
 	        {
 	            bowlerAnim.CrossFade(sitString, 0.3f);
 	            bowlerAnim.CrossFadeQueued("SitIdle", 0.3f, QueueMode.CompleteOthers);
