@@ -205,8 +205,8 @@ public abstract class AdjustablesMenu : MonoBehaviour
             if (previousGameObj != null)
             {
                 RectTransform prevRect = (RectTransform)previousGameObj.transform;
-                RectTransform prevThis = (RectTransform)newGameObject.transform;
-                ysub = ((int) prevRect.rect.height / 2) + ((int)prevThis.rect.height / 2) + spacer;
+                RectTransform thisRect = (RectTransform)newGameObject.transform;
+                ysub = ((int) prevRect.rect.height / 2) + ((int)thisRect.rect.height / 2) + spacer;
             }
             yPos = yPos - ysub;
 
@@ -296,14 +296,14 @@ public abstract class AdjustablesMenu : MonoBehaviour
             RectTransform selectedRect = (RectTransform)menu[currentSelection].GameObj.transform;
 
             float leftArrowXPos = selectedRect.position.x
-                    - ((float)selectedRect.rect.width / 2.0f)
-                    - ((float)leftRect.rect.width / 2.0f) - pixelGap;
+                    - (selectedRect.rect.width / 2.0f)
+                    - (leftRect.rect.width / 2.0f) - pixelGap;
             leftEditArrow.transform.position = new Vector3(leftArrowXPos, selectedRect.position.y, 0);
             leftEditArrow.enabled = true;
 
             float rightArrowXPos = selectedRect.position.x
-                    + ((float)selectedRect.rect.width / 2.0f)
-                    + ((float)leftRect.rect.width / 2.0f) + (pixelGap - 1);
+                    + (selectedRect.rect.width / 2.0f)
+                    + (leftRect.rect.width / 2.0f) + (pixelGap - 1);
             rightEditArrow.transform.position = new Vector3(rightArrowXPos, selectedRect.position.y, 0);
             rightEditArrow.enabled = true;
         }

@@ -60,7 +60,7 @@ public class AuditAdjustablesBase
             }
         }
 
-        string[] data = file.ToString().Split('|');
+        string[] data = file.Split('|');
         for (int i = 0; i < data.Length - 1; i++)
         {
             string fieldString = data[i++];
@@ -200,16 +200,16 @@ public class Audits : AuditAdjustablesBase
         else
         {
             Audits.ticketsToDispense = 0;
-            ulong temp = Audits.unusedCoins;
-            ulong temp2 = Audits.coinsAtBoot;
+            ulong savedUnusedCoins = Audits.unusedCoins;
+            ulong savedCoinsAtBoot = Audits.coinsAtBoot;
             if (Adjustables.trackTicketsDispensing == 0)
             {
-                temp = 0;
-                temp2 = 0;
+                savedUnusedCoins = 0;
+                savedCoinsAtBoot = 0;
             }
             Clear(typeof(Audits));
-            Audits.unusedCoins = temp;
-            Audits.coinsAtBoot = temp2;
+            Audits.unusedCoins = savedUnusedCoins;
+            Audits.coinsAtBoot = savedCoinsAtBoot;
         }
     }
 }

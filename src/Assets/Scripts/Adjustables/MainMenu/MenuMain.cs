@@ -77,12 +77,12 @@ public class MenuMain : AdjustablesMenu
         // If leaving volume buttons, set volume and stop any music that is playing
         if (GetPreviousSelection() == GameVolButtonIdx || GetPreviousSelection() == AttractVolButtonIdx)
         {
-            AudioSource as1 = GetAudioSource();
-            if (as1 != null)
+            AudioSource audioSource = GetAudioSource();
+            if (audioSource != null)
             {
-                if (as1.isPlaying)
+                if (audioSource.isPlaying)
                 {
-                    as1.Stop();                
+                    audioSource.Stop();                
                     AudioListener.volume = Adjustables.volume / 100f;
                 }
             }
@@ -92,8 +92,8 @@ public class MenuMain : AdjustablesMenu
     public override void CreateMenu()
     {
         base.CreateMenu();
-        VersionManager v = GameObject.Find("AppManager").GetComponent<VersionManager>();
-        menu[0].SetText("Family Guy Bowling " + v.GetVersionNumberWithLabel() + " Main Menu");
+        VersionManager versionManager = GameObject.Find("AppManager").GetComponent<VersionManager>();
+        menu[0].SetText("Family Guy Bowling " + versionManager.GetVersionNumberWithLabel() + " Main Menu");
         GameObject go = GameObject.Find("CurrentDate");
         currentDateText = go.GetComponent<Text>();
     }
@@ -122,14 +122,14 @@ public class MenuMain : AdjustablesMenu
 
     public void OnGameVolume()
     {
-        AudioSource as1 = GetAudioSource();
-        if (!as1.isPlaying)
+        AudioSource audioSource = GetAudioSource();
+        if (!audioSource.isPlaying)
         {
             AudioClip ac = (AudioClip)(Resources.Load("Audio/Music/FGB_Theme1"));
-            as1.clip = ac;
-            as1.loop = true;
-            as1.volume = MusicManager.DefaultMusicVolume;
-            as1.Play();
+            audioSource.clip = ac;
+            audioSource.loop = true;
+            audioSource.volume = MusicManager.DefaultMusicVolume;
+            audioSource.Play();
         }
         AudioListener.volume = Adjustables.volume / 100f;
 
@@ -137,14 +137,14 @@ public class MenuMain : AdjustablesMenu
     
     public void OnAttractVolume()
     {
-        AudioSource as1 = GetAudioSource();
-        if (!as1.isPlaying)
+        AudioSource audioSource = GetAudioSource();
+        if (!audioSource.isPlaying)
         {
             AudioClip ac = (AudioClip)(Resources.Load("Audio/Music/FGB_Theme1"));
-            as1.clip = ac;
-            as1.loop = true;
-            as1.volume = MusicManager.DefaultMusicVolume;
-            as1.Play();
+            audioSource.clip = ac;
+            audioSource.loop = true;
+            audioSource.volume = MusicManager.DefaultMusicVolume;
+            audioSource.Play();
         }
         AudioListener.volume = Adjustables.attractVolume / 100f;
     }    

@@ -54,7 +54,7 @@ public class MenuSetDateTime : AdjustablesMenu
 
     bool isLeapYear(int year)
     {
-        if (year % startY == 0)
+        if (year % 400 == 0)
         {
             return true;
         }
@@ -74,7 +74,7 @@ public class MenuSetDateTime : AdjustablesMenu
 
     private int system(string exe, string args)
     {
-        int r = -1;
+        int exitCode = -1;
 
         try
         {
@@ -86,7 +86,7 @@ public class MenuSetDateTime : AdjustablesMenu
             ps.RedirectStandardError = false;
             System.Diagnostics.Process p = System.Diagnostics.Process.Start(ps);
             p.WaitForExit();
-            r = p.ExitCode;
+            exitCode = p.ExitCode;
             p.Close();
         }
         catch (Exception e)
@@ -94,7 +94,7 @@ public class MenuSetDateTime : AdjustablesMenu
             Debug.Log("exception caught in system(" + exe + " " + args + "): " + e.Message);
         }
 
-        return r;
+        return exitCode;
     }
 
     public void OnApplyNewDate()

@@ -30,12 +30,12 @@ public class MenuSystemInfo : AdjustablesMenu
     public override void CreateMenu()
     {
         base.CreateMenu();
-        VersionManager v = GameObject.Find("AppManager").GetComponent<VersionManager>();
-        menu[2].SetText("Family Guy Bowling " + v.GetVersionNumberWithLabel() + " Main Menu");
+        VersionManager versionManager = GameObject.Find("AppManager").GetComponent<VersionManager>();
+        menu[2].SetText("Family Guy Bowling " + versionManager.GetVersionNumberWithLabel() + " Main Menu");
         menu[5].SetText("OS version: " + Environment.OSVersion.ToString().Replace("Microsoft ", ""));
-        menu[7].SetText("ArcadeIO version: " + VeltaVoIO.Version((uint)0)); 
-        menu[8].SetText("ArcadeIO HW version: " + VeltaVoIO.HwVersion((uint)0)); 
-        menu[9].SetText("ArcadeIO serial: " + VeltaVoIO.SerialNumber((uint)0)); 
+        menu[7].SetText("ArcadeIO version: " + VeltaVoIO.Version(0)); 
+        menu[8].SetText("ArcadeIO HW version: " + VeltaVoIO.HwVersion(0)); 
+        menu[9].SetText("ArcadeIO serial: " + VeltaVoIO.SerialNumber(0)); 
     }        
     
     public override System.Reflection.MethodInfo CreateMethod(string memberName)

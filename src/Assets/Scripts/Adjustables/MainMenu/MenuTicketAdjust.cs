@@ -39,9 +39,9 @@ public class MenuTicketAdjust : AdjustablesMenu
     
     public void OnClearTickets()
     {
-        AudioSource audioSouceBall = gameObject.AddComponent<AudioSource>();
+        AudioSource audioSource = gameObject.AddComponent<AudioSource>();
         AudioClip ac = (AudioClip)(Resources.Load("Audio/FX/FGB_BallHits3Pins"));
-        audioSouceBall.PlayOneShot(ac);
+        audioSource.PlayOneShot(ac);
         TicketManager ticketManager = GameObject.Find("AppManager").GetComponent<TicketManager>();
         ticketManager.ClearTickets();
     }
