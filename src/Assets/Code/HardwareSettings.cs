@@ -97,12 +97,12 @@ public class HardwareSettings : MonoBehaviour
             VeltaVoIO.DefineCoinMeter( 0, 1, (uint)Adjustables.dba, 1, 1 );  //Noisy Mover, 000 coin meter
 
             // DEFINE THE TICKET METERS
-            VeltaVoIO.DefineTicketMeter( 0, 0, 15, (uint)Adjustables.echoTicketRunTime, (uint)Adjustables.echoTicketWaitTime );  // Echo Light
-            VeltaVoIO.DefineTicketMeter( 0, 1, 15, (uint)Adjustables.echoTicketRunTime, (uint)Adjustables.echoTicketWaitTime );  // Echo Light
+            VeltaVoIO.DefineTicketMeter( 0, 0, (int)IOBoardDevice.IO_Outputs.OUTPUT_TICKET_ECHO, (uint)Adjustables.echoTicketRunTime, (uint)Adjustables.echoTicketWaitTime );  // Echo Light
+            VeltaVoIO.DefineTicketMeter( 0, 1, (int)IOBoardDevice.IO_Outputs.OUTPUT_TICKET_ECHO, (uint)Adjustables.echoTicketRunTime, (uint)Adjustables.echoTicketWaitTime );  // Echo Light
 
             // DEFINE THE TICKET SPITTERS
-            VeltaVoIO.DefineTicketSpitter( 0, 0, 65536, 30, true, 0 );   // SW_TICKET1 - OUTPUT_TICKET1
-            VeltaVoIO.DefineTicketSpitter( 0, 1, 131072, 31, true, 0 );   // SW_TICKET2 - OUTPUT_TICKET2
+            VeltaVoIO.DefineTicketSpitter( 0, 0, (int)IOBoardDevice.IO_Inputs.SW_TICKET1, (uint)IOBoardDevice.IO_Outputs.OUTPUT_TICKET1, true, 0 );
+            VeltaVoIO.DefineTicketSpitter( 0, 1, (int)IOBoardDevice.IO_Inputs.SW_TICKET2, (uint)IOBoardDevice.IO_Outputs.OUTPUT_TICKET2, true, 0 );
 
             // DEFINE THE TICKET GROUP
             VeltaVoIO.DefineTicketGroup( 0, 0, 0, 1 );

@@ -7,8 +7,12 @@ public class CabinetManager : MonoBehaviour
     private List<CabinetLight> pinLights;
     private List<CabinetLight> arrowLights;
 
-    uint[] pinLightIDs = {2, 3};
-    uint[] arrowLightIDs = {8, 9, 10, 11, 12, 13, 14};
+    uint[] pinLightIDs = {(uint)IOBoardDevice.IO_Outputs.OUTPUT_CABINET_PIN1, (uint)IOBoardDevice.IO_Outputs.OUTPUT_CABINET_PIN2};
+    uint[] arrowLightIDs = {
+        (uint)IOBoardDevice.IO_Outputs.OUTPUT_PANEL_ARROW_LEFT3, (uint)IOBoardDevice.IO_Outputs.OUTPUT_PANEL_ARROW_LEFT2,
+        (uint)IOBoardDevice.IO_Outputs.OUTPUT_PANEL_ARROW_LEFT1, (uint)IOBoardDevice.IO_Outputs.OUTPUT_PANEL_ARROW_CENTER,
+        (uint)IOBoardDevice.IO_Outputs.OUTPUT_PANEL_ARROW_RIGHT1, (uint)IOBoardDevice.IO_Outputs.OUTPUT_PANEL_ARROW_RIGHT2,
+        (uint)IOBoardDevice.IO_Outputs.OUTPUT_PANEL_ARROW_RIGHT3};
 
     void Start ()
     {

@@ -15,7 +15,7 @@ public class CardSpitterManager : MonoBehaviour
         if (HardwareSettings.IsHomeMode() == false)
         {
             uint state = VeltaVoIO.InputState(0);
-            if ((state & 524288u) > 0)
+            if ((state & (uint)IOBoardDevice.IO_Inputs.SW_CARD_DISP_READY) > 0)
             {
                 ret = true;
             }
@@ -27,7 +27,7 @@ public class CardSpitterManager : MonoBehaviour
     {
         bool ret = false;
         uint state = VeltaVoIO.InputState(0);
-        if ((state & 1048576u) > 0)
+        if ((state & (uint)IOBoardDevice.IO_Inputs.SW_CARD_DISP_EMPTY) > 0)
         {
             ret = true;
         } 
@@ -38,7 +38,7 @@ public class CardSpitterManager : MonoBehaviour
     {
         bool ret = false;
         uint state = VeltaVoIO.InputState(0);
-        if ((state & 2097152u) > 0)
+        if ((state & (uint)IOBoardDevice.IO_Inputs.SW_CARD_DISP_JAMMED) > 0)
         {
             ret = true;
         } 
