@@ -273,7 +273,7 @@ public class BowlerReactionManager : MonoBehaviour {
 
         for (int i = 0; i < 3; i++)
         {
-            audioSources[i].PlayDelayed((ulong)i);
+            audioSources[i].PlayDelayed(i);
         }
 
 		MusicManager musicManager = GameObject.Find("MusicManager").GetComponent<MusicManager>();

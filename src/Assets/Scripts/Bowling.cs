@@ -516,7 +516,7 @@ public class Bowling : MonoBehaviour {
 			&& Adjustables.threeFrameGame == 1) {
 			if (currentFrame == 3 || currentFrame == 6) {
 				CoinManager coinMgr = GameObject.Find("AppManager").GetComponent<CoinManager>();
-				moneyDue = (int)coinMgr.GetMoneyDue();
+				moneyDue = coinMgr.GetMoneyDue();
 			}
 		}
 
@@ -552,7 +552,7 @@ public class Bowling : MonoBehaviour {
 	}
 
 	private void HookChanged( int hookValue ) {
-		CurrentPlayer.HookValue = (int) hookValue;
+		CurrentPlayer.HookValue = hookValue;
 	}
 
 	public Player CurrentPlayer {

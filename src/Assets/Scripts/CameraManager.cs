@@ -7,9 +7,9 @@ public class CameraManager : MonoBehaviour {
 	private Vector3 playerCameraRot;
 
 	private void Start() {
-		GameObject _cameraRoot = GameObject.Find("Cameras");
-		gameCamera = _cameraRoot.transform.Find("GameCamera").gameObject;
-		playerCamera = _cameraRoot.transform.Find("PlayerCamera").gameObject;
+		GameObject cameraRoot = GameObject.Find("Cameras");
+		gameCamera = cameraRoot.transform.Find("GameCamera").gameObject;
+		playerCamera = cameraRoot.transform.Find("PlayerCamera").gameObject;
 		playerCameraPos = playerCamera.transform.position;
 		playerCameraRot = playerCamera.transform.localEulerAngles;
 
